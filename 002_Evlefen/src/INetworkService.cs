@@ -1,0 +1,10 @@
+namespace Evlefen
+{
+    public interface INetworkService
+    {
+        /// <summary>
+        /// Returns true when an internet connection is available.
+        /// </summary>
+        bool CheckInternetConnection();
+    }
+}

@@ -1,0 +1,14 @@
+using Evlefen.API;
+using Evlefen.Models.Dto.Response;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Evlefen
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MyProgramPage : Views.BaseContentPage
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace Evlefen
+{
+    public static class NotificationID
+    {
+        static int Id = 1;
+
+        public static int GetID()
+        {
+            return Id++;
+        }
+    }
+}

@@ -1,0 +1,153 @@
+using Android.App;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Evlefen.Lib;
+using System;
+using System.IO;
+using Java.IO;
+
+namespace Evlefen
+{
+    public class SettingsFragment : Fragment
+    {
+        Button btnBackup;
+        Button btnRestore;
+        Button btnChangePin;
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+        }
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            base.OnCreateView(inflater, container, savedInstanceState);
+            var view = inflater.Inflate(Resource.Layout.fragment_settings, container, false);
+
+            btnBackup = view.FindViewById<Button>(Resource.Id.btnBackup);
+            btnRestore = view.FindViewById<Button>(Resource.Id.btnRestore);
+            btnChangePin = view.FindViewById<Button>(Resource.Id.btnChangePin);
+            btnChangePin.Click += BtnChangePin_Click;
+            btnBackup.Click += BtnBackup_Click;
+            btnRestore.Click += BtnRestore_Click;
+            return view;
+        }
+
+        private void BtnChangePin_Click(object sender, EventArgs e)
+        {
+            var context = this.Context;
+            FragmentManager fragmentManager = ((Activity)context).FragmentManager;
+            FragmentTransaction fragmentTransaction = fragmentManager.BeginTransaction();
+            var passwordDialogFragment = new PasswordChangeDialogFragment();
+            passwordDialogFragment.Show(fragmentTransaction, "Dialog Fragment Password Change");
+        }
+
+        private void BtnRestore_Click(object sender, EventArgs e)
+        {
+            AlertDialog.Builder alertDialog = new AlertDialog.Builder(this.Activity);
+            alertDialog.SetMessage("Are you sure you want to restore database? It will overide all your current data");
+            alertDialog.SetPositiveButton("OK", (s, ee) =>
+            {
+                try
+                {
+                    string copyFilePath = Android.OS.Environment.ExternalStorageDirectory + "/main_copy.db3";
+                    Java.IO.File copyFile = new Java.IO.File(copyFilePath);
+                    Java.IO.FileInputStream sourceFile = new Java.IO.FileInputStream(copyFile);
+
+                    string savedFilePath = @"/data/user/0/garvirio.Persona/files/main.db3";
+                    Java.IO.OutputStream savePath = new Java.IO.FileOutputStream(savedFilePath);
+                    byte[] buffer = new byte[1024];
+                    int bufferHead;
+                    while ((bufferHead = sourceFile.Read(buffer)) > 0)
+                    {
+                        savePath.Write(buffer, 0, bufferHead);
+                    }
+                    savePath.Flush();
+                    savePath.Close();
+                    sourceFile.Close();
+                    Toast.MakeText(this.Activity, "Backup Restored From Internal Storage named main_copy.db3", ToastLength.Long).Show();
+                }
+                catch (System.Exception)
+                {
+                    Toast.MakeText(this.Activity, "Unable to restore please create backup first", ToastLength.Long).Show();
+                }
+            });
+            alertDialog.SetNegativeButton("Cancel", (s, ee) =>
+            {
+            });
+
+            alertDialog.Create().Show();
+        }
+
+        private void BtnBackup_Click(object sender, EventArgs e)
+        {
+            AlertDialog.Builder alertDialog = new AlertDialog.Builder(this.Activity);
+            alertDialog.SetMessage("Are you sure you want to backup database? It will overide all your current any previous backup");
+            alertDialog.SetPositiveButton("OK", (s, ee) =>
+            {
+                try
+                {
+                    String copyFilePath = @"/data/user/0/garvirio.Persona/files/main.db3";
+                    Java.IO.File copyFile = new Java.IO.File(copyFilePath);
+                    Java.IO.FileInputStream sourceFile = new Java.IO.FileInputStream(copyFile);
+
+                    String savedFilePath = Android.OS.Environment.ExternalStorageDirectory + "/main_copy.db3";
+                    Java.IO.OutputStream savePath = new Java.IO.FileOutputStream(savedFilePath);
+                    byte[] buffer = new byte[1024];
+                    int bufferHead;
+                    while ((bufferHead = sourceFile.Read(buffer)) > 0)
+                    {
+                        savePath.Write(buffer, 0, bufferHead);
+                    }
+                    savePath.Flush();
+                    savePath.Close();
+                    sourceFile.Close();
+
+                    copyFilePath = @"/data/user/0/garvirio.Persona/files/main.db3-shm";
+                    copyFile = new Java.IO.File(copyFilePath);
+                    sourceFile = new Java.IO.FileInputStream(copyFile);
+
+                     savedFilePath = Android.OS.Environment.ExternalStorageDirectory + "/main_copy.db3-shm";
+                     savePath = new Java.IO.FileOutputStream(savedFilePath);
+                     buffer = new byte[1024];
+                     bufferHead =0;
+                    while ((bufferHead = sourceFile.Read(buffer)) > 0)
+                    {
+                        savePath.Write(buffer, 0, bufferHead);
+                    }
+                    savePath.Flush();
+                    savePath.Close();
+                    sourceFile.Close();
+
+
+                copyFilePath = @"/data/user/0/garvirio.Persona/files/main.db3-wal";
+                    copyFile = new Java.IO.File(copyFilePath);
+                    sourceFile = new Java.IO.FileInputStream(copyFile);
+
+                     savedFilePath = Android.OS.Environment.ExternalStorageDirectory + "/main_copy.db3-wal";
+                     savePath = new Java.IO.FileOutputStream(savedFilePath);
+                     buffer = new byte[1024];
+                     bufferHead =0;
+                    while ((bufferHead = sourceFile.Read(buffer)) > 0)
+                    {
+                        savePath.Write(buffer, 0, bufferHead);
+                    }
+                    savePath.Flush();
+                    savePath.Close();
+                    sourceFile.Close();
+
+
+                    Toast.MakeText(this.Activity, "Backup Created In Internal Storage named main_copy.db3", ToastLength.Long).Show();
+                }
+                catch (System.Exception)
+                {
+                    Toast.MakeText(this.Activity, "Unable to Create Backup", ToastLength.Long).Show();
+                }
+            });
+            alertDialog.SetNegativeButton("Cancel", (s, ee) =>
+            {
+            });
+
+            alertDialog.Create().Show();
+        }
+    }
+}

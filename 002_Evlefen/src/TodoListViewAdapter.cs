@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+
+using Evlefen.Adapters;
+using Evlefen.Lib;
+using Evlefen.ORM;
+
+namespace Evlefen
+{
+	class TodoListViewAdapter : GenericListViewAdapter<Todo>
+	{
+		private TodoListViewAdapter adapter;
+		public TodoListViewAdapter(Context context, List<Todo> items) : base(context, items)
+		{
+			this.adapter = this;
+		}
+
+		public override View GetView(int position, View convertView, ViewGroup parent)
+		{
+			TextView txtTodo;
+			View row = convertView;
+
+			if (row == null)
+			{
+				row = LayoutInflater.From(mContext).Inflate(Resource.Layout.TodoRow, null);
+			}
+
+			ImageButton btnLock = row.FindViewById<ImageButton>(Resource.Id.btnLock);
+			btnLock.Tag = mItems[position].Id;
+			if (!btnLock.HasOnClickListeners)
+				btnLock.Click += (sender, e) =>
+				{
+					var Clickedbtn = (ImageButton)sender;
+					var TaskId = (int)Clickedbtn.Tag;
+
+					TodoDBR todoRecord = new TodoDBR();
+					Todo currentRecord = todoRecord.GetTodoByID(TaskId);
+
+					mItems.Remove(mItems[position]);
+					new TodoDBR().RemoveTask(currentRecord.Id);
+
+					GenericDBR<Evlefen.ORM.Models.Plan> plan = new GenericDBR<Evlefen.ORM.Models.Plan>();
+					plan.InsertRecord(new Evlefen.ORM.Models.Plan { Task = currentRecord.Task });
+
+					this.adapter.NotifyDataSetChanged();
+				};
+
+			txtTodo = row.FindViewById<TextView>(Resource.Id.txtTodo);
+			Utility.SetFont(txtTodo);
+			txtTodo.Text = mItems[position].Task;
+
+			return row;
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using Evlefen.ViewModels.Checkout;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Evlefen.Views.Checkout
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ChoosePaymentPage : BaseContentPage
+    {
+        ChoosePaymentViewModel choosePaymentViewModel;
+        public ChoosePaymentPage()
+        {
+            InitializeComponent();
+
+            choosePaymentViewModel = new ChoosePaymentViewModel(this);
+            BindingContext = choosePaymentViewModel;
+
+            if(Device.RuntimePlatform == Device.iOS)
+            {
+                double safeBottomPadding = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeBottom", (double)0 );
+                double safeTopPadding = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeTop", (double)0);
+
+                if(safeBottomPadding > 0)
+                {
+                    ParentLayout.Padding = new Thickness(20, safeTopPadding, 20, safeBottomPadding);
+                }
+                else
+                {
+                    ParentLayout.Padding = new Thickness(20);
+                }
+            }
+            else
+            {
+                ParentLayout.Padding = new Thickness(20);
+            }
+        }
+
+        private void Button_Clicked(object sender, EventArgs e)
+        {
+            Navigation.PushAsync(new AddShippingPage());
+        }
+    }
+}
