@@ -18,7 +18,6 @@ using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json;
 using Evlefen.BusinessObjects;
 using Evlefen.BusinessObjects.Model.Assessment;
-using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -496,7 +495,7 @@ namespace Evlefen
         /// <param name="onChanging"></param>
         protected void SetProperty<T>(
             ref T backingStore, T value,
-            string propertyName,
+            [CallerMemberName] string propertyName = "",
             Action? onChanged = null,
             Action<T>? onChanging = null)
         {
@@ -533,7 +532,7 @@ namespace Evlefen
         /// <summary>
         /// Event on Changing Property
         /// </summary>
-        public event PropertyChangingEventHandler? PropertyChanging;
+        public event System.ComponentModel.PropertyChangingEventHandler? PropertyChanging;
         
         /// <summary>
         /// Executes on Changing Property
@@ -545,7 +544,7 @@ namespace Evlefen
             {
                 // An exception from a subscriber is discarded. In a multicast invocation it also
                 // stops any later subscribers in the list from being called.
-                PropertyChanging?.Invoke(this, new PropertyChangingEventArgs(propertyName));
+                PropertyChanging?.Invoke(this, new System.ComponentModel.PropertyChangingEventArgs(propertyName));
             }
             catch (Exception)
             {

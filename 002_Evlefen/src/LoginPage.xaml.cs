@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Evlefen.AnalyticsService;
-using Evlefen.Controls;
 using Evlefen.DependencyInjection;
 using Evlefen.DependencyServices;
 using Xamarin.Forms;

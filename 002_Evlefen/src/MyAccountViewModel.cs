@@ -11,7 +11,6 @@ using Xamarin.Forms;
 using Microsoft.AppCenter.Crashes;
 using System.Collections.Generic;
 using System.Linq;
-using Evlefen.Views.PromotionalPages;
 
 namespace Evlefen
 {

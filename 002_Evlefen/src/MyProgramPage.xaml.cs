@@ -1,5 +1,3 @@
-using Evlefen.API;
-using Evlefen.Models.Dto.Response;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -53,7 +53,7 @@ namespace Evlefen
                     Java.IO.File copyFile = new Java.IO.File(copyFilePath);
                     Java.IO.FileInputStream sourceFile = new Java.IO.FileInputStream(copyFile);
 
-                    string savedFilePath = @"/data/user/0/garvirio.Persona/files/main.db3";
+                    string savedFilePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "main.db3");
                     Java.IO.OutputStream savePath = new Java.IO.FileOutputStream(savedFilePath);
                     byte[] buffer = new byte[1024];
                     int bufferHead;
@@ -86,7 +86,7 @@ namespace Evlefen
             {
                 try
                 {
-                    String copyFilePath = @"/data/user/0/garvirio.Persona/files/main.db3";
+                    String copyFilePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "main.db3");
                     Java.IO.File copyFile = new Java.IO.File(copyFilePath);
                     Java.IO.FileInputStream sourceFile = new Java.IO.FileInputStream(copyFile);
 
@@ -102,7 +102,9 @@ namespace Evlefen
                     savePath.Close();
                     sourceFile.Close();
 
-                    copyFilePath = @"/data/user/0/garvirio.Persona/files/main.db3-shm";
+                    copyFilePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "main.db3") + "-shm";
+                    if (System.IO.File.Exists(copyFilePath)) // only sqlite's WAL mode makes the -shm and -wal files
+                    {
                     copyFile = new Java.IO.File(copyFilePath);
                     sourceFile = new Java.IO.FileInputStream(copyFile);
 
@@ -119,7 +121,7 @@ namespace Evlefen
                     sourceFile.Close();
 
 
-                copyFilePath = @"/data/user/0/garvirio.Persona/files/main.db3-wal";
+                copyFilePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "main.db3") + "-wal";
                     copyFile = new Java.IO.File(copyFilePath);
                     sourceFile = new Java.IO.FileInputStream(copyFile);
 
@@ -134,6 +136,7 @@ namespace Evlefen
                     savePath.Flush();
                     savePath.Close();
                     sourceFile.Close();
+                    }
 
 
                     Toast.MakeText(this.Activity, "Backup Created In Internal Storage named main_copy.db3", ToastLength.Long).Show();

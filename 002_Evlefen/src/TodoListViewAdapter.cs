@@ -39,7 +39,7 @@ namespace Evlefen
 					TodoDBR todoRecord = new TodoDBR();
 					Todo currentRecord = todoRecord.GetTodoByID(TaskId);
 
-					mItems.Remove(mItems[position]);
+					mItems.RemoveAll(item => item.Id == TaskId);
 					new TodoDBR().RemoveTask(currentRecord.Id);
 
 					GenericDBR<Evlefen.ORM.Models.Plan> plan = new GenericDBR<Evlefen.ORM.Models.Plan>();

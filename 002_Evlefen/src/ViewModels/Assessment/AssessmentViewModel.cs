@@ -1,15 +1,12 @@
 using Evlefen.AnalyticsService;
 using Evlefen.BusinessObjects;
 using Evlefen.BusinessObjects.Model.Assessment;
-using Evlefen.BusinessObjects.Model.Signup;
 using Evlefen.DependencyInjection;
 using Evlefen.Views.Assessment;
-using Evlefen.Views.Goals;
 using Evlefen.Views.Medications;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Microsoft.AppCenter.Crashes;
-using Evlefen.Views.Account;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

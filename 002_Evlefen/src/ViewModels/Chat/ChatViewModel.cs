@@ -3,7 +3,6 @@ using System.Net;
 using System.Threading.Tasks;
 using Evlefen.BusinessObjects;
 using Evlefen.DependencyInjection;
-using Evlefen.UserDefaultOperations;
 using Xamarin.Forms;
 
 namespace Evlefen.ViewModels.Chat

@@ -1,10 +1,8 @@
 using Evlefen.BusinessObjects.Model.Checkout.CreateAccount;
 using Evlefen.DependencyInjection;
-using Evlefen.ViewModels.Account;
 using Evlefen.ViewModels.Checkout;
 using Evlefen.Views.Checkout;
 using System;
-using Xamarin.CommunityToolkit.ObjectModel;
 using System.Windows.Input;
 using Xamarin.Forms;
 using System.Threading.Tasks;

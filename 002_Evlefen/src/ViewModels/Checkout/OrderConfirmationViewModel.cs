@@ -6,7 +6,6 @@ using Evlefen.Views.Checkout;
 using Evlefen.Views.TermsAndConditions;
 using System;
 using System.Collections.Generic;
-using Xamarin.CommunityToolkit.ObjectModel;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Xamarin.Forms;

@@ -1,7 +1,6 @@
 using Evlefen.BusinessObjects;
 using Evlefen.BusinessObjects.Model;
 using Evlefen.DependencyInjection;
-using Evlefen.Resources;
 using System;
 using System.Collections.Generic;
 using System.Net;

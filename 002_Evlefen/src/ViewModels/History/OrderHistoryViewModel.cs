@@ -1,4 +1,3 @@
-using Evlefen.BusinessObjects.Model.GetSet;
 using Evlefen.DependencyInjection;
 using Evlefen.Views.History;
 using System;

@@ -4,7 +4,6 @@ using Evlefen.BusinessObjects.Model.Assessment;
 using Evlefen.BusinessObjects.Model.Medications;
 using Evlefen.BusinessObjects.Model.Recommendations;
 using Evlefen.BusinessObjects;
-using Evlefen.BusinessObjects.Model.GetSet;
 using Evlefen.DependencyInjection;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;

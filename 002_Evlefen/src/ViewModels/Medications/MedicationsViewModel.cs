@@ -1,6 +1,5 @@
 using Evlefen.AnalyticsService;
 using Evlefen.BusinessObjects;
-using Evlefen.BusinessObjects.Model.GetSet;
 using Evlefen.BusinessObjects.Model.Medications;
 using Evlefen.DependencyInjection;
 using Evlefen.Views.Medications;

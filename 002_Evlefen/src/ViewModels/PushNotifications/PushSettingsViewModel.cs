@@ -1,4 +1,3 @@
-using Evlefen.Common;
 using Evlefen.Views.PushNotifications;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Forms;

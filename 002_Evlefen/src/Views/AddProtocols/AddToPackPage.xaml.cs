@@ -1,6 +1,5 @@
 using Evlefen.DependencyServices;
 using Evlefen.ViewModels.AddProtocols;
-using Evlefen.ViewModels.BaseViewModel;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;

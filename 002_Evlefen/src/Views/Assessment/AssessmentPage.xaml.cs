@@ -4,8 +4,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Evlefen.ViewModels.Assessment;
-using Evlefen.Views.SignUp;
-using Evlefen.FontUtility;
 using Newtonsoft.Json;
 
 namespace Evlefen.Views.Assessment

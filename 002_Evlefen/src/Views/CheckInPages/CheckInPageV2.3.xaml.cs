@@ -1,5 +1,4 @@
 using FFImageLoading.Svg.Forms;
-using Evlefen.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

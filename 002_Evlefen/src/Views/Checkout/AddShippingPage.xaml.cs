@@ -1,7 +1,6 @@
 using System;
 using Evlefen.ViewModels;
 using Evlefen.ViewModels.Checkout;
-using Evlefen.Views.Sections;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;

@@ -1,6 +1,4 @@
 using System;
-using Evlefen.Models;
-using Evlefen.Views.Cart;
 using Evlefen.Views.Checkout;
 using Evlefen.Views.TermsAndConditions;
 using Xamarin.Forms;

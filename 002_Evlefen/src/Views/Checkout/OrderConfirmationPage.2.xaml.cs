@@ -1,6 +1,4 @@
-using Evlefen.Enums;
 using Evlefen.Helpers;
-using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

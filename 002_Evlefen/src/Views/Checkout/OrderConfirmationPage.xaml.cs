@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Evlefen.Resx;
 using Evlefen.ViewModels.Checkout;
 
 namespace Evlefen.Views.Checkout

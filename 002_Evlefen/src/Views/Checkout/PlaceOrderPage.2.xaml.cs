@@ -1,4 +1,3 @@
-using Evlefen.Models.Orders;
 using Evlefen.ViewModels;
 using Evlefen.ViewModels.Payment;
 using Xamarin.Forms;

@@ -1,10 +1,10 @@
 using Evlefen.Helpers;
-using Evlefen.Models;
 using System;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using ListView = Xamarin.Forms.ListView;
 using Evlefen.ViewModels.SlideMenu;
 using XF = Xamarin.Forms.PlatformConfiguration;
 

@@ -1,5 +1,3 @@
-using Evlefen.Resx;
-using Evlefen.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

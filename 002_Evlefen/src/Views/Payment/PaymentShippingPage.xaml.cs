@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 namespace Evlefen.Views.Payment
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views/Payment/PaymentShippingPage.xaml")]
     public partial class PaymentShippingPage : BaseContentPage
     {
         PaymentShippingViewModel PaymentShippingViewModel;

@@ -1,7 +1,6 @@
 using FFImageLoading.Svg.Forms;
 using Evlefen.CustomRenderers;
 using Evlefen.Helpers;
-using Evlefen.NavService;
 using Evlefen.ViewModels;
 using Evlefen.Views.ViewComponents.RightPopupControl;
 using Xamarin.Forms;

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Evlefen.Views.Questionnaire
 {
-    [XamlFilePath("Views/Questionnaire/QuestionnairePage.xaml")]
     public partial class QuestionnairePage : BaseContentPage
     {
         private QuestionnaireViewModel QuestionnaireViewModel;

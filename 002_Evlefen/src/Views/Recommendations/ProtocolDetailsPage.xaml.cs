@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Evlefen.BusinessObjects.Model.Notifications;
 using Evlefen.BusinessObjects.Model.Recommendations;
 using Evlefen.ViewModels.Recommendations;
 

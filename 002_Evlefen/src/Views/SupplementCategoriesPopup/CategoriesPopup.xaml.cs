@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Evlefen.Helpers;
 using System.Collections.Generic;
-using Evlefen.BusinessObjects.Model.Account;
 
 namespace Evlefen.Views.SupplementCategoriesPopup
 {

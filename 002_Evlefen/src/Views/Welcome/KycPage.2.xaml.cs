@@ -1,9 +1,5 @@
 using Evlefen.ViewModels;
-using Evlefen.Services.Implementations;
-using Evlefen.Controls;
 using Evlefen.ViewModels.Assessment;
-using Evlefen.Views.Today;
-using Evlefen.Services.Implementations.Events;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,0 +1,29 @@
+using System.Linq;
+using Xamarin.Forms;
+
+namespace Evlefen.Behaviors
+{
+    /// <summary>
+    /// Keeps only digits in the entry's text.
+    /// </summary>
+    public class NumericValidationBehavior : Behavior<Entry>
+    {
+        protected override void OnAttachedTo(Entry entry)
+        {
+            entry.TextChanged += OnTextChanged;
+            base.OnAttachedTo(entry);
+        }
+
+        protected override void OnDetachingFrom(Entry entry)
+        {
+            entry.TextChanged -= OnTextChanged;
+            base.OnDetachingFrom(entry);
+        }
+
+        static void OnTextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (!string.IsNullOrEmpty(e.NewTextValue) && !e.NewTextValue.All(char.IsDigit))
+                ((Entry)sender).Text = new string(e.NewTextValue.Where(char.IsDigit).ToArray());
+        }
+    }
+}
