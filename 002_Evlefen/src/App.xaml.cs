@@ -20,6 +20,9 @@ namespace Evlefen
                 .AddSingleton<IServiceModule, ServiceModule>()
                 .AddSingleton<IAnalytics, AnalyticsService.AnalyticsService>());
 
+            Config.ScreenHeight = Device.Info.ScaledScreenSize.Height;
+            Config.ScreenWidth = Device.Info.ScaledScreenSize.Width;
+
             var settings = DependencyService.Get<ISettingsService>();
             bool signedIn = !string.IsNullOrEmpty(settings.GetValueOrDefault("CustomerID", string.Empty))
                 && settings.GetValueOrDefault("IsTermsAndConditionAccepted", false);
