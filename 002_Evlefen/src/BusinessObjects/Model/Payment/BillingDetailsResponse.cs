@@ -3,6 +3,7 @@
  * carddetails.
  */
 using Newtonsoft.Json;
+using Evlefen.BusinessObjects.Model.Checkout.OrderConfirmation;
 
 namespace Evlefen.BusinessObjects.Model.Payment
 {
