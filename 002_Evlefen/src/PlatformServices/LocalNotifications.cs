@@ -1,0 +1,50 @@
+/*
+ * The daily pack reminders: each pack (AM, Noon, PM, bedtime) keeps at most one scheduled reminder
+ * and the time it was set for, until it is removed.
+ */
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+
+[assembly: Dependency(typeof(Evlefen.LocalNotifications))]
+namespace Evlefen
+{
+    public class LocalNotifications : ILocalNotifications
+    {
+        public static readonly Dictionary<string, LocalNotificationModel> Scheduled = new Dictionary<string, LocalNotificationModel>();
+
+        public void RegisterForNotifications()
+        {
+        }
+
+        public Task<LocalNotificationModel> ScheduleNotification(string pack, string selectedDate)
+        {
+            var notification = new LocalNotificationModel { Pack = pack, Time = selectedDate };
+            lock (Scheduled)
+            {
+                Scheduled[pack] = notification;
+            }
+            return Task.FromResult(notification);
+        }
+
+        public void RemoveNotification(string pack)
+        {
+            lock (Scheduled)
+            {
+                Scheduled.Remove(pack);
+            }
+        }
+
+        public void RemoveAllNotifications()
+        {
+            lock (Scheduled)
+            {
+                Scheduled.Clear();
+            }
+        }
+
+        public void TestMethod()
+        {
+        }
+    }
+}
