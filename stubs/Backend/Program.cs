@@ -105,8 +105,24 @@ public static partial class BackendServer
             });
         });
 
+        MapAssessment(app, store);
+        MapCheckout(app, store);
+        MapProgram(app, store);
+        MapAccount(app, store);
+        MapOrders(app, store);
+        MapCheckIns(app, store);
+        MapHome(app, store);
         return app;
     }
+
+    // The routes of each area of the app, each in its own file.
+    static partial void MapAssessment(WebApplication app, Store store);
+    static partial void MapCheckout(WebApplication app, Store store);
+    static partial void MapProgram(WebApplication app, Store store);
+    static partial void MapAccount(WebApplication app, Store store);
+    static partial void MapOrders(WebApplication app, Store store);
+    static partial void MapCheckIns(WebApplication app, Store store);
+    static partial void MapHome(WebApplication app, Store store);
 
     /// <summary>
     /// Replies with the model as the app reads it (Newtonsoft.Json and the models' JSON names).

@@ -7,7 +7,7 @@ using Evlefen.BusinessObjects;
 using Evlefen.BusinessObjects.Model.Discount;
 using Newtonsoft.Json;
 
-public class Store
+public partial class Store
 {
     [JsonProperty("customers")]
     public List<Customer> Customers { get; set; } = new List<Customer>();
@@ -21,7 +21,16 @@ public class Store
     [JsonProperty("promo_codes")]
     public List<PromoCode> PromoCodes { get; set; } = new List<PromoCode>();
 
-    public static Store Load(string seedFile) => JsonConvert.DeserializeObject<Store>(File.ReadAllText(seedFile));
+    /// <summary>
+    /// Loads the seed file, then each area's seed.*.json beside it.
+    /// </summary>
+    public static Store Load(string seedFile)
+    {
+        var store = JsonConvert.DeserializeObject<Store>(File.ReadAllText(seedFile));
+        foreach (var areaSeed in Directory.GetFiles(Path.GetDirectoryName(Path.GetFullPath(seedFile)), "seed.*.json"))
+            JsonConvert.PopulateObject(File.ReadAllText(areaSeed), store);
+        return store;
+    }
 
     public Customer FindById(string cid) => Customers.FirstOrDefault(c => c.Cid == cid);
 
@@ -29,7 +38,7 @@ public class Store
         Customers.FirstOrDefault(c => string.Equals(c.Profile.Email, email?.Trim(), StringComparison.OrdinalIgnoreCase));
 }
 
-public class Customer
+public partial class Customer
 {
     [JsonProperty("c_id")]
     public string Cid { get; set; }
