@@ -11,6 +11,7 @@ namespace Evlefen.Views.Checkout
             // Builds the XAML-declared controls first, so the bindings set up below have elements
             // to attach to.
             InitializeComponent();
+            BindableLayout.SetItemTemplate(ProductsLayout, CreateProtocolItemTemplate());
 
             orderConfirmationViewModel = new OrderConfirmationViewModel(this, formattedAddress, cardNumber, transactionId);
 

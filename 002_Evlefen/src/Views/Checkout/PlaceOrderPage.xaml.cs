@@ -17,6 +17,7 @@ namespace Evlefen.Views.Checkout
             // view model is built with a reference to this page.
             InitializeComponent();
             placeOrderViewModel = new PlaceOrderViewModel(shippingDetails, cardDetailsModel, this);
+            BindableLayout.SetItemTemplate(ProductsLayout, CreateProtocolItemTemplate());
             // Bindings in the XAML resolve against this view model.
             this.BindingContext = placeOrderViewModel;
         }

@@ -1,7 +1,9 @@
 using Evlefen.AnalyticsService;
 using Evlefen.DependencyInjection;
 using Evlefen.DependencyServices;
+using Evlefen.ViewModels;
 using Evlefen.ViewModels.Assessment;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
