@@ -25,9 +25,9 @@ namespace Evlefen
         readonly BillingShippingPage billingShippingPageRef;
         readonly string selection;
         /// <summary>
-        /// State of the saved address, selected once the states of its country have loaded.
+        /// Country whose states StatesItemSource holds.
         /// </summary>
-        string savedStateId;
+        string statesCountryCode;
 
         string _PhoneNumber;
         public string PhoneNumber { get => _PhoneNumber; set => SetProperty(ref _PhoneNumber, value); }
@@ -120,10 +120,9 @@ namespace Evlefen
                         Address2 = shipping.Address2;
                         City = shipping.City;
                         ZipCode = shipping.ZipCode;
-                        // The country picker reports the change through CountrySelected, which
-                        // loads the states and then selects this one.
-                        savedStateId = shipping.State;
                         SelectedCountryName = CountriesItemSource?.FirstOrDefault(x => x.CountryCode == shipping.CountryCode);
+                        await ExecuteCountrySelected();
+                        SelectedState = StatesItemSource?.FirstOrDefault(x => x.StateId == shipping.State);
                     }
                     else
                     {
@@ -155,6 +154,7 @@ namespace Evlefen
             if (response.StatusCode == HttpStatusCode.OK && response.Data != null)
             {
                 StatesItemSource = new ObservableCollection<State>(response.Data.States);
+                statesCountryCode = SelectedCountryName.CountryCode;
                 return true;
             }
             billingShippingPageRef.HideStatePicker();
@@ -163,22 +163,18 @@ namespace Evlefen
         }
 
         /// <summary>
-        /// A new country drops the chosen state, reloads the states and sets a numeric zip code
-        /// keyboard for US addresses.
+        /// A country other than the one whose states are loaded drops the chosen state, reloads the
+        /// states and sets a numeric zip code keyboard for US addresses.
         /// </summary>
         async Task ExecuteCountrySelected()
         {
             try
             {
-                if (SelectedCountryName == null)
+                if (SelectedCountryName == null || SelectedCountryName.CountryCode == statesCountryCode)
                     return;
                 SelectedState = null;
                 billingShippingPageRef.SetNumericKeyboardZipCode(SelectedCountryName.CountryCode == "US", ShowShippingLayout ? "Shipping" : "Billing");
-                if (await LoadStates())
-                {
-                    SelectedState = StatesItemSource.FirstOrDefault(x => x.StateId == savedStateId);
-                }
-                savedStateId = null;
+                await LoadStates();
             }
             catch (Exception ex)
             {
@@ -204,7 +200,7 @@ namespace Evlefen
                     await billingShippingPageRef.DisplayAlert("", "Please select your country first", strings.OK);
                     return;
                 }
-                if (StatesItemSource == null && !await LoadStates())
+                if (statesCountryCode != SelectedCountryName.CountryCode && !await LoadStates())
                     return;
                 var stateName = await billingShippingPageRef.DisplayActionSheet("Select your state", "Cancel", null, StatesItemSource.Select(x => x.StateName).ToArray());
                 SelectedState = StatesItemSource.FirstOrDefault(x => x.StateName == stateName) ?? SelectedState;
