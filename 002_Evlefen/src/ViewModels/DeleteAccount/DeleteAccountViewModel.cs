@@ -123,10 +123,10 @@ namespace Evlefen.ViewModels.DeleteAccount
                     AuthCode = AuthenticationCode.Trim()
                 };
                 var serviceModule = IocHelper.Resolve<IServiceModule>();
-                var response = await serviceModule.VerifyOrDeleteAccAsync(request, "Verify");
+                var response = await serviceModule.VerifyOrDeleteAccAsync(request, "verify");
                 if (response.StatusCode == HttpStatusCode.OK && response.Success)
                 {
-                    response = await serviceModule.VerifyOrDeleteAccAsync(request, "Delete");
+                    response = await serviceModule.VerifyOrDeleteAccAsync(request, "delete");
                 }
                 DependencyService.Get<IProgressService>().HideProgress();
                 await deleteAccountPageRef.DisplayAlert("", response.Data?.Message ?? response.Status, strings.OK);
