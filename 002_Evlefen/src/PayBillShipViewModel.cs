@@ -25,8 +25,9 @@ namespace Evlefen
         readonly BillingShippingPage billingShippingPageRef;
         readonly string selection;
         /// <summary>
-        /// Country whose states StatesItemSource holds.
+        /// The states offered for the state label, and the country they belong to.
         /// </summary>
+        List<State> states;
         string statesCountryCode;
 
         string _PhoneNumber;
@@ -56,8 +57,6 @@ namespace Evlefen
         public ObservableCollection<Country> CountriesItemSource { get => _CountriesItemSource; set => SetProperty(ref _CountriesItemSource, value); }
         Country _SelectedCountryName;
         public Country SelectedCountryName { get => _SelectedCountryName; set => SetProperty(ref _SelectedCountryName, value); }
-        ObservableCollection<State> _StatesItemSource;
-        public ObservableCollection<State> StatesItemSource { get => _StatesItemSource; set => SetProperty(ref _StatesItemSource, value); }
         State _SelectedState;
         public State SelectedState { get => _SelectedState; set => SetProperty(ref _SelectedState, value); }
 
@@ -122,7 +121,7 @@ namespace Evlefen
                         ZipCode = shipping.ZipCode;
                         SelectedCountryName = CountriesItemSource?.FirstOrDefault(x => x.CountryCode == shipping.CountryCode);
                         await ExecuteCountrySelected();
-                        SelectedState = StatesItemSource?.FirstOrDefault(x => x.StateId == shipping.State);
+                        SelectedState = states?.FirstOrDefault(x => x.StateId == shipping.State);
                     }
                     else
                     {
@@ -153,7 +152,7 @@ namespace Evlefen
             var response = await IocHelper.Resolve<IServiceModule>().GetStatesByCountryCode(SelectedCountryName.CountryCode);
             if (response.StatusCode == HttpStatusCode.OK && response.Data != null)
             {
-                StatesItemSource = new ObservableCollection<State>(response.Data.States);
+                states = response.Data.States;
                 statesCountryCode = SelectedCountryName.CountryCode;
                 return true;
             }
@@ -202,8 +201,8 @@ namespace Evlefen
                 }
                 if (statesCountryCode != SelectedCountryName.CountryCode && !await LoadStates())
                     return;
-                var stateName = await billingShippingPageRef.DisplayActionSheet("Select your state", "Cancel", null, StatesItemSource.Select(x => x.StateName).ToArray());
-                SelectedState = StatesItemSource.FirstOrDefault(x => x.StateName == stateName) ?? SelectedState;
+                var stateName = await billingShippingPageRef.DisplayActionSheet("Select your state", "Cancel", null, states.Select(x => x.StateName).ToArray());
+                SelectedState = states.FirstOrDefault(x => x.StateName == stateName) ?? SelectedState;
             }
             catch (Exception ex)
             {
