@@ -12,7 +12,7 @@ namespace Evlefen
         public static double ScreenHeight { get; set; }
         public static double ScreenWidth { get; set; }
         public static int StartingQuestionId { get; set; }
-        public static bool CanNavigateBack { get; set; } = true;
+        public static bool CanNavigateBack { get; set; }
         public static bool ShouldRefresh { get; set; }
 
         /// <summary>
