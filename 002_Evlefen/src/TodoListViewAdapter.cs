@@ -46,6 +46,12 @@ namespace Evlefen
 					plan.InsertRecord(new Evlefen.ORM.Models.Plan { Task = currentRecord.Task });
 
 					this.adapter.NotifyDataSetChanged();
+
+					// The widget lists the todos, so it shows the change too.
+					RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
+					remoteViews.SetTextViewText(Resource.Id.txtTasks, todoRecord.GetAllRecordsForWidget());
+					var widgets = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
+					widgets.PartiallyUpdateAppWidget(widgets.GetAppWidgetIds(new Android.Content.ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name)), remoteViews);
 				};
 
 			txtTodo = row.FindViewById<TextView>(Resource.Id.txtTodo);

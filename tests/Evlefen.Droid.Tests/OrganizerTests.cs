@@ -57,6 +57,9 @@ namespace Evlefen.Droid.Tests
 			Run("tab Plan", "type txtTodo c", "click btnAdd", "longclick lstTodo 0", "dialog OK");
 			Assert.Contains("1 - c\n    2 - b\n    3 - a", Run("widget"));
 
+			Run("tab Todo", "row lstTodo 0 click btnLock");
+			Assert.Contains("widgetSmall:\n    1 - b\n    2 - a\n", Run("widget"));
+
 			Assert.StartsWith("Plan [Todo] Finance", Run("tab Finance", "widget tap"));
 		}
 
