@@ -1,4 +1,4 @@
-
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -7,6 +7,30 @@ namespace Evlefen
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyProgramPage : Views.BaseContentPage
     {
+        readonly MyProgramViewModel myProgramViewModel;
 
+        public MyProgramPage()
+        {
+            InitializeComponent();
+            myProgramViewModel = new MyProgramViewModel(Navigation, this);
+            BindingContext = myProgramViewModel;
+
+            // The best-selling products follow the program, each card from CreateUpsellProductTemplate.
+            var upsellList = new CollectionView { ItemsLayout = LinearItemsLayout.Horizontal, ItemTemplate = CreateUpsellProductTemplate() };
+            upsellList.SetBinding(ItemsView.ItemsSourceProperty, new Binding("BindingContext.UpsellItems", source: this));
+            ProgramList.Footer = upsellList;
+        }
+
+        internal Task ScrollToTop()
+        {
+            ProgramList.ScrollTo(0);
+            return Task.CompletedTask;
+        }
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            await myProgramViewModel.GetStandingOrderData();
+        }
     }
 }

@@ -1,4 +1,6 @@
+using System;
 using FFImageLoading.Svg.Forms;
+using Evlefen.DependencyServices;
 using Evlefen.Views;
 using Xamarin.Forms;
 
@@ -6,6 +8,93 @@ namespace Evlefen
 {
     public partial class NotificationPage : BaseContentPage
     {
+        readonly NotificationPageViewModel notificationPageViewModel;
+        private Switch AMSwt, NoonSwt, PMSwt, NightSwt;
+        private Image UpdateBtn;
+        private StackLayout MainLayout;
+        private StackLayout ParentLayout;
+        private TimePicker alertDatePicker;
+
+        public NotificationPage()
+        {
+            InitializeComponent();
+            notificationPageViewModel = new NotificationPageViewModel(Navigation, this);
+            BindingContext = notificationPageViewModel;
+        }
+
+        protected override async void OnAppearing()
+        {
+            DependencyService.Get<IStatusBarColor>().ChangeColor("#FFFFFF");
+            DependencyService.Get<IStatusBarColor>().SetStyle("Dark");
+            base.OnAppearing();
+            await notificationPageViewModel.GetPacksData();
+        }
+
+        public void AMSwtPosition(bool isToggled) => SetSwitch(AMSwt, isToggled);
+
+        public void NoonSwtPosition(bool isToggled) => SetSwitch(NoonSwt, isToggled);
+
+        public void PMSwtPosition(bool isToggled) => SetSwitch(PMSwt, isToggled);
+
+        public void NightSwtPosition(bool isToggled) => SetSwitch(NightSwt, isToggled);
+
+        /// <summary>
+        /// The view model sets a switch to the stored state; that is no user toggle, so
+        /// Handle_Toggled does not run for it.
+        /// </summary>
+        private void SetSwitch(Switch alertSwitch, bool isToggled)
+        {
+            alertSwitch.Toggled -= Handle_Toggled;
+            alertSwitch.IsToggled = isToggled;
+            alertSwitch.Toggled += Handle_Toggled;
+        }
+
+        public void SetAlertDatePickerData(Action<string> CancelAction, Action<string, string> OkAction, string mode, string displayDate, string maxDate, string classID, DateTime MinDate)
+        {
+            alertDatePicker.SetData(CancelAction, OkAction, mode, displayDate, maxDate, classID, MinDate);
+        }
+
+        public void ShowDateDialog(Action<string> CancelAction, Action<string, string> dateSelectedAction, string mode, string displayDate, string maxDate, string classID, bool show, DateTime MinDate, bool MustSelectDate)
+        {
+            alertDatePicker.ShowDateDialog(CancelAction, dateSelectedAction, mode, displayDate, maxDate, classID, show, MinDate, MustSelectDate);
+        }
+
+        /// <summary>
+        /// Turning a pack's switch on asks for its reminder time; turning it off removes the reminder.
+        /// </summary>
+        private void Handle_Toggled(object sender, ToggledEventArgs e)
+        {
+            string classId = ((Switch)sender).ClassId;
+            if (e.Value)
+            {
+                notificationPageViewModel.ExecuteDatePicker(classId);
+            }
+            else
+            {
+                notificationPageViewModel.RemoveNotifications(classId);
+            }
+        }
+
+        private void EditBtnClicked(object sender, EventArgs e)
+        {
+            notificationPageViewModel.ExecuteDatePicker(((Element)sender).ClassId);
+        }
+
+        /// <summary>
+        /// Shown when the customer has no pack: opens the store page to place an order.
+        /// </summary>
+        private async void OnTapGestureRecognizerTapped(object sender, EventArgs e)
+        {
+            if (DependencyService.Get<INetworkService>().CheckInternetConnection())
+            {
+                DependencyService.Get<ISafariVCService>().ShowSafariPage(DependencyService.Get<ISettingsService>().GetValueOrDefault("recoURL", "www.shop.example"));
+            }
+            else
+            {
+                await DisplayAlert("", strings.LostInternet, strings.OK);
+            }
+        }
+
         /// <summary>
         /// The time picker is added to the root AbsoluteLayout after ParentLayout, so it draws on
         /// top of it.

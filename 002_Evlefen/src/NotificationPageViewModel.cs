@@ -565,20 +565,20 @@ namespace Evlefen
         {
             if (type.Equals("AM"))
             {
-                DependencyService.Get<ISettingsService>().AddOrUpdateValue("RememberAMTime", selectedDate);
+                DependencyService.Get<ISettingsService>().AddOrUpdateValue("SelectedAMTime", selectedDate);
             }
             else if (type.Equals("Noon"))
             {
-                DependencyService.Get<ISettingsService>().AddOrUpdateValue("RememberNoonTime", selectedDate);
+                DependencyService.Get<ISettingsService>().AddOrUpdateValue("SelectedNoonTime", selectedDate);
 
             }
             else if (type.Equals("PM"))
             {
-                DependencyService.Get<ISettingsService>().AddOrUpdateValue("RememberPMTime", selectedDate);
+                DependencyService.Get<ISettingsService>().AddOrUpdateValue("SelectedPMTime", selectedDate);
             }
             else
             {
-                DependencyService.Get<ISettingsService>().AddOrUpdateValue("RememberBedtimeTime", selectedDate);
+                DependencyService.Get<ISettingsService>().AddOrUpdateValue("SelectedNightTime", selectedDate);
             }
 
             DependencyService.Get<ISettingsService>().Save();

@@ -12,6 +12,45 @@ namespace Evlefen
         private SvgCachedImage BGSVG;
         private StackLayout ParentLayout;
         private ListView GroupedView;
+        readonly OrderDetailViewModel orderDetailViewModel;
+
+        public OrderDetailPage(string transactionId)
+        {
+            InitializeComponent();
+            orderDetailViewModel = new OrderDetailViewModel(Navigation, this);
+            BindingContext = orderDetailViewModel;
+            _ = orderDetailViewModel.GetData(transactionId);
+        }
+
+        void Handle_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            GroupedView.SelectedItem = null;
+        }
+
+        /// <summary>
+        /// A protocol header: tapping it opens or folds that protocol's pills.
+        /// </summary>
+        private object CreateGroupHeaderCell()
+        {
+            var titleLabel = new Label { FontFamily = "Gotham-Medium", FontSize = 18, TextColor = GetResourceColor("NavyBlue"), HorizontalOptions = LayoutOptions.StartAndExpand };
+            titleLabel.SetBinding(Label.TextProperty, "Title");
+            var priceLabel = new Label { FontFamily = "Gotham-Book", FontSize = 18, TextColor = GetResourceColor("NavyBlue") };
+            priceLabel.SetBinding(Label.TextProperty, new Binding("Price", stringFormat: "${0}"));
+            var header = new StackLayout { Orientation = StackOrientation.Horizontal, Padding = new Thickness(20, 10), BackgroundColor = Color.White };
+            header.Children.Add(titleLabel);
+            header.Children.Add(priceLabel);
+            var headerTap = new TapGestureRecognizer();
+            headerTap.Tapped += (sender, e) =>
+            {
+                int index = orderDetailViewModel._expandedGroups.IndexOf((OrderGroup)header.BindingContext);
+                orderDetailViewModel._allGroups[index].Expanded = !orderDetailViewModel._allGroups[index].Expanded;
+                orderDetailViewModel.UpdateListContent();
+            };
+            header.GestureRecognizers.Add(headerTap);
+            return new ViewCell { View = header };
+        }
+
+        private object CreateOrderItemCell() => CreatePillItemTemplate().CreateContent();
 
         /// <summary>
         /// Builds the page in code; later children of the AbsoluteLayout draw over the full-size

@@ -50,7 +50,7 @@ namespace Evlefen
         /// The setters add the currency sign, so assign the bare number from the server. For
         /// example, "12.50" is shown as "$12.50".
         /// </summary>
-        public String Subtotal { get => _subtotal; set => SetProperty(ref this._subtotal, "$"+ value, "SubTotal"); }
+        public String Subtotal { get => _subtotal; set => SetProperty(ref this._subtotal, "$"+ value, "Subtotal"); }
         public String Shipping { get => _shipping; set => SetProperty(ref this._shipping, "$"+ value, "Shipping"); }
         public String TaxAmount { get => _taxamount; set => SetProperty(ref this._taxamount, "$"+value, "TaxAmount"); }
         /// <summary>

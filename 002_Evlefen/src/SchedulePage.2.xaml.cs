@@ -8,6 +8,12 @@ namespace Evlefen
 {
 	public partial class SchedulePage : BaseContentPage
 	{
+		private StackLayout ParentLayout;
+		private ScrollView scrollView;
+		private StackLayout MainLayout;
+		private Calendar CalendarControl;
+		private TimePicker alertDatePicker;
+
 		/// <summary>
 		/// Layers in order: content, date picker, alert, grey overlay. The overlay is added last so
 		/// it covers everything.

@@ -31,8 +31,13 @@ namespace Xamarin.Plugin.Calendar.Controls
         public DateTime MinimumDate { get => (DateTime)GetValue(MinimumDateProperty); set => SetValue(MinimumDateProperty, value); }
         public DateTime? SelectedDate { get => (DateTime?)GetValue(SelectedDateProperty); set => SetValue(SelectedDateProperty, value); }
 
-        // The month shown: that of the selected date, else of today.
-        public DateTime ShownMonth => new DateTime((SelectedDate ?? DateTime.Today).Year, (SelectedDate ?? DateTime.Today).Month, 1);
+        // The month shown when no date is selected: today's unless Month and Year set another.
+        DateTime shown = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+        public int Month { get => shown.Month; set { shown = new DateTime(shown.Year, value, 1); Draw(); } }
+        public int Year { get => shown.Year; set { shown = new DateTime(value, shown.Month, 1); Draw(); } }
+
+        // The month shown: that of the selected date, else the one set above.
+        public DateTime ShownMonth => SelectedDate is DateTime date ? new DateTime(date.Year, date.Month, 1) : shown;
 
         public void TapDay(DateTime day)
         {

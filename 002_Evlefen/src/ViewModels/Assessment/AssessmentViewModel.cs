@@ -2,6 +2,7 @@ using Evlefen.AnalyticsService;
 using Evlefen.BusinessObjects;
 using Evlefen.BusinessObjects.Model.Assessment;
 using Evlefen.DependencyInjection;
+using Evlefen.Helpers;
 using Evlefen.Views.Assessment;
 using Evlefen.Views.Medications;
 using Xamarin.Essentials;

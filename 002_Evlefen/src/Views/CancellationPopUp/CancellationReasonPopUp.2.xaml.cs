@@ -9,18 +9,8 @@ using Xamarin.Forms.Xaml;
 namespace Evlefen.Views.CancellationPopUp
 {
     [ExcludeFromCodeCoverage]
-    public partial class CancellationReasonPopUp : BasePage
+    public partial class CancellationReasonPopUp : ContentPage
     {
-        public CancellationReasonPopUp(CancellationReasonsModel cancellationReasonsModel)
-        {
-            InitializeComponent();
-
-            BindingContext = this;
-            // The first assignment is immediately replaced; only the view model ends up as the
-            // binding context.
-            BindingContext = new CancellationPopUpViewModel(Navigation, this, cancellationReasonsModel);
-        }
-
         void CommentsText_Focused(System.Object sender, Xamarin.Forms.FocusEventArgs e)
         {
             // Animates the top margin from 0 to -150 over 30 ms so the comment box slides up above

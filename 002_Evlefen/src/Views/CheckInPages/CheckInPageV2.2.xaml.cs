@@ -7,6 +7,11 @@ namespace Evlefen.Views.CheckInPages
 {
     public partial class CheckInPageV2 : BaseContentPage
     {
+        private CheckInPageV2 @this;
+        private StackLayout ParentLayout;
+        private StackLayout MainLayout;
+        private ListView QuestionsListView;
+
         /// <summary>
         /// Builds the whole visual tree in code. The grey overlay is added to the root after the
         /// main content, so it draws on top and blocks taps when GrayOutPages is true.
@@ -91,10 +96,7 @@ namespace Evlefen.Views.CheckInPages
             };
             QuestionsListView.SetBinding(ListView.ItemsSourceProperty, "QuestionsData");
             QuestionsListView.ItemTapped += ListView_ItemTapped;
-            var questionTemplateLoader = new QuestionTemplateLoader { root = this };
-            var questionTemplate = new DataTemplate(questionTemplateLoader.LoadDataTemplate);
-            questionTemplateLoader.parentValues = new object[] { questionTemplate, QuestionsListView, MainLayout, ParentLayout, rootLayout, this };
-            QuestionsListView.ItemTemplate = questionTemplate;
+            QuestionsListView.ItemTemplate = new DataTemplate(CreateQuestionCell);
             MainLayout.Children.Add(QuestionsListView);
 
             var actionsLayout = new StackLayout

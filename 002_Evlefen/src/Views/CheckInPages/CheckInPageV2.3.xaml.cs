@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Evlefen.Views.CheckInPages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CheckInPageV2 : BaseContentPage
     {
         /// <summary>

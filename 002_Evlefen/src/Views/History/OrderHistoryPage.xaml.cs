@@ -16,7 +16,7 @@ namespace Evlefen.Views.History
         {
             orderList.SelectedItem = null;
             Transaction transaction = (Transaction)e.Item;
-            Navigation.PushAsync(new Views.History.OrderDetailPage(transaction.TransactionId));
+            Navigation.PushAsync(new OrderDetailPage(transaction.TransactionId));
         }
 
         protected override void OnAppearing()

@@ -24,7 +24,7 @@ namespace Evlefen.Views.MasterDetail
 
             // remove navigation bar 
 
-            NavigationPage.SetHasNavigationBar(this, false);
+            Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
 
 
             // This only needs to be done for iPhone X. The rest is controlling by the background

@@ -1,3 +1,4 @@
+using Evlefen.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,9 +1,29 @@
+using Evlefen.ViewModels.Medications;
 using Xamarin.Forms;
 
 namespace Evlefen.Views.Medications
 {
     public partial class MedicationsAssessmentPage : BaseContentPage
     {
+        readonly MedicationsAssessmentViewModel medicationsAssessmentViewModel;
+
+        public MedicationsAssessmentPage(string questionId, bool isFromUserLogin) : this()
+        {
+            medicationsAssessmentViewModel = new MedicationsAssessmentViewModel(Navigation, this, questionId, isFromUserLogin);
+            BindingContext = medicationsAssessmentViewModel;
+        }
+
+        internal void UnfocusSearchEntry()
+        {
+            SearchEntry.Unfocus();
+        }
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            await medicationsAssessmentViewModel.GetMedications();
+        }
+
         DataTemplate LoadDataTemplate()
         {
             // The factory runs once per item, giving each tag its own labels, recognizer and

@@ -9,9 +9,15 @@ using Xamarin.Forms.Xaml;
 
 namespace Evlefen.Views.PillDetail
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PillDetailPage : BaseContentPage
     {
+        private PillDetailPage @this;
+        private SvgCachedImage BGSVG;
+        private StackLayout ParentLayout;
+        private Image DisplayImages;
+        private Button RemoveBtn;
+        private Button AddBtn;
+
         /// <summary>
         /// Builds the whole page in code rather than from XAML; bindings resolve against the page's
         /// BindingContext.
@@ -192,14 +198,7 @@ namespace Evlefen.Views.PillDetail
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
             benefitsLayout.SetBinding(BindableLayout.ItemsSourceProperty, "PillBenefitsList");
-            var benefitsTemplate = new DataTemplate();
-            var benefitTemplateLoader = new BenefitItemTemplate
-            {
-                parentValues = new object[] { benefitsTemplate, benefitsLayout, detailsLayout, scrollContent, scrollView, ParentLayout, rootLayout, this },
-                root = this
-            };
-            ((IDataTemplate)benefitsTemplate).LoadTemplate = benefitTemplateLoader.LoadDataTemplate;
-            BindableLayout.SetItemTemplate(benefitsLayout, benefitsTemplate);
+            BindableLayout.SetItemTemplate(benefitsLayout, CreateTextItemTemplate());
             detailsLayout.Children.Add(benefitsLayout);
 
             detailsLayout.Children.Add(new BoxView

@@ -27,7 +27,7 @@ namespace Evlefen.Views.PillDetail
                 // lookup throws when the first item is created.
                 var itemLabel = new Label
                 {
-                    TextColor = (Color)Application.Current.Resources["NavyBlue"],
+                    TextColor = (Color)Xamarin.Forms.Application.Current.Resources["NavyBlue"],
                     FontFamily = "Gotham-Book",
                     LineHeight = 1.2,
                     FontSize = 18

@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using Evlefen.DependencyInjection;
 using Evlefen.AnalyticsService;
+using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Evlefen.ViewModels.Recommendations;
 
@@ -23,6 +24,8 @@ namespace Evlefen.Views.Recommendations
             // The view model gets this page, presumably for calls like ScrollToTop.
             recommendationViewModel = new RecommendationViewModel(Navigation, this);
             BindingContext = recommendationViewModel;
+            // The best-selling products follow the recommendations, each card from LoadDataTemplate.
+            UpsellList.ItemTemplate = new DataTemplate(LoadDataTemplate);
         }
 
         #region Internal Methods
