@@ -55,7 +55,7 @@ namespace FormsHost
             DependencyService.Register<IProgressService, DeviceUi>();
             Xamarin.Forms.Internals.Log.Listeners.Add(new DelegateLogListener((c, m) => Current?.Log($"[{c}] {m}")));
             Xamarin.Essentials.DeviceLog.Recorded += a => Current?.Print(a);
-            Microsoft.AppCenter.AppCenterLog.Written += e => Current?.Print("app center " + e);
+            Microsoft.AppCenter.AppCenterLog.Written += e => { if (e.StartsWith("error")) Current?.Print("app center " + e); else Current?.Log("app center " + e); };
         }
 
         /// <summary>Starts the app as the phone would and waits until it is idle.</summary>
@@ -334,16 +334,14 @@ namespace FormsHost
                 case "tap": Tap(rest); break;
                 case "type":
                     {
-                        var args = rest.Split(' ', 2);
-                        var input = Find(args[0]).Select(v => v.element).OfType<InputView>().FirstOrDefault() ?? throw new ArgumentException("no field " + args[0]);
-                        input.Text = args.Length > 1 ? args[1] : "";
+                        var (input, text) = Target<InputView>(rest);
+                        input.Text = text;
                         break;
                     }
                 case "pick":
                     {
-                        var args = rest.Split(' ', 2);
-                        Pick(Find(args[0]).Select(v => v.element).FirstOrDefault(e => e is Picker || e is DatePicker || e is Xamarin.Forms.TimePicker || e is Xamarin.Plugin.Calendar.Controls.Calendar)
-                            ?? throw new ArgumentException("no picker " + args[0]), args.Length > 1 ? args[1] : "");
+                        var (picker, item) = Target<View>(rest);
+                        Pick(picker, item);
                         break;
                     }
                 case "back": Back(); break;
@@ -362,44 +360,72 @@ namespace FormsHost
             Settle();
         }
 
-        IEnumerable<(Element element, string text)> Find(string target)
+        // What the user means by a name or a text: exact matches first (same case, then any case), else a part of a text.
+        List<Element> Find(string target, bool exactOnly = false)
         {
             var visible = Visible().ToList();
-            bool Named(Element e) => string.Equals(e.StyleId, target, StringComparison.OrdinalIgnoreCase) || string.Equals(e.ClassId, target, StringComparison.OrdinalIgnoreCase) || string.Equals(e.AutomationId, target, StringComparison.OrdinalIgnoreCase);
-            bool Shows(string text) => text.EndsWith(": " + target, StringComparison.OrdinalIgnoreCase) || text.EndsWith("[" + target + "]", StringComparison.OrdinalIgnoreCase) || text.Contains("(" + target + ")", StringComparison.OrdinalIgnoreCase);
-            var found = visible.Where(v => Named(v.element)).Concat(visible.Where(v => Shows(v.text))).ToList();
-            if (found.Count == 0)
-                found = visible.Where(v => v.text.Contains(target, StringComparison.OrdinalIgnoreCase) && !v.text.StartsWith("row ") && !v.text.StartsWith("item ")).ToList();
-            return found;
+            var found = new List<Element>();
+            foreach (var comparison in new[] { StringComparison.Ordinal, StringComparison.OrdinalIgnoreCase })
+            {
+                bool Named(Element e) => string.Equals(e.StyleId, target, comparison) || string.Equals(e.ClassId, target, comparison) || string.Equals(e.AutomationId, target, comparison);
+                bool Shows(string text) => text.EndsWith(": " + target, comparison) || text.EndsWith("[" + target + "]", comparison) || text.Contains("(" + target + ")", comparison);
+                found.AddRange(visible.Where(v => Named(v.element) || Shows(v.text)).Select(v => v.element));
+            }
+            if (found.Count == 0 && !exactOnly)
+                found.AddRange(visible.Where(v => v.text.Contains(target, StringComparison.OrdinalIgnoreCase) && !v.text.StartsWith("row ") && !v.text.StartsWith("item ")).Select(v => v.element));
+            return found.Distinct().ToList();
+        }
+
+        // "type <name> <text>" and "pick <name> <item>": the longest leading words that name such an element.
+        (T element, string value) Target<T>(string rest) where T : Element
+        {
+            var words = rest.Split(' ');
+            for (int k = words.Length; k >= 1; k--)
+            {
+                var element = Find(string.Join(" ", words.Take(k)), exactOnly: true).OfType<T>().FirstOrDefault();
+                if (element != null)
+                    return (element, string.Join(" ", words.Skip(k)));
+            }
+            return (Find(words[0]).OfType<T>().FirstOrDefault() ?? throw new ArgumentException("no such field: " + rest), string.Join(" ", words.Skip(1)));
         }
 
         void Tap(string target)
         {
-            var element = Find(target).Select(v => v.element).FirstOrDefault() ?? throw new ArgumentException("nothing to tap: " + target);
+            var candidates = Find(target);
+            if (candidates.Count == 0)
+                throw new ArgumentException("nothing to tap: " + target);
+            foreach (var candidate in candidates)
+                if (TapOn(candidate))
+                    return;
+            throw new ArgumentException("not tappable: " + target);
+        }
+
+        bool TapOn(Element element)
+        {
             for (var e = element; e != null; e = e.Parent)
             {
                 switch (e)
                 {
-                    case Button button: button.SendClicked(); return;
-                    case ImageButton imageButton: imageButton.SendClicked(); return;
-                    case Switch toggle: toggle.IsToggled = !toggle.IsToggled; return;
-                    case CheckBox check: check.IsChecked = !check.IsChecked; return;
+                    case Button button: button.SendClicked(); return true;
+                    case ImageButton imageButton: imageButton.SendClicked(); return true;
+                    case Switch toggle: toggle.IsToggled = !toggle.IsToggled; return true;
+                    case CheckBox check: check.IsChecked = !check.IsChecked; return true;
                     case Label label when label.FormattedText?.Spans.Any(s => s.GestureRecognizers.Any()) == true:
                         foreach (var span in label.FormattedText.Spans.Where(s => s.GestureRecognizers.Any()))
                             foreach (var g in span.GestureRecognizers.OfType<TapGestureRecognizer>())
                                 g.SendTapped(label);
-                        return;
+                        return true;
                     case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
                         foreach (var g in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
                             g.SendTapped(view);
-                        return;
+                        return true;
                     case Cell cell when cell.Parent is ListView listView:
                         var rows = Rows(listView).ToList();
                         listView.NotifyRowTapped(rows.IndexOf(cell), cell);
-                        return;
+                        return true;
                     case View item when item.Parent is CollectionView collection:
                         collection.SelectedItem = item.BindingContext;
-                        return;
+                        return true;
                 }
                 if (e is Page)
                     break;
@@ -409,9 +435,9 @@ namespace FormsHost
                 if (rowElement is ViewCell viewCell && Contains(viewCell.View, element) && viewCell.Parent is ListView list)
                 {
                     list.NotifyRowTapped(Rows(list).ToList().IndexOf(viewCell), viewCell);
-                    return;
+                    return true;
                 }
-            throw new ArgumentException("not tappable: " + target);
+            return false;
         }
 
         static bool Contains(Element root, Element element)

@@ -63,7 +63,7 @@ namespace FormsHost
             size switch { NamedSize.Micro => 10, NamedSize.Small => 12, NamedSize.Large => 20, _ => 14 };
         public Color GetNamedColor(string name) => Color.Default;
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri, cancellationToken);
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+        public IIsolatedStorageFile GetUserStoreForApplication() => new FolderStore(Path.Combine(Path.GetTempPath(), "evlefen-image-cache"));
         public void OpenUriAction(Uri uri) => Host.Current?.Print("opened " + uri);
         public void QuitApplication() => Host.Current?.Print("(the app quits)");
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(100, 20));
@@ -73,6 +73,20 @@ namespace FormsHost
             // Each tick runs on the UI thread; the timer stops when the callback returns false.
             Task.Delay(interval).ContinueWith(_ => ui.Post(__ => { if (callback()) StartTimer(interval, callback); }, null));
         }
+    }
+
+    /// <summary>The app's private storage (Forms keeps its image cache there): a folder of the host's.</summary>
+    class FolderStore : IIsolatedStorageFile
+    {
+        readonly string root;
+        public FolderStore(string root) => Directory.CreateDirectory(this.root = root);
+        string Full(string path) => Path.Combine(root, path);
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(File.Open(Full(path), mode, access));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(File.Open(Full(path), mode, access, share));
     }
 
     class HostTicker : Ticker
