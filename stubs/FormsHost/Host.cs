@@ -391,7 +391,9 @@ namespace FormsHost
 
         void Tap(string target)
         {
-            var candidates = Find(target);
+            // "tap Edit @2": the second of the elements that match, in screen order.
+            var nth = System.Text.RegularExpressions.Regex.Match(target, @"^(.+) @(\d+)$");
+            var candidates = nth.Success ? Find(nth.Groups[1].Value).Skip(int.Parse(nth.Groups[2].Value) - 1).Take(1).ToList() : Find(target);
             if (candidates.Count == 0)
                 throw new ArgumentException("nothing to tap: " + target);
             foreach (var candidate in candidates)
@@ -448,13 +450,20 @@ namespace FormsHost
             return false;
         }
 
-        static void Pick(Element element, string value)
+        void Pick(Element element, string value)
         {
             switch (element)
             {
                 case Picker picker:
+                    // The picker opens (Focused), the user chooses once its items are there, and it closes (Unfocused).
+                    ((IVisualElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+                    Settle();
                     int index = picker.Items.ToList().FindIndex(i => string.Equals(i, value, StringComparison.OrdinalIgnoreCase));
-                    picker.SelectedIndex = index >= 0 ? index : throw new ArgumentException("no item " + value);
+                    if (index >= 0)
+                        picker.SelectedIndex = index;
+                    ((IVisualElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+                    if (index < 0)
+                        throw new ArgumentException("no item " + value);
                     break;
                 case DatePicker date: date.Date = DateTime.Parse(value); break;
                 case Xamarin.Forms.TimePicker time: time.Time = TimeSpan.Parse(value); break;
