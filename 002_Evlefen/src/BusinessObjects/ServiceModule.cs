@@ -201,7 +201,7 @@ namespace Evlefen.BusinessObjects
 
         public Task<Model.Assessment.AssessmentModel> GetAssessmentQuestions(string questionId, string gender, string age, bool GetPreviousQuestion) =>
             Send<Model.Assessment.AssessmentModel>("assessment/question?question_id=" + Q(questionId) + "&gender=" + Q(gender)
-                + "&age=" + Q(age) + "&previous=" + (GetPreviousQuestion ? "true" : "false"));
+                + "&age=" + Q(age) + "&previous=" + (GetPreviousQuestion ? "true" : "false") + "&c_id=" + Q(CustomerId));
 
         public Task<Model.Assessment.AnswerResponseModel> SubmitAssessmentAnswers(Model.Assessment.AnswerRequestModel answerRequestModel) =>
             Send<Model.Assessment.AnswerResponseModel>("assessment/answers", answerRequestModel);
