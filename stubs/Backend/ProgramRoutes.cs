@@ -33,32 +33,13 @@ public partial class Store
     public Dictionary<string, StandingOrderData> StandingOrders { get; set; } = new Dictionary<string, StandingOrderData>();
 
     /// <summary>
-    /// The ids of the protocols recommended to each customer, by customer id.
+    /// The knowledge center details of each catalogue supplement, by its unique id.
     /// </summary>
-    [JsonProperty("recommended_protocols")]
-    public Dictionary<string, List<string>> RecommendedProtocols { get; set; } = new Dictionary<string, List<string>>();
-
-    [JsonProperty("program_protocols")]
-    public Dictionary<string, Protocol> ProgramProtocols { get; set; } = new Dictionary<string, Protocol>();
-
-    [JsonProperty("program_supplements")]
-    public Dictionary<string, ProgramSupplement> ProgramSupplements { get; set; } = new Dictionary<string, ProgramSupplement>();
+    [JsonProperty("supplement_details")]
+    public Dictionary<string, Details> SupplementDetails { get; set; } = new Dictionary<string, Details>();
 
     [JsonProperty("supplement_categories")]
     public List<SupplementCategory> SupplementCategories { get; set; } = new List<SupplementCategory>();
-}
-
-/// <summary>
-/// A supplement of the catalogue: the pill as a pack holds it, its categories and its knowledge
-/// center details.
-/// </summary>
-public class ProgramSupplement : Pill
-{
-    [JsonProperty("categories")]
-    public List<string> Categories { get; set; } = new List<string>();
-
-    [JsonProperty("details")]
-    public Details Details { get; set; }
 }
 
 public static partial class BackendServer
@@ -108,16 +89,16 @@ public static partial class BackendServer
 
         app.MapGet("/kc-details", (string uniqueid) =>
         {
-            if (uniqueid == null || !store.ProgramSupplements.TryGetValue(uniqueid, out var supplement) || supplement.Details == null)
+            if (uniqueid == null || !store.SupplementDetails.TryGetValue(uniqueid, out var details))
                 return Reply(new KCDetailsModel { Status = "Supplement not found", ResponseMessage = $"No supplement has the id {uniqueid}." });
-            return Reply(new KCDetailsModel { Success = true, Status = "Success", Data = supplement.Details });
+            return Reply(new KCDetailsModel { Success = true, Status = "Success", Data = details });
         });
 
         app.MapGet("/supplements", () => Reply(new AllSupplementsResponse
         {
             Success = true,
             Status = "Success",
-            Supplements = store.ProgramSupplements.Values.Select(s => new Supplement
+            Supplements = store.Supplements.Select(s => new Supplement
             {
                 ProductName = s.ProductName,
                 Price = s.UnitPrice,
@@ -135,7 +116,8 @@ public static partial class BackendServer
             var order = store.FindById(change?.Cid)?.StandingOrder;
             if (order == null)
                 return PackReply(null, "Customer has no standing order.");
-            if (change.ProtocolId == null || !store.ProgramProtocols.TryGetValue(change.ProtocolId, out var protocol))
+            var protocol = store.FindProtocol(change.ProtocolId);
+            if (protocol == null)
                 return PackReply(null, $"No protocol has the id {change.ProtocolId}.");
             if (order.Protocols.Any(p => p.ProtocolId == protocol.ProtocolId))
                 return PackReply(null, $"{protocol.ProtocolName} is already in your pack.");
@@ -160,7 +142,8 @@ public static partial class BackendServer
             var order = store.FindById(change?.Cid)?.StandingOrder;
             if (order == null)
                 return PackReply(null, "Customer has no standing order.");
-            if (change.NdcCode == null || !store.ProgramSupplements.TryGetValue(change.NdcCode, out var supplement))
+            var supplement = store.FindSupplement(change.NdcCode);
+            if (supplement == null)
                 return PackReply(null, $"No supplement has the code {change.NdcCode}.");
             var added = order.Protocols.FirstOrDefault(p => p.ProtocolId == AddedSupplementsId);
             if (added == null)
@@ -194,8 +177,7 @@ public static partial class BackendServer
     /// The customer's recommended protocols from the catalogue; empty for an unknown customer.
     /// </summary>
     static List<Protocol> RecommendedTo(Store store, string cid) =>
-        (cid != null && store.RecommendedProtocols.TryGetValue(cid, out var ids) ? ids : new List<string>())
-            .Where(store.ProgramProtocols.ContainsKey).Select(id => Copy(store.ProgramProtocols[id])).ToList();
+        store.FindById(cid) == null ? new List<Protocol>() : store.Recommend(cid).Select(Copy).ToList();
 
     static Protocol Copy(Protocol protocol) => JObject.FromObject(protocol).ToObject<Protocol>();
 
