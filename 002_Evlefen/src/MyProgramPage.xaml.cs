@@ -18,7 +18,7 @@ namespace Evlefen
             // The best-selling products follow the program, each card from CreateUpsellProductTemplate.
             var upsellList = new CollectionView { ItemsLayout = LinearItemsLayout.Horizontal, ItemTemplate = CreateUpsellProductTemplate() };
             upsellList.SetBinding(ItemsView.ItemsSourceProperty, new Binding("BindingContext.UpsellItems", source: this));
-            ProgramList.Footer = upsellList;
+            ProgramFooter.Children.Insert(0, upsellList);
         }
 
         internal Task ScrollToTop()

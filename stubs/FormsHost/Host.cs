@@ -208,16 +208,31 @@ namespace FormsHost
                     }
                     return;
                 case CollectionView collection:
+                    WalkHeaderOrFooter(collection, collection.Header, list);
                     int item = 0;
                     foreach (var view in ItemViews(collection))
                     {
                         list.Add((view, $"item {item++}:"));
                         Walk(view, list, view);
                     }
+                    WalkHeaderOrFooter(collection, collection.Footer, list);
                     return;
             }
             foreach (var child in element.LogicalChildren.ToList())
                 Walk(child, list, row);
+        }
+
+        // A header or footer view is shown with the list's binding context, as a platform list shows it.
+        void WalkHeaderOrFooter(CollectionView collection, object content, List<(Element, string)> list)
+        {
+            if (!(content is View view))
+                return;
+            if (view.Parent == null)
+            {
+                view.Parent = collection;
+                Enable(view);
+            }
+            Walk(view, list, null);
         }
 
         static string TextOf(Element element)

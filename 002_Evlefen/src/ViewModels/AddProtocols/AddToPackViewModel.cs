@@ -15,6 +15,7 @@ using Evlefen.BusinessObjects.Model.AddToPack;
 using Evlefen.DependencyInjection;
 using Evlefen.Views;
 using Evlefen.Views.AddProtocols;
+using Evlefen.Views.PillDetail;
 using System;
 using System.Net;
 using System.Threading.Tasks;
@@ -404,6 +405,7 @@ namespace Evlefen.ViewModels.AddProtocols
                 Pill pill = new Pill();
                 pill.UnitPrice = selectedItem.Price;
                 pill.UniqueId = selectedItem.UniqueId;
+                addToPackPageRef.Navigation.PushAsync(new PillDetailPage(pill, null, "AddSupplement"));
             }
             catch (Exception ex)
             {
