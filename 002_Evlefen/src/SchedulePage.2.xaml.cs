@@ -180,6 +180,25 @@ namespace Evlefen
 			orderEodLayout.Children.Add(orderEodLabel);
 			MainLayout.Children.Add(orderEodLayout);
 
+			// Last order's tracking
+			var trackingLayout = new StackLayout { Margin = new Thickness(0, 10, 0, 0) };
+			trackingLayout.SetBinding(VisualElement.IsVisibleProperty, "ShowTrackingView");
+			var trackingLabel = new Label
+			{
+				FontFamily = "OpenSansRegular",
+				FontSize = 18,
+				TextColor = ResourceColor("HyperLinkBlue"),
+				TextDecorations = TextDecorations.Underline
+			};
+			trackingLabel.SetBinding(Label.TextProperty, new Binding("TrackingNumber", stringFormat: "Track your last order: {0}"));
+			trackingLabel.SetBinding(VisualElement.IsVisibleProperty, "ShowTrackingLabel");
+			var trackingTap = new TapGestureRecognizer();
+			trackingTap.SetBinding(TapGestureRecognizer.CommandProperty, "TrackingClicked");
+			trackingTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, "TrackingUrl");
+			trackingLabel.GestureRecognizers.Add(trackingTap);
+			trackingLayout.Children.Add(trackingLabel);
+			MainLayout.Children.Add(trackingLayout);
+
 			// Change order date button
 			var changeOrderButton = new Button
 			{
@@ -415,6 +434,49 @@ namespace Evlefen
 
 			changeOrderDateFrame.Content = changeOrderDateLayout;
 			MainLayout.Children.Add(changeOrderDateFrame);
+
+			// Date dialog (auto-ship on) or restart (auto-ship off), and cancel of the shipment
+			var pickDateButton = new Button
+			{
+				Text = "PICK A DATE",
+				Margin = new Thickness(0, 15, 0, 0),
+				FontSize = 18,
+				FontFamily = "OpenSansBold",
+				BackgroundColor = ResourceColor("CoralPrimary"),
+				TextColor = Color.White,
+				HeightRequest = (double)new OnIdiom<double> { Phone = 60, Tablet = 50 }
+			};
+			pickDateButton.SetBinding(VisualElement.IsVisibleProperty, "ShowCancelShipment");
+			pickDateButton.Clicked += OnTapGestureRecognizerTapped;
+			MainLayout.Children.Add(pickDateButton);
+			var restartButton = new Button
+			{
+				Text = "RESTART SHIPMENT",
+				Margin = new Thickness(0, 15, 0, 0),
+				FontSize = 18,
+				FontFamily = "OpenSansBold",
+				BackgroundColor = ResourceColor("CoralPrimary"),
+				TextColor = Color.White,
+				HeightRequest = (double)new OnIdiom<double> { Phone = 60, Tablet = 50 }
+			};
+			restartButton.SetBinding(VisualElement.IsVisibleProperty, "ShowBeginChatAutoShipOff");
+			restartButton.Clicked += OnTapGestureRecognizerTapped;
+			MainLayout.Children.Add(restartButton);
+			var cancelShipmentLabel = new Label
+			{
+				Text = "Cancel shipment",
+				Margin = new Thickness(0, 20, 0, 20),
+				HorizontalTextAlignment = TextAlignment.Center,
+				FontFamily = "OpenSansRegular",
+				FontSize = 18,
+				TextColor = ResourceColor("Bilberry"),
+				TextDecorations = TextDecorations.Underline
+			};
+			cancelShipmentLabel.SetBinding(VisualElement.IsVisibleProperty, "ShowCancelShipment");
+			var cancelShipmentTap = new TapGestureRecognizer();
+			cancelShipmentTap.Tapped += OnTapCancelShipment;
+			cancelShipmentLabel.GestureRecognizers.Add(cancelShipmentTap);
+			MainLayout.Children.Add(cancelShipmentLabel);
 
 			scrollView.Content = MainLayout;
 			ParentLayout.Children.Add(scrollView);

@@ -870,8 +870,8 @@ namespace Evlefen
         }
 
         /// <summary>
-        /// Only reports failure here. The reasons popup itself is shown elsewhere, and that popup
-        /// later sends the "ReasonsAndComment" message. The parameter is not used.
+        /// Shows the reasons in the popup, which later sends the "ReasonsAndComment" message, or
+        /// reports the failure. The parameter is not used.
         /// </summary>
         private async Task GetCancellationReasonsAndShowPopUp(ScheduleViewModel scheduleViewModel)
         {
@@ -882,6 +882,10 @@ namespace Evlefen
                 if (retVal.StatusCode != System.Net.HttpStatusCode.OK)
                 {
                     await ((Page)schedulePageRef).DisplayAlert("", "There was a problem", strings.OK);
+                }
+                else
+                {
+                    await navigationRef.PushModalAsync(new Views.CancellationPopUp.CancellationReasonPopUp(retVal));
                 }
             }
             catch (Exception error)
