@@ -1,6 +1,7 @@
 /*
  * The daily pack reminders: each pack (AM, Noon, PM, bedtime) keeps at most one scheduled reminder
- * and the time it was set for, until it is removed.
+ * and the time it was set for, until it is removed. Removing a reminder also drops the time the
+ * reminder page keeps for its pack (setting "Selected<pack>Time").
  */
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -33,6 +34,8 @@ namespace Evlefen
             {
                 Scheduled.Remove(pack);
             }
+            DependencyService.Get<ISettingsService>().RemoveValue("Selected" + pack + "Time");
+            DependencyService.Get<ISettingsService>().Save();
         }
 
         public void RemoveAllNotifications()
@@ -41,6 +44,9 @@ namespace Evlefen
             {
                 Scheduled.Clear();
             }
+            foreach (var pack in new[] { "AM", "Noon", "PM", "Night" })
+                DependencyService.Get<ISettingsService>().RemoveValue("Selected" + pack + "Time");
+            DependencyService.Get<ISettingsService>().Save();
         }
 
         public void TestMethod()
