@@ -5,7 +5,8 @@ namespace Evlefen
 {
     /// <summary>
     /// The date and time picker of the reminder dialog. HasDate holds the chosen date and time;
-    /// choosing a date raises DateSelectedAction with that value and ClassID.
+    /// choosing a date raises DateSelectedAction with that value and ClassID. Show opens the
+    /// platform's dialog; choosing closes it.
     /// </summary>
     public class CustomDateTimePicker : DatePicker
     {
@@ -20,11 +21,18 @@ namespace Evlefen
 
         public CustomDateTimePicker()
         {
-            DateSelected += (sender, e) =>
-            {
-                HasDate = e.NewDate.Date + HasDate.TimeOfDay;
-                DateSelectedAction?.Invoke(HasDate.ToString(), ClassID);
-            };
+            DateSelected += (sender, e) => SelectDate(e.NewDate.Date + HasDate.TimeOfDay);
+        }
+
+        /// <summary>
+        /// The platform's dialog calls this with the chosen date and time: HasDate takes it, the
+        /// dialog closes and DateSelectedAction is raised.
+        /// </summary>
+        public void SelectDate(DateTime value)
+        {
+            HasDate = value;
+            Show = false;
+            DateSelectedAction?.Invoke(HasDate.ToString(), ClassID);
         }
 
         public void Cancel() => CancelAction?.Invoke(ClassID, null);
