@@ -190,7 +190,10 @@ namespace FormsHost
         void Walk(Element element, List<(Element, string)> list, object row)
         {
             if (element is VisualElement visual && !visual.IsVisible)
+            {
+                list.AddRange(OpenDialogs(element));
                 return;
+            }
             var text = TextOf(element);
             if (text != null)
                 list.Add((element, text));
@@ -219,6 +222,11 @@ namespace FormsHost
             foreach (var child in element.LogicalChildren.ToList())
                 Walk(child, list, row);
         }
+
+        // A date picker whose dialog is open (Show) shows that dialog over the page, even when the picker itself is hidden.
+        static IEnumerable<(Element, string)> OpenDialogs(Element element) =>
+            (element is CustomDateTimePicker { Show: true } ? new[] { (element, TextOf(element) + " (dialog open)") } : Enumerable.Empty<(Element, string)>())
+                .Concat(element.LogicalChildren.ToList().SelectMany(OpenDialogs));
 
         static string TextOf(Element element)
         {
@@ -456,6 +464,7 @@ namespace FormsHost
                     int index = picker.Items.ToList().FindIndex(i => string.Equals(i, value, StringComparison.OrdinalIgnoreCase));
                     picker.SelectedIndex = index >= 0 ? index : throw new ArgumentException("no item " + value);
                     break;
+                case CustomDateTimePicker dateTime: dateTime.SelectDate(DateTime.Parse(value)); break;
                 case DatePicker date: date.Date = DateTime.Parse(value); break;
                 case Xamarin.Forms.TimePicker time: time.Time = TimeSpan.Parse(value); break;
                 case Xamarin.Plugin.Calendar.Controls.Calendar calendar: calendar.TapDay(DateTime.Parse(value)); break;
