@@ -1,7 +1,7 @@
 using Evlefen.AnalyticsService;
 using Evlefen.BusinessObjects;
 using Evlefen.DependencyInjection;
-using Evlefen.Views.Landing;
+using Evlefen.Views.MasterDetail;
 using Evlefen.Views.Welcome;
 using Microsoft.Extensions.DependencyInjection;
 using Xamarin.Forms;
@@ -26,7 +26,7 @@ namespace Evlefen
             var settings = DependencyService.Get<ISettingsService>();
             bool signedIn = !string.IsNullOrEmpty(settings.GetValueOrDefault("CustomerID", string.Empty))
                 && settings.GetValueOrDefault("IsTermsAndConditionAccepted", false);
-            MainPage = signedIn ? new NavigationPage(new LandingTabbedPage()) : new NavigationPage(new WelcomePage());
+            MainPage = signedIn ? new MenuPage() : new NavigationPage(new WelcomePage());
         }
     }
 }

@@ -99,7 +99,8 @@ namespace Evlefen.ViewModels.SlideMenu
                         new SubSections
                         {
                             ItemName = "Address",
-                            TargetType = typeof(BillingShippingPage)
+                            TargetType = typeof(BillingShippingPage),
+                            Parameters = "ShippingAddress"
                         },
 
                         new SubSections
