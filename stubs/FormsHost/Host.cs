@@ -190,7 +190,10 @@ namespace FormsHost
         void Walk(Element element, List<(Element, string)> list, object row)
         {
             if (element is VisualElement visual && !visual.IsVisible)
+            {
+                list.AddRange(OpenDialogs(element));
                 return;
+            }
             var text = TextOf(element);
             if (text != null)
                 list.Add((element, text));
@@ -208,17 +211,37 @@ namespace FormsHost
                     }
                     return;
                 case CollectionView collection:
+                    WalkHeaderOrFooter(collection, collection.Header, list);
                     int item = 0;
                     foreach (var view in ItemViews(collection))
                     {
                         list.Add((view, $"item {item++}:"));
                         Walk(view, list, view);
                     }
+                    WalkHeaderOrFooter(collection, collection.Footer, list);
                     return;
             }
             foreach (var child in element.LogicalChildren.ToList())
                 Walk(child, list, row);
         }
+
+        // A header or footer view is shown with the list's binding context, as a platform list shows it.
+        void WalkHeaderOrFooter(CollectionView collection, object content, List<(Element, string)> list)
+        {
+            if (!(content is View view))
+                return;
+            if (view.Parent == null)
+            {
+                view.Parent = collection;
+                Enable(view);
+            }
+            Walk(view, list, null);
+        }
+
+        // A date picker whose dialog is open (Show) shows that dialog over the page, even when the picker itself is hidden.
+        static IEnumerable<(Element, string)> OpenDialogs(Element element) =>
+            (element is CustomDateTimePicker { Show: true } ? new[] { (element, TextOf(element) + " (dialog open)") } : Enumerable.Empty<(Element, string)>())
+                .Concat(element.LogicalChildren.ToList().SelectMany(OpenDialogs));
 
         static string TextOf(Element element)
         {
@@ -465,6 +488,7 @@ namespace FormsHost
                     if (index < 0)
                         throw new ArgumentException("no item " + value);
                     break;
+                case CustomDateTimePicker dateTime: dateTime.SelectDate(DateTime.Parse(value)); break;
                 case DatePicker date: date.Date = DateTime.Parse(value); break;
                 case Xamarin.Forms.TimePicker time: time.Time = TimeSpan.Parse(value); break;
                 case Xamarin.Plugin.Calendar.Controls.Calendar calendar: calendar.TapDay(DateTime.Parse(value)); break;
