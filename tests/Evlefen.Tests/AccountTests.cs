@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Evlefen.Views.ChangePassword;
-using Evlefen.Views.Payment;
 using Xamarin.Forms;
 using Xunit;
 
@@ -19,8 +17,24 @@ namespace Evlefen.Tests
 
         public AccountTests(BackendFixture backend) => this.backend = backend;
 
-        // A phone on which the customer is signed in (terms accepted), on the Account tab.
-        Phone SignedIn(string customerId)
+        // Signs in on the login page; accepting the terms leads to the tabbed home, whose Account tab is shown.
+        Phone OnAccountTab(string email, string password)
+        {
+            var phone = new Phone(backend);
+            phone.Do("tap SIGN IN");
+            phone.Do("type Enter your email address " + email);
+            phone.Do("type PassEntry " + password);
+            phone.Do("tap SIGN IN");
+            phone.Do("tap AgreeCheckbox");
+            phone.Do("tap " + strings.strAcceptContinue);
+            Dismiss(phone);
+            phone.Do("tab Account");
+            Dismiss(phone);
+            return phone;
+        }
+
+        // A customer signed in before: the app starts on the home page; the side menu's My Account section opens the item.
+        Phone FromMenu(string customerId, string item, out string said)
         {
             var phone = new Phone(backend, settings =>
             {
@@ -28,23 +42,17 @@ namespace Evlefen.Tests
                 settings.AddOrUpdateValue("IsTermsAndConditionAccepted", true);
             });
             Dismiss(phone);
-            phone.Do("tab Account");
-            Dismiss(phone);
+            phone.Do("menu");
+            phone.Do("tap My Account");
+            said = phone.Do("tap " + item);
             return phone;
         }
 
-        // Closes the alerts other tabs raised while loading.
+        // Closes the alerts other pages raised while loading.
         static void Dismiss(Phone phone)
         {
             for (int i = 0; i < 5 && phone.Show().Contains("(waiting for an answer to the alert)"); i++)
                 phone.Do("answer OK");
-        }
-
-        // A page that only the side menu opens, pushed as the menu would.
-        static void Open(Phone phone, Page page)
-        {
-            phone.Screen.Navigation.PushAsync(page);
-            phone.Host.Settle();
         }
 
         static string FirstChoice(string actionSheet) => Regex.Match(actionSheet, @"action sheet: [^\[]*\[([^\]]+)\]").Groups[1].Value;
@@ -52,7 +60,7 @@ namespace Evlefen.Tests
         [Fact]
         public void AccountTabShowsTheShippingSummaryAndEachItemOpensItsPage()
         {
-            using var phone = SignedIn("100234");
+            using var phone = OnAccountTab("jane@example.com", "Vitamins#1");
             var account = phone.Show();
             Assert.Contains("Label: Jane Doe", account);
             Assert.Contains("Deliver to - 1200 Congress Ave", account);
@@ -79,7 +87,7 @@ namespace Evlefen.Tests
         [Fact]
         public void WithoutAutoshipTheAccountIsGreyedAndOffersReactivation()
         {
-            using var phone = SignedIn("100871");
+            using var phone = OnAccountTab("omar@example.com", "Pack-2024");
             var account = phone.Show();
             Assert.Contains("REACTIVATE MY SUBSCRIPTION", account);
             // Omar has no shipping address yet: the summary stays empty.
@@ -89,7 +97,7 @@ namespace Evlefen.Tests
         [Fact]
         public void LogoutAsksThenLeavesWelcomeAloneAndForgetsTheCustomer()
         {
-            using var phone = SignedIn("100234");
+            using var phone = OnAccountTab("jane@example.com", "Vitamins#1");
             Assert.Contains("Are you sure you want to logout?", phone.Do("tap Logout"));
             phone.Do("answer No");
             Assert.Equal("MyAccountPage", phone.Screen.GetType().Name);
@@ -106,7 +114,7 @@ namespace Evlefen.Tests
         [Fact]
         public void ProfileOffersContactAndDeletingTheAccountTakesTheEmailedCode()
         {
-            using var phone = SignedIn("100512");
+            using var phone = OnAccountTab("paula@example.com", "Omega-3x");
             phone.Do("tap Personal info");
             var profile = phone.Show();
             Assert.Contains("Label: Paula", profile);
@@ -154,7 +162,7 @@ namespace Evlefen.Tests
         [Fact]
         public void EditedShippingAddressShowsOnPaymentAndShipping()
         {
-            using var phone = SignedIn("100234");
+            using var phone = OnAccountTab("jane@example.com", "Vitamins#1");
             phone.Do("tap Payment & shipping");
             var summary = phone.Show();
             Assert.Contains("1200 Congress Ave\nApt 4B\nAustin, TX 78701\nUnited States", summary);
@@ -182,7 +190,7 @@ namespace Evlefen.Tests
         [Fact]
         public void AddressFormChecksCountryStateAndZip()
         {
-            using var phone = SignedIn("100234");
+            using var phone = OnAccountTab("jane@example.com", "Vitamins#1");
             phone.Do("tap Payment & shipping");
             phone.Do("tap Edit @2");
             Assert.Contains("Billing address", phone.Show());
@@ -212,8 +220,7 @@ namespace Evlefen.Tests
         [Fact]
         public void PaymentsPageSavesACardAndTheBillingAddress()
         {
-            using var phone = SignedIn("100640");
-            Open(phone, new PaymentsPage());
+            using var phone = FromMenu("100640", "Payment", out _);
             var payments = phone.Show();
             Assert.Contains("Card ending in 1881", payments);
             Assert.Contains("Ravi Menon\n5 Elm Ct\nDenver, CO 80202\nUnited States", payments);
@@ -247,8 +254,7 @@ namespace Evlefen.Tests
         [Fact]
         public void CardChecksOfTheAppAndTheService()
         {
-            using var phone = SignedIn("100234");
-            Open(phone, new PaymentsPage());
+            using var phone = FromMenu("100234", "Payment", out _);
             phone.Do("tap Add a new card");
             phone.Do("type Name on card Jane Doe");
             phone.Do("pick Month January");
@@ -279,18 +285,16 @@ namespace Evlefen.Tests
         [Fact]
         public void PaymentsWithoutAnOrderOffersToPlaceOne()
         {
-            using var phone = SignedIn("100871");
-            Open(phone, new PaymentsPage());
-            Assert.Contains("(waiting for an answer to the alert)", phone.Show());
+            using var phone = FromMenu("100871", "Payment", out string said);
+            Assert.Contains("Looks like you haven't placed an order with us.", said);
             Assert.Contains("opened ", phone.Do("answer Yes"));
         }
 
         [Fact]
         public void ChangedPasswordIsTheOnlyOneLoginTakes()
         {
-            using (var phone = SignedIn("100640"))
+            using (var phone = FromMenu("100640", "Password", out _))
             {
-                Open(phone, new ChangePasswordPage());
                 phone.Do("type Current password Zinc&Iron7");
                 phone.Do("type New password Copper-99");
                 phone.Do("type Confirm new password Copper-98");
