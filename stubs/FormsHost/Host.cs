@@ -330,7 +330,7 @@ namespace FormsHost
             switch (verb)
             {
                 case "": return;
-                case "show": Show(); return;
+                case "show": Settle(); Show(); return;
                 case "tap": Tap(rest); break;
                 case "type":
                     {

@@ -11,6 +11,7 @@ namespace Evlefen.Views.Medications
         {
             medicationsAssessmentViewModel = new MedicationsAssessmentViewModel(Navigation, this, questionId, isFromUserLogin);
             BindingContext = medicationsAssessmentViewModel;
+            BindableLayout.SetItemTemplate(SelectedTags, LoadDataTemplate());
         }
 
         internal void UnfocusSearchEntry()
