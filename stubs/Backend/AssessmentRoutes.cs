@@ -243,7 +243,7 @@ public static partial class BackendServer
                 var added = cart.Supplements.Select(s => (supplement: store.FindSupplement(s.Key), quantity: s.Value)).Where(s => s.supplement != null).ToList();
                 protocols.Add(new RecommendedProtocols
                 {
-                    ProtocolId = "0",
+                    ProtocolId = AddedSupplementsId,
                     Active = "1",
                     ProtocolName = "Supplements Added",
                     Price = Store.Money(added.Sum(s => Store.Money(s.supplement.UnitPrice) * s.quantity)),
@@ -329,6 +329,46 @@ public static partial class BackendServer
                 Success = true,
                 Status = "Success",
                 Data = new AddRemoveToCartResponseData { Message = $"{supplement.ProductName} has been {(add ? "added to" : "removed from")} your cart." }
+            });
+        });
+
+        app.MapGet("/standing-order/check", (string c_id) =>
+        {
+            var customer = store.FindById(c_id);
+            string message = customer == null ? "Customer not found" : customer.StandingOrder != null ? "User has standing order" : "User has no standing order";
+            return Reply(new CheckCustomerStandingOrderResponse { Success = customer != null, Status = message, Data = new CheckCustomerStandingOrderResponseData { Message = message } });
+        });
+
+        // The cart (its protocols, and its supplements as "Supplements Added") becomes the
+        // customer's next order and is emptied.
+        app.MapPost("/next-order", async (HttpRequest request) =>
+        {
+            var customer = store.FindById((await Read<ChangeNextOrderRequestModel>(request))?.Cid);
+            var order = customer?.StandingOrder;
+            var cart = customer == null ? null : store.CartOf(customer.Cid);
+            string problem = customer == null ? "Customer not found" : order == null ? "You have no standing order to update." : cart.Protocols.Count + cart.Supplements.Count == 0 ? "Your cart is empty." : null;
+            if (problem != null)
+            {
+                return Reply(new CheckCustomerStandingOrderResponse { Status = problem, Data = new CheckCustomerStandingOrderResponseData { Message = problem } });
+            }
+            order.Protocols = cart.Protocols.Select(store.FindProtocol).Where(p => p != null).Select(p => Copy<Protocol>(p)).ToList();
+            if (cart.Supplements.Count > 0)
+            {
+                order.Protocols.Add(new Protocol
+                {
+                    ProtocolId = AddedSupplementsId,
+                    ProtocolName = "Supplements Added",
+                    TheWhy = "",
+                    Pills = cart.Supplements.SelectMany(s => Enumerable.Repeat(store.FindSupplement(s.Key), s.Value)).Where(s => s != null).Select(s => Copy<Pill>(s)).ToList()
+                });
+            }
+            Reprice(order);
+            store.Carts[customer.Cid] = new Cart { Promocode = cart.Promocode };
+            return Reply(new CheckCustomerStandingOrderResponse
+            {
+                Success = true,
+                Status = "Success",
+                Data = new CheckCustomerStandingOrderResponseData { Message = $"Your next order has been updated: {order.Protocols.Count} protocols, ${order.TotalAmount}." }
             });
         });
 

@@ -98,8 +98,21 @@ namespace FormsHost
         {
             if (element is VisualElement visual)
                 visual.IsPlatformEnabled = true;
+            if (element is IScrollViewController scroll)
+            {
+                scroll.ScrollToRequested -= Scrolled;
+                scroll.ScrollToRequested += Scrolled;
+            }
             foreach (var child in element.LogicalChildren)
                 Enable(child);
+        }
+
+        // A scroll view scrolls at once: the position is set and the scroll reported finished.
+        static void Scrolled(object sender, ScrollToRequestedEventArgs e)
+        {
+            var scroll = (IScrollViewController)sender;
+            scroll.SetScrolledPosition(e.ScrollX, e.ScrollY);
+            scroll.SendScrollFinished();
         }
 
         /// <summary>Runs the app's queued work until it waits for the user or has nothing left to do.</summary>

@@ -26,6 +26,8 @@ namespace Evlefen.Views.Recommendations
             BindingContext = recommendationViewModel;
             // The best-selling products follow the recommendations, each card from LoadDataTemplate.
             UpsellList.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            // The order summary: one row per protocol, dimmed while it is out of the cart.
+            BindableLayout.SetItemTemplate(SummaryList, new DataTemplate(new ProtocolRowTemplate { root = this }.LoadDataTemplate));
         }
 
         #region Internal Methods
