@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Evlefen;
@@ -53,6 +54,7 @@ namespace FormsHost
             DependencyService.Register<IToastService, DeviceUi>();
             DependencyService.Register<IStatusBarColor, DeviceUi>();
             DependencyService.Register<IProgressService, DeviceUi>();
+            DependencyService.Register<Evlefen.DependencyServices.INativeHttpClientService, HostHttp>();
             Xamarin.Forms.Internals.Log.Listeners.Add(new DelegateLogListener((c, m) => Current?.Log($"[{c}] {m}")));
             Xamarin.Essentials.DeviceLog.Recorded += a => Current?.Print(a);
             Microsoft.AppCenter.AppCenterLog.Written += e => { if (e.StartsWith("error")) Current?.Print("app center " + e); else Current?.Log("app center " + e); };
@@ -94,10 +96,24 @@ namespace FormsHost
             Print(text);
         }
 
+        static readonly ConditionalWeakTable<NavigationPage, object> animated = new ConditionalWeakTable<NavigationPage, object>();
+
         static void Enable(Element element)
         {
             if (element is VisualElement visual)
                 visual.IsPlatformEnabled = true;
+            // A phone animates a pop: the page leaves the stack after PopAsync returns, so a second PopAsync
+            // made at once through the same page's Navigation still reaches the NavigationPage.
+            if (element is NavigationPage navigation && !animated.TryGetValue(navigation, out _))
+            {
+                animated.Add(navigation, null);
+                ((INavigationPageController)navigation).PopRequested += (s, e) =>
+                {
+                    var done = new TaskCompletionSource<bool>();
+                    Current.Ui.Post(_ => done.SetResult(true), null);
+                    e.Task = done.Task;
+                };
+            }
             foreach (var child in element.LogicalChildren)
                 Enable(child);
         }

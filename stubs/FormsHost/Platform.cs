@@ -121,4 +121,32 @@ namespace FormsHost
         public void ShowProgress(string message) => Host.Current?.Print("busy: " + message);
         public void HideProgress() => Host.Current?.Log("busy: done");
     }
+
+    /// <summary>
+    /// The app's HttpClient: a request in flight keeps the UI thread busy, as an awaited call would, so the host
+    /// waits for its reply even when the app does not await the task that made it.
+    /// </summary>
+    class HostHttp : INativeHttpClientService
+    {
+        public HttpClient GetHttpClient() => new HttpClient(new InFlight { InnerHandler = new HttpClientHandler() });
+
+        class InFlight : DelegatingHandler
+        {
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                var ui = Host.Current.Ui;
+                ui.OperationStarted();
+                try
+                {
+                    var response = await base.SendAsync(request, cancellationToken);
+                    await response.Content.LoadIntoBufferAsync();
+                    return response;
+                }
+                finally
+                {
+                    ui.Post(_ => ui.OperationCompleted(), null);
+                }
+            }
+        }
+    }
 }
