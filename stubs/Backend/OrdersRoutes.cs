@@ -37,6 +37,18 @@ public class PastOrder : CurrentOrderData
 }
 
 /// <summary>
+/// A cancellation reason as the reasons reply carries it (the app's Reason also holds a Forms image).
+/// </summary>
+public class CancellationReason
+{
+    [JsonProperty("r_id")]
+    public string ReasonId { get; set; }
+
+    [JsonProperty("r_name")]
+    public string ReasonText { get; set; }
+}
+
+/// <summary>
 /// The reasons and comment a customer gave on cancelling.
 /// </summary>
 public class CancellationAnswer
@@ -54,7 +66,7 @@ public partial class Store
     public Dictionary<string, List<PastOrder>> OrdersByCustomer { get; set; } = new Dictionary<string, List<PastOrder>>();
 
     [JsonProperty("cancellation_reasons")]
-    public List<Reason> CancellationReasons { get; set; } = new List<Reason>();
+    public List<CancellationReason> CancellationReasons { get; set; } = new List<CancellationReason>();
 
     /// <summary>
     /// The id of the reason "Other", which needs a comment.
@@ -190,11 +202,7 @@ public static partial class BackendServer
             return Reply(new ScheduleModel { Success = true, Status = "Success", Data = data });
         });
 
-        app.MapGet("/cancellation-reasons", () => Reply(new CancellationReasonsModel
-        {
-            Success = true,
-            Data = new Data { ResponseCode = "CR0001", Reasons = store.CancellationReasons }
-        }));
+        app.MapGet("/cancellation-reasons", () => Reply(new { success = true, data = new { responseCode = "CR0001", reasons = store.CancellationReasons } }));
 
         app.MapPost("/cancellation-reasons", async (HttpRequest request) =>
         {

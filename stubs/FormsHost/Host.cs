@@ -437,8 +437,22 @@ namespace FormsHost
                     list.NotifyRowTapped(Rows(list).ToList().IndexOf(viewCell), viewCell);
                     return true;
                 }
+            // A text beside the one button of its row (a check box and its text) taps that button.
+            for (var e = element.Parent; e is Layout; e = e.Parent)
+            {
+                var buttons = Descendants(e).OfType<Button>().Where(b => b.IsVisible).ToList();
+                if (buttons.Count == 1)
+                {
+                    buttons[0].SendClicked();
+                    return true;
+                }
+                if (buttons.Count > 1)
+                    break;
+            }
             return false;
         }
+
+        static IEnumerable<Element> Descendants(Element element) => element.LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         static bool Contains(Element root, Element element)
         {
