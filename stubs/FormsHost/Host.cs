@@ -340,7 +340,11 @@ namespace FormsHost
                     }
                 case "pick":
                     {
-                        var (picker, item) = Target<View>(rest);
+                        // A date picker the page holds out of sight is the platform's date dialog: picked by its name.
+                        var words = rest.Split(' ', 2);
+                        var dialog = Screen() == null || words.Length < 2 ? null
+                            : Descendants(Screen()).OfType<DatePicker>().FirstOrDefault(d => d.StyleId == words[0] && Visible().All(v => v.element != d));
+                        var (picker, item) = dialog != null ? (dialog, words[1]) : Target<View>(rest);
                         Pick(picker, item);
                         break;
                     }
