@@ -392,7 +392,11 @@ namespace FormsHost
                     }
                 case "pick":
                     {
-                        var (picker, item) = Target<View>(rest);
+                        // A date picker the page holds out of sight is the platform's date dialog: picked by its name.
+                        var words = rest.Split(' ', 2);
+                        var dialog = Screen() == null || words.Length < 2 ? null
+                            : Descendants(Screen()).OfType<DatePicker>().FirstOrDefault(d => d.StyleId == words[0] && Visible().All(v => v.element != d));
+                        var (picker, item) = dialog != null ? (dialog, words[1]) : Target<View>(rest);
                         Pick(picker, item);
                         break;
                     }
@@ -491,8 +495,22 @@ namespace FormsHost
                     list.NotifyRowTapped(Rows(list).ToList().IndexOf(viewCell), viewCell);
                     return true;
                 }
+            // A text beside the one button of its row (a check box and its text) taps that button.
+            for (var e = element.Parent; e is Layout; e = e.Parent)
+            {
+                var buttons = Descendants(e).OfType<Button>().Where(b => b.IsVisible).ToList();
+                if (buttons.Count == 1)
+                {
+                    buttons[0].SendClicked();
+                    return true;
+                }
+                if (buttons.Count > 1)
+                    break;
+            }
             return false;
         }
+
+        static IEnumerable<Element> Descendants(Element element) => element.LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         static bool Contains(Element root, Element element)
         {
