@@ -454,9 +454,7 @@ namespace Evlefen
         {
             if (landingPageModel.Data.PackInformation == null)
             {
-                // Sets the field directly, so no change notification is raised for
-                // ShowNoPackLabel.
-                _ShowNoPackLabel = true;
+                ShowNoPackLabel = true;
                 return;
             }
             // Every slot false means the customer has packs data but nothing to remind about, so
@@ -465,7 +463,7 @@ namespace Evlefen
             && landingPageModel.Data.PackInformation.Pm == false && landingPageModel.Data.PackInformation.Night == false)
             {
                 ShowReminderText = false;
-                _ShowNoPackLabel = true;
+                ShowNoPackLabel = true;
                 return;
             }
 
