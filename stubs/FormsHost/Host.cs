@@ -25,6 +25,8 @@ namespace FormsHost
         public Application App { get; private set; }
         public bool Verbose { get; set; }
         public TimeSpan Patience { get; set; } = TimeSpan.FromSeconds(20);
+        /// <summary>The app shows its progress indicator: it is still working, even on a task nobody awaits.</summary>
+        public bool Busy { get; set; }
 
         readonly List<Page> modals = new List<Page>();
         readonly HashSet<Page> appeared = new HashSet<Page>();
@@ -112,7 +114,7 @@ namespace FormsHost
                     continue;
                 if (UpdateAppearing())
                     continue;
-                if (dialogs.Count > 0 || Ui.Running == 0)
+                if (dialogs.Count > 0 || (Ui.Running == 0 && !Busy))
                     break;
                 if (DateTime.UtcNow > deadline)
                 {
@@ -371,6 +373,10 @@ namespace FormsHost
         // What the user means by a name or a text: exact matches first (same case, then any case), else a part of a text.
         List<Element> Find(string target, bool exactOnly = false)
         {
+            // "Entry @2": the second of the elements that "Entry" finds, in screen order (for rows that look alike).
+            var nth = System.Text.RegularExpressions.Regex.Match(target, @"^(.+) @(\d+)$");
+            if (nth.Success)
+                return Find(nth.Groups[1].Value).Skip(int.Parse(nth.Groups[2].Value) - 1).Take(1).ToList();
             var visible = Visible().ToList();
             var found = new List<Element>();
             foreach (var comparison in new[] { StringComparison.Ordinal, StringComparison.OrdinalIgnoreCase })

@@ -118,7 +118,17 @@ namespace FormsHost
         public void ShowToast(string message) => Host.Current?.Print("toast: " + message);
         public void ChangeColor(string colorCode) => Host.Current?.Log("status bar colour " + colorCode);
         public void SetStyle(string style) => Host.Current?.Log("status bar style " + style);
-        public void ShowProgress(string message) => Host.Current?.Print("busy: " + message);
-        public void HideProgress() => Host.Current?.Log("busy: done");
+        public void ShowProgress(string message)
+        {
+            Host.Current?.Print("busy: " + message);
+            if (Host.Current != null)
+                Host.Current.Busy = true;
+        }
+        public void HideProgress()
+        {
+            Host.Current?.Log("busy: done");
+            if (Host.Current != null)
+                Host.Current.Busy = false;
+        }
     }
 }

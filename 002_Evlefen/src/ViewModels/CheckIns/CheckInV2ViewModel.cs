@@ -208,7 +208,8 @@ namespace Evlefen.ViewModels.CheckIns
             }
             else
             {
-                await checkInPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
+                // As the questionnaire: a refused repeat check-in ("PE0007") shows the service's message.
+                await checkInPageRef.DisplayAlert("", response.Data.ResponseCode == "PE0007" ? response.Data.ResponseMessage : strings.ProblemInSync, strings.OK);
             }
         }
     }
