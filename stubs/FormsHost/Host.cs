@@ -98,9 +98,17 @@ namespace FormsHost
         {
             if (element is VisualElement visual)
                 visual.IsPlatformEnabled = true;
+            if (element is ScrollView scroll)
+            {
+                // A scroll ends at once: no renderer would report it finished.
+                scroll.ScrollToRequested -= ScrollFinished;
+                scroll.ScrollToRequested += ScrollFinished;
+            }
             foreach (var child in element.LogicalChildren)
                 Enable(child);
         }
+
+        static void ScrollFinished(object sender, ScrollToRequestedEventArgs e) => ((IScrollViewController)sender).SendScrollFinished();
 
         /// <summary>Runs the app's queued work until it waits for the user or has nothing left to do.</summary>
         public void Settle()

@@ -17,6 +17,7 @@ namespace Evlefen.ViewModels.Checkout
         /// </summary>
         ChoosePaymentPage ChoosePaymentPageRef;
         public ICommand ClickPaymentsBack => new Command(async () => await ExecuteClickChoosePaymentBack());
+        public ICommand NextCommand => new Command(async () => await ChoosePaymentPageRef.Navigation.PushAsync(new AddShippingPage()));
         public ChoosePaymentViewModel(ChoosePaymentPage choosePaymentPage)
         {
             ChoosePaymentPageRef = choosePaymentPage;

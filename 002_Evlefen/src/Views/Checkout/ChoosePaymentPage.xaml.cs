@@ -35,10 +35,5 @@ namespace Evlefen.Views.Checkout
                 ParentLayout.Padding = new Thickness(20);
             }
         }
-
-        private void Button_Clicked(object sender, EventArgs e)
-        {
-            Navigation.PushAsync(new AddShippingPage());
-        }
     }
 }
