@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Evlefen;
@@ -25,6 +26,8 @@ namespace FormsHost
         public Application App { get; private set; }
         public bool Verbose { get; set; }
         public TimeSpan Patience { get; set; } = TimeSpan.FromSeconds(20);
+        /// <summary>The app shows its progress indicator: it is still working, even on a task nobody awaits.</summary>
+        public bool Busy { get; set; }
 
         readonly List<Page> modals = new List<Page>();
         readonly HashSet<Page> appeared = new HashSet<Page>();
@@ -53,6 +56,7 @@ namespace FormsHost
             DependencyService.Register<IToastService, DeviceUi>();
             DependencyService.Register<IStatusBarColor, DeviceUi>();
             DependencyService.Register<IProgressService, DeviceUi>();
+            DependencyService.Register<Evlefen.DependencyServices.INativeHttpClientService, HostHttp>();
             Xamarin.Forms.Internals.Log.Listeners.Add(new DelegateLogListener((c, m) => Current?.Log($"[{c}] {m}")));
             Xamarin.Essentials.DeviceLog.Recorded += a => Current?.Print(a);
             Microsoft.AppCenter.AppCenterLog.Written += e => { if (e.StartsWith("error")) Current?.Print("app center " + e); else Current?.Log("app center " + e); };
@@ -94,12 +98,39 @@ namespace FormsHost
             Print(text);
         }
 
+        static readonly ConditionalWeakTable<NavigationPage, object> animated = new ConditionalWeakTable<NavigationPage, object>();
+
         static void Enable(Element element)
         {
             if (element is VisualElement visual)
                 visual.IsPlatformEnabled = true;
+            if (element is IScrollViewController scroll)
+            {
+                scroll.ScrollToRequested -= Scrolled;
+                scroll.ScrollToRequested += Scrolled;
+            }
+            // A phone animates a pop: the page leaves the stack after PopAsync returns, so a second PopAsync
+            // made at once through the same page's Navigation still reaches the NavigationPage.
+            if (element is NavigationPage navigation && !animated.TryGetValue(navigation, out _))
+            {
+                animated.Add(navigation, null);
+                ((INavigationPageController)navigation).PopRequested += (s, e) =>
+                {
+                    var done = new TaskCompletionSource<bool>();
+                    Current.Ui.Post(_ => done.SetResult(true), null);
+                    e.Task = done.Task;
+                };
+            }
             foreach (var child in element.LogicalChildren)
                 Enable(child);
+        }
+
+        // A scroll view scrolls at once: the position is set and the scroll reported finished.
+        static void Scrolled(object sender, ScrollToRequestedEventArgs e)
+        {
+            var scroll = (IScrollViewController)sender;
+            scroll.SetScrolledPosition(e.ScrollX, e.ScrollY);
+            scroll.SendScrollFinished();
         }
 
         /// <summary>Runs the app's queued work until it waits for the user or has nothing left to do.</summary>
@@ -112,7 +143,7 @@ namespace FormsHost
                     continue;
                 if (UpdateAppearing())
                     continue;
-                if (dialogs.Count > 0 || Ui.Running == 0)
+                if (dialogs.Count > 0 || (Ui.Running == 0 && !Busy))
                     break;
                 if (DateTime.UtcNow > deadline)
                 {
@@ -353,7 +384,7 @@ namespace FormsHost
             switch (verb)
             {
                 case "": return;
-                case "show": Show(); return;
+                case "show": Settle(); Show(); return;
                 case "tap": Tap(rest); break;
                 case "type":
                     {
@@ -363,7 +394,11 @@ namespace FormsHost
                     }
                 case "pick":
                     {
-                        var (picker, item) = Target<View>(rest);
+                        // A date picker the page holds out of sight is the platform's date dialog: picked by its name.
+                        var words = rest.Split(' ', 2);
+                        var dialog = Screen() == null || words.Length < 2 ? null
+                            : Descendants(Screen()).OfType<DatePicker>().FirstOrDefault(d => d.StyleId == words[0] && Visible().All(v => v.element != d));
+                        var (picker, item) = dialog != null ? (dialog, words[1]) : Target<View>(rest);
                         Pick(picker, item);
                         break;
                     }
@@ -386,6 +421,10 @@ namespace FormsHost
         // What the user means by a name or a text: exact matches first (same case, then any case), else a part of a text.
         List<Element> Find(string target, bool exactOnly = false)
         {
+            // "Entry @2": the second of the elements that "Entry" finds, in screen order (for rows that look alike).
+            var nth = System.Text.RegularExpressions.Regex.Match(target, @"^(.+) @(\d+)$");
+            if (nth.Success)
+                return Find(nth.Groups[1].Value).Skip(int.Parse(nth.Groups[2].Value) - 1).Take(1).ToList();
             var visible = Visible().ToList();
             var found = new List<Element>();
             foreach (var comparison in new[] { StringComparison.Ordinal, StringComparison.OrdinalIgnoreCase })
@@ -462,8 +501,22 @@ namespace FormsHost
                     list.NotifyRowTapped(Rows(list).ToList().IndexOf(viewCell), viewCell);
                     return true;
                 }
+            // A text beside the one button of its row (a check box and its text) taps that button.
+            for (var e = element.Parent; e is Layout; e = e.Parent)
+            {
+                var buttons = Descendants(e).OfType<Button>().Where(b => b.IsVisible).ToList();
+                if (buttons.Count == 1)
+                {
+                    buttons[0].SendClicked();
+                    return true;
+                }
+                if (buttons.Count > 1)
+                    break;
+            }
             return false;
         }
+
+        static IEnumerable<Element> Descendants(Element element) => element.LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         static bool Contains(Element root, Element element)
         {

@@ -118,7 +118,45 @@ namespace FormsHost
         public void ShowToast(string message) => Host.Current?.Print("toast: " + message);
         public void ChangeColor(string colorCode) => Host.Current?.Log("status bar colour " + colorCode);
         public void SetStyle(string style) => Host.Current?.Log("status bar style " + style);
-        public void ShowProgress(string message) => Host.Current?.Print("busy: " + message);
-        public void HideProgress() => Host.Current?.Log("busy: done");
+        public void ShowProgress(string message)
+        {
+            Host.Current?.Print("busy: " + message);
+            if (Host.Current != null)
+                Host.Current.Busy = true;
+        }
+        public void HideProgress()
+        {
+            Host.Current?.Log("busy: done");
+            if (Host.Current != null)
+                Host.Current.Busy = false;
+        }
+    }
+
+    /// <summary>
+    /// The app's HttpClient: a request in flight keeps the UI thread busy, as an awaited call would, so the host
+    /// waits for its reply even when the app does not await the task that made it.
+    /// </summary>
+    class HostHttp : INativeHttpClientService
+    {
+        public HttpClient GetHttpClient() => new HttpClient(new InFlight { InnerHandler = new HttpClientHandler() });
+
+        class InFlight : DelegatingHandler
+        {
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                var ui = Host.Current.Ui;
+                ui.OperationStarted();
+                try
+                {
+                    var response = await base.SendAsync(request, cancellationToken);
+                    await response.Content.LoadIntoBufferAsync();
+                    return response;
+                }
+                finally
+                {
+                    ui.Post(_ => ui.OperationCompleted(), null);
+                }
+            }
+        }
     }
 }
