@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xamarin.Forms;
 using Xunit;
@@ -92,6 +93,21 @@ namespace Evlefen.Tests
             Assert.Contains("REACTIVATE MY SUBSCRIPTION", account);
             // Omar has no shipping address yet: the summary stays empty.
             Assert.DoesNotContain("Deliver to", account);
+        }
+
+        [Fact]
+        public void ReactivationWelcomesBackAndLeadsToTheOrderTab()
+        {
+            // Jane's subscription was cancelled (the cancel flow is the orders area's).
+            using (var http = new HttpClient())
+                Assert.True(http.PostAsync(backend.Url.TrimEnd('/') + "/orders/cancel", new StringContent("{\"c_id\":\"100234\",\"autoship\":false}")).Result.IsSuccessStatusCode);
+            using var phone = OnAccountTab("jane@example.com", "Vitamins#1");
+            phone.Do("tap REACTIVATE MY SUBSCRIPTION");
+            var account = phone.Show();
+            Assert.Contains("Welcome back, Jane!", account);
+            Assert.DoesNotContain("REACTIVATE MY SUBSCRIPTION", account);
+            phone.Do("tap SEE MY ORDER");
+            Assert.Contains("tabs: [Order] Nutritionist Account", phone.Show());
         }
 
         [Fact]
