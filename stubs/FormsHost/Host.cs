@@ -453,9 +453,7 @@ namespace FormsHost
 
         void Tap(string target)
         {
-            // "tap Edit @2": the second of the elements that match, in screen order.
-            var nth = System.Text.RegularExpressions.Regex.Match(target, @"^(.+) @(\d+)$");
-            var candidates = nth.Success ? Find(nth.Groups[1].Value).Skip(int.Parse(nth.Groups[2].Value) - 1).Take(1).ToList() : Find(target);
+            var candidates = Find(target);
             if (candidates.Count == 0)
                 throw new ArgumentException("nothing to tap: " + target);
             foreach (var candidate in candidates)

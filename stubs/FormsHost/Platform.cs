@@ -144,8 +144,9 @@ namespace FormsHost
         {
             protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
-                var ui = Host.Current.Ui;
-                ui.OperationStarted();
+                // Without a running host (a test calling the service directly), the request just goes out.
+                var ui = Host.Current?.Ui;
+                ui?.OperationStarted();
                 try
                 {
                     var response = await base.SendAsync(request, cancellationToken);
@@ -154,7 +155,7 @@ namespace FormsHost
                 }
                 finally
                 {
-                    ui.Post(_ => ui.OperationCompleted(), null);
+                    ui?.Post(_ => ui.OperationCompleted(), null);
                 }
             }
         }
