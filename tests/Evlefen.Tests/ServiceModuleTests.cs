@@ -12,6 +12,9 @@ namespace Evlefen.Tests
     {
         readonly IServiceModule service = new ServiceModule();
 
+        // Phones of other tests may have put their own settings in place: point these at this class's backend.
+        public ServiceModuleTests(BackendFixture backend) => DependencyService.Get<ISettingsService>().AddOrUpdateValue("ApiBaseUrl", backend.Url);
+
         // The login page: HTTP 200 either way; only Status "Success" lets the customer in.
         [Fact]
         public async Task LoginAcceptsTheRightPasswordOnly()
