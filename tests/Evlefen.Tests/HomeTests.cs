@@ -67,6 +67,8 @@ namespace Evlefen.Tests
 
             Assert.Contains("BillingShippingPage", phone.Do("tap Address"));
             Assert.False(menu.IsPresented);
+            phone.Do("menu");
+            Assert.Contains("ChangePasswordPage", phone.Do("tap Password"));
 
             phone.Do("menu");
             phone.Do("tap Check-Ins");

@@ -1,9 +1,11 @@
 using Evlefen.ViewModels.ChangePassword;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using Evlefen.DependencyServices;
 
 namespace Evlefen.Views.ChangePassword
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ChangePasswordPage : BaseContentPage
     {
         private readonly ChangePasswordViewModel changePasswordViewModel;
