@@ -149,6 +149,17 @@ namespace Evlefen.Tests
             Assert.False(Task.Run(() => new ServiceModule().GetStandingOrder("100234")).Result.Data.AutoShip);
         }
 
+        [Fact]
+        public void UnknownCustomerIsOfferedToOrder()
+        {
+            using var backend = new BackendFixture();
+            using var phone = new Phone(backend, settings => settings.AddOrUpdateValue("CustomerID", "999999"));
+            phone.Screen.Navigation.PushAsync(new Views.Pause.DelayCancelSubscriptionPage());
+            phone.Host.Settle();
+            Assert.Contains("(waiting for an answer to the alert)", phone.Show());
+            Assert.Contains("opened ", phone.Do("answer Yes"));
+        }
+
         // The rules the jobs rest on, as the service answers the app's calls.
         [Fact]
         public async Task ServiceKeepsTheOrderRules()
