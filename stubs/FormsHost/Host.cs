@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Evlefen;
@@ -25,6 +26,8 @@ namespace FormsHost
         public Application App { get; private set; }
         public bool Verbose { get; set; }
         public TimeSpan Patience { get; set; } = TimeSpan.FromSeconds(20);
+        /// <summary>The app shows its progress indicator: it is still working, even on a task nobody awaits.</summary>
+        public bool Busy { get; set; }
 
         readonly List<Page> modals = new List<Page>();
         readonly HashSet<Page> appeared = new HashSet<Page>();
@@ -53,6 +56,7 @@ namespace FormsHost
             DependencyService.Register<IToastService, DeviceUi>();
             DependencyService.Register<IStatusBarColor, DeviceUi>();
             DependencyService.Register<IProgressService, DeviceUi>();
+            DependencyService.Register<Evlefen.DependencyServices.INativeHttpClientService, HostHttp>();
             Xamarin.Forms.Internals.Log.Listeners.Add(new DelegateLogListener((c, m) => Current?.Log($"[{c}] {m}")));
             Xamarin.Essentials.DeviceLog.Recorded += a => Current?.Print(a);
             Microsoft.AppCenter.AppCenterLog.Written += e => { if (e.StartsWith("error")) Current?.Print("app center " + e); else Current?.Log("app center " + e); };
@@ -94,12 +98,39 @@ namespace FormsHost
             Print(text);
         }
 
+        static readonly ConditionalWeakTable<NavigationPage, object> animated = new ConditionalWeakTable<NavigationPage, object>();
+
         static void Enable(Element element)
         {
             if (element is VisualElement visual)
                 visual.IsPlatformEnabled = true;
+            if (element is IScrollViewController scroll)
+            {
+                scroll.ScrollToRequested -= Scrolled;
+                scroll.ScrollToRequested += Scrolled;
+            }
+            // A phone animates a pop: the page leaves the stack after PopAsync returns, so a second PopAsync
+            // made at once through the same page's Navigation still reaches the NavigationPage.
+            if (element is NavigationPage navigation && !animated.TryGetValue(navigation, out _))
+            {
+                animated.Add(navigation, null);
+                ((INavigationPageController)navigation).PopRequested += (s, e) =>
+                {
+                    var done = new TaskCompletionSource<bool>();
+                    Current.Ui.Post(_ => done.SetResult(true), null);
+                    e.Task = done.Task;
+                };
+            }
             foreach (var child in element.LogicalChildren)
                 Enable(child);
+        }
+
+        // A scroll view scrolls at once: the position is set and the scroll reported finished.
+        static void Scrolled(object sender, ScrollToRequestedEventArgs e)
+        {
+            var scroll = (IScrollViewController)sender;
+            scroll.SetScrolledPosition(e.ScrollX, e.ScrollY);
+            scroll.SendScrollFinished();
         }
 
         /// <summary>Runs the app's queued work until it waits for the user or has nothing left to do.</summary>
@@ -112,7 +143,7 @@ namespace FormsHost
                     continue;
                 if (UpdateAppearing())
                     continue;
-                if (dialogs.Count > 0 || Ui.Running == 0)
+                if (dialogs.Count > 0 || (Ui.Running == 0 && !Busy))
                     break;
                 if (DateTime.UtcNow > deadline)
                 {
@@ -190,7 +221,10 @@ namespace FormsHost
         void Walk(Element element, List<(Element, string)> list, object row)
         {
             if (element is VisualElement visual && !visual.IsVisible)
+            {
+                list.AddRange(OpenDialogs(element));
                 return;
+            }
             var text = TextOf(element);
             if (text != null)
                 list.Add((element, text));
@@ -208,17 +242,37 @@ namespace FormsHost
                     }
                     return;
                 case CollectionView collection:
+                    WalkHeaderOrFooter(collection, collection.Header, list);
                     int item = 0;
                     foreach (var view in ItemViews(collection))
                     {
                         list.Add((view, $"item {item++}:"));
                         Walk(view, list, view);
                     }
+                    WalkHeaderOrFooter(collection, collection.Footer, list);
                     return;
             }
             foreach (var child in element.LogicalChildren.ToList())
                 Walk(child, list, row);
         }
+
+        // A header or footer view is shown with the list's binding context, as a platform list shows it.
+        void WalkHeaderOrFooter(CollectionView collection, object content, List<(Element, string)> list)
+        {
+            if (!(content is View view))
+                return;
+            if (view.Parent == null)
+            {
+                view.Parent = collection;
+                Enable(view);
+            }
+            Walk(view, list, null);
+        }
+
+        // A date picker whose dialog is open (Show) shows that dialog over the page, even when the picker itself is hidden.
+        static IEnumerable<(Element, string)> OpenDialogs(Element element) =>
+            (element is CustomDateTimePicker { Show: true } ? new[] { (element, TextOf(element) + " (dialog open)") } : Enumerable.Empty<(Element, string)>())
+                .Concat(element.LogicalChildren.ToList().SelectMany(OpenDialogs));
 
         static string TextOf(Element element)
         {
@@ -330,7 +384,7 @@ namespace FormsHost
             switch (verb)
             {
                 case "": return;
-                case "show": Show(); return;
+                case "show": Settle(); Show(); return;
                 case "tap": Tap(rest); break;
                 case "type":
                     {
@@ -367,6 +421,10 @@ namespace FormsHost
         // What the user means by a name or a text: exact matches first (same case, then any case), else a part of a text.
         List<Element> Find(string target, bool exactOnly = false)
         {
+            // "Entry @2": the second of the elements that "Entry" finds, in screen order (for rows that look alike).
+            var nth = System.Text.RegularExpressions.Regex.Match(target, @"^(.+) @(\d+)$");
+            if (nth.Success)
+                return Find(nth.Groups[1].Value).Skip(int.Parse(nth.Groups[2].Value) - 1).Take(1).ToList();
             var visible = Visible().ToList();
             var found = new List<Element>();
             foreach (var comparison in new[] { StringComparison.Ordinal, StringComparison.OrdinalIgnoreCase })
@@ -395,7 +453,9 @@ namespace FormsHost
 
         void Tap(string target)
         {
-            var candidates = Find(target);
+            // "tap Edit @2": the second of the elements that match, in screen order.
+            var nth = System.Text.RegularExpressions.Regex.Match(target, @"^(.+) @(\d+)$");
+            var candidates = nth.Success ? Find(nth.Groups[1].Value).Skip(int.Parse(nth.Groups[2].Value) - 1).Take(1).ToList() : Find(target);
             if (candidates.Count == 0)
                 throw new ArgumentException("nothing to tap: " + target);
             foreach (var candidate in candidates)
@@ -466,14 +526,22 @@ namespace FormsHost
             return false;
         }
 
-        static void Pick(Element element, string value)
+        void Pick(Element element, string value)
         {
             switch (element)
             {
                 case Picker picker:
+                    // The picker opens (Focused), the user chooses once its items are there, and it closes (Unfocused).
+                    ((IVisualElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+                    Settle();
                     int index = picker.Items.ToList().FindIndex(i => string.Equals(i, value, StringComparison.OrdinalIgnoreCase));
-                    picker.SelectedIndex = index >= 0 ? index : throw new ArgumentException("no item " + value);
+                    if (index >= 0)
+                        picker.SelectedIndex = index;
+                    ((IVisualElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+                    if (index < 0)
+                        throw new ArgumentException("no item " + value);
                     break;
+                case CustomDateTimePicker dateTime: dateTime.SelectDate(DateTime.Parse(value)); break;
                 case DatePicker date: date.Date = DateTime.Parse(value); break;
                 case Xamarin.Forms.TimePicker time: time.Time = TimeSpan.Parse(value); break;
                 case Xamarin.Plugin.Calendar.Controls.Calendar calendar: calendar.TapDay(DateTime.Parse(value)); break;
