@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Evlefen.BusinessObjects;
 using Evlefen.BusinessObjects.Model.Autoship;
 using Evlefen.BusinessObjects.Model.Cancellation;
-using Evlefen.Views.History;
+using Evlefen.DependencyInjection;
 using Xunit;
 
 namespace Evlefen.Tests
@@ -103,11 +103,15 @@ namespace Evlefen.Tests
         public void OrderHistoryOpensAnOrderWithItsTotals()
         {
             using var backend = new BackendFixture();
-            using var phone = JaneOnAccount(backend);
-            // The side menu's "History" item opens this page.
-            phone.Screen.Navigation.PushAsync(new OrderHistoryPage());
-            phone.Host.Settle();
-            var history = phone.Show();
+            using var phone = new Phone(backend, settings =>
+            {
+                settings.AddOrUpdateValue("CustomerID", "100234");
+                settings.AddOrUpdateValue("IsTermsAndConditionAccepted", true);
+            });
+            phone.Do("menu");
+            phone.Do("tap My Orders");
+            var history = phone.Do("tap History") + phone.Show();
+            Assert.Contains("OrderHistoryPage", history);
             Assert.Contains("Dec 15, 2026", history);
             Assert.Contains("$29.70", history);
 
@@ -146,7 +150,7 @@ namespace Evlefen.Tests
             Assert.Contains("alert: : Your shipment has been cancelled.", phone.Do("tap CANCEL SUBSCRIPTION"));
             phone.Do("answer OK");
             Assert.Contains("DelayCancelSubscriptionPage", phone.Show());
-            Assert.False(Task.Run(() => new ServiceModule().GetStandingOrder("100234")).Result.Data.AutoShip);
+            Assert.False(Task.Run(() => IocHelper.Resolve<IServiceModule>().GetStandingOrder("100234")).Result.Data.AutoShip);
         }
 
         [Fact]
@@ -162,34 +166,35 @@ namespace Evlefen.Tests
 
         // The rules the jobs rest on, as the service answers the app's calls.
         [Fact]
-        public async Task ServiceKeepsTheOrderRules()
+        public void ServiceKeepsTheOrderRules()
         {
             using var backend = new BackendFixture();
-            var service = new ServiceModule();
+            using var phone = new Phone(backend);
+            var service = IocHelper.Resolve<IServiceModule>();
+            static T Call<T>(Func<Task<T>> call) => Task.Run(call).GetAwaiter().GetResult();
             string Date(DateTime d) => d.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
             // A date before the order's lead days, or not a date, is refused and changes nothing.
-            var early = await service.ChangeOrderDate(new ScheduleChangeRequestModel { Cid = "100234", NextOrderDate = Date(DateTime.Today.AddDays(4)) });
-            Assert.NotEqual("Success", early.Status);
-            Assert.NotEqual("Success", (await service.ChangeOrderDate(new ScheduleChangeRequestModel { Cid = "100234", NextOrderDate = "2027-02-01" })).Status);
-            Assert.Equal("01/15/2027", (await service.GetStandingOrder("100234")).Data.NextOrderDate);
-            Assert.Equal("Customer not found", (await service.ChangeOrderDate(new ScheduleChangeRequestModel { Cid = "1", NextOrderDate = "01/20/2027" })).Status);
-
-            Assert.Equal("No standing order", (await service.CancelOrder(new AutoShipRequestModel { Cid = "100871", Autoship = true })).Status);
+            var early = Call(() => service.ChangeOrderDate(new ScheduleChangeRequestModel { Cid = "100234", NextOrderDate = Date(DateTime.Today.AddDays(4)) }));
+            Assert.Equal("Date too early", early.Status);
+            Assert.Equal("Invalid date", Call(() => service.ChangeOrderDate(new ScheduleChangeRequestModel { Cid = "100234", NextOrderDate = "2027-02-01" })).Status);
+            Assert.Equal("01/15/2027", Call(() => service.GetStandingOrder("100234")).Data.NextOrderDate);
+            Assert.Equal("Customer not found", Call(() => service.ChangeOrderDate(new ScheduleChangeRequestModel { Cid = "1", NextOrderDate = "01/20/2027" })).Status);
+            Assert.Equal("No standing order", Call(() => service.CancelOrder(new AutoShipRequestModel { Cid = "100871", Autoship = true })).Status);
 
             // Reasons: known ids only, and "Other" needs a comment.
-            Task<SubmitCancellationReasonsModel> Submit(string reasons, string comment) =>
-                service.SubmitCancellationReasons(new SubmitCancellationReasonsModel { CustomerId = "100234", Reasons = reasons, Comments = comment });
-            Assert.False((await Submit("3,8", "")).Success);
-            Assert.False((await Submit("42", "")).Success);
-            Assert.True((await Submit("3,8", "Too many pills")).Success);
+            bool Submit(string reasons, string comment) =>
+                Call(() => service.SubmitCancellationReasons(new SubmitCancellationReasonsModel { CustomerId = "100234", Reasons = reasons, Comments = comment })).Success;
+            Assert.False(Submit("3,8", ""));
+            Assert.False(Submit("42", ""));
+            Assert.True(Submit("3,8", "Too many pills"));
 
             // An order of another customer is not shown; a customer without tracking gets none.
-            Assert.False((await service.GetOrder("100871", "T-58213")).Success);
-            var omar = await service.GetLastOrderTrackingInfo("100871");
+            Assert.False(Call(() => service.GetOrder("100871", "T-58213")).Success);
+            var omar = Call(() => service.GetLastOrderTrackingInfo("100871"));
+            Assert.Equal(HttpStatusCode.OK, omar.StatusCode);
             Assert.True(omar.Success);
             Assert.Null(omar.LastOrderTrackingUrl);
-            Assert.Equal(HttpStatusCode.OK, omar.StatusCode);
         }
     }
 }
