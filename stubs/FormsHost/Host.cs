@@ -26,6 +26,8 @@ namespace FormsHost
         public Application App { get; private set; }
         public bool Verbose { get; set; }
         public TimeSpan Patience { get; set; } = TimeSpan.FromSeconds(20);
+        /// <summary>The app shows its progress indicator: it is still working, even on a task nobody awaits.</summary>
+        public bool Busy { get; set; }
 
         readonly List<Page> modals = new List<Page>();
         readonly HashSet<Page> appeared = new HashSet<Page>();
@@ -102,6 +104,11 @@ namespace FormsHost
         {
             if (element is VisualElement visual)
                 visual.IsPlatformEnabled = true;
+            if (element is IScrollViewController scroll)
+            {
+                scroll.ScrollToRequested -= Scrolled;
+                scroll.ScrollToRequested += Scrolled;
+            }
             // A phone animates a pop: the page leaves the stack after PopAsync returns, so a second PopAsync
             // made at once through the same page's Navigation still reaches the NavigationPage.
             if (element is NavigationPage navigation && !animated.TryGetValue(navigation, out _))
@@ -118,6 +125,14 @@ namespace FormsHost
                 Enable(child);
         }
 
+        // A scroll view scrolls at once: the position is set and the scroll reported finished.
+        static void Scrolled(object sender, ScrollToRequestedEventArgs e)
+        {
+            var scroll = (IScrollViewController)sender;
+            scroll.SetScrolledPosition(e.ScrollX, e.ScrollY);
+            scroll.SendScrollFinished();
+        }
+
         /// <summary>Runs the app's queued work until it waits for the user or has nothing left to do.</summary>
         public void Settle()
         {
@@ -128,7 +143,7 @@ namespace FormsHost
                     continue;
                 if (UpdateAppearing())
                     continue;
-                if (dialogs.Count > 0 || Ui.Running == 0)
+                if (dialogs.Count > 0 || (Ui.Running == 0 && !Busy))
                     break;
                 if (DateTime.UtcNow > deadline)
                 {
@@ -206,7 +221,10 @@ namespace FormsHost
         void Walk(Element element, List<(Element, string)> list, object row)
         {
             if (element is VisualElement visual && !visual.IsVisible)
+            {
+                list.AddRange(OpenDialogs(element));
                 return;
+            }
             var text = TextOf(element);
             if (text != null)
                 list.Add((element, text));
@@ -250,6 +268,11 @@ namespace FormsHost
             }
             Walk(view, list, null);
         }
+
+        // A date picker whose dialog is open (Show) shows that dialog over the page, even when the picker itself is hidden.
+        static IEnumerable<(Element, string)> OpenDialogs(Element element) =>
+            (element is CustomDateTimePicker { Show: true } ? new[] { (element, TextOf(element) + " (dialog open)") } : Enumerable.Empty<(Element, string)>())
+                .Concat(element.LogicalChildren.ToList().SelectMany(OpenDialogs));
 
         static string TextOf(Element element)
         {
@@ -361,7 +384,7 @@ namespace FormsHost
             switch (verb)
             {
                 case "": return;
-                case "show": Show(); return;
+                case "show": Settle(); Show(); return;
                 case "tap": Tap(rest); break;
                 case "type":
                     {
@@ -371,7 +394,11 @@ namespace FormsHost
                     }
                 case "pick":
                     {
-                        var (picker, item) = Target<View>(rest);
+                        // A date picker the page holds out of sight is the platform's date dialog: picked by its name.
+                        var words = rest.Split(' ', 2);
+                        var dialog = Screen() == null || words.Length < 2 ? null
+                            : Descendants(Screen()).OfType<DatePicker>().FirstOrDefault(d => d.StyleId == words[0] && Visible().All(v => v.element != d));
+                        var (picker, item) = dialog != null ? (dialog, words[1]) : Target<View>(rest);
                         Pick(picker, item);
                         break;
                     }
@@ -394,6 +421,10 @@ namespace FormsHost
         // What the user means by a name or a text: exact matches first (same case, then any case), else a part of a text.
         List<Element> Find(string target, bool exactOnly = false)
         {
+            // "Entry @2": the second of the elements that "Entry" finds, in screen order (for rows that look alike).
+            var nth = System.Text.RegularExpressions.Regex.Match(target, @"^(.+) @(\d+)$");
+            if (nth.Success)
+                return Find(nth.Groups[1].Value).Skip(int.Parse(nth.Groups[2].Value) - 1).Take(1).ToList();
             var visible = Visible().ToList();
             var found = new List<Element>();
             foreach (var comparison in new[] { StringComparison.Ordinal, StringComparison.OrdinalIgnoreCase })
@@ -422,7 +453,9 @@ namespace FormsHost
 
         void Tap(string target)
         {
-            var candidates = Find(target);
+            // "tap Edit @2": the second of the elements that match, in screen order.
+            var nth = System.Text.RegularExpressions.Regex.Match(target, @"^(.+) @(\d+)$");
+            var candidates = nth.Success ? Find(nth.Groups[1].Value).Skip(int.Parse(nth.Groups[2].Value) - 1).Take(1).ToList() : Find(target);
             if (candidates.Count == 0)
                 throw new ArgumentException("nothing to tap: " + target);
             foreach (var candidate in candidates)
@@ -468,8 +501,22 @@ namespace FormsHost
                     list.NotifyRowTapped(Rows(list).ToList().IndexOf(viewCell), viewCell);
                     return true;
                 }
+            // A text beside the one button of its row (a check box and its text) taps that button.
+            for (var e = element.Parent; e is Layout; e = e.Parent)
+            {
+                var buttons = Descendants(e).OfType<Button>().Where(b => b.IsVisible).ToList();
+                if (buttons.Count == 1)
+                {
+                    buttons[0].SendClicked();
+                    return true;
+                }
+                if (buttons.Count > 1)
+                    break;
+            }
             return false;
         }
+
+        static IEnumerable<Element> Descendants(Element element) => element.LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         static bool Contains(Element root, Element element)
         {
@@ -479,14 +526,22 @@ namespace FormsHost
             return false;
         }
 
-        static void Pick(Element element, string value)
+        void Pick(Element element, string value)
         {
             switch (element)
             {
                 case Picker picker:
+                    // The picker opens (Focused), the user chooses once its items are there, and it closes (Unfocused).
+                    ((IVisualElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+                    Settle();
                     int index = picker.Items.ToList().FindIndex(i => string.Equals(i, value, StringComparison.OrdinalIgnoreCase));
-                    picker.SelectedIndex = index >= 0 ? index : throw new ArgumentException("no item " + value);
+                    if (index >= 0)
+                        picker.SelectedIndex = index;
+                    ((IVisualElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+                    if (index < 0)
+                        throw new ArgumentException("no item " + value);
                     break;
+                case CustomDateTimePicker dateTime: dateTime.SelectDate(DateTime.Parse(value)); break;
                 case DatePicker date: date.Date = DateTime.Parse(value); break;
                 case Xamarin.Forms.TimePicker time: time.Time = TimeSpan.Parse(value); break;
                 case Xamarin.Plugin.Calendar.Controls.Calendar calendar: calendar.TapDay(DateTime.Parse(value)); break;
