@@ -153,7 +153,9 @@ public static partial class BackendServer
             }
             if (added.Pills.Any(p => p.UniqueId == supplement.UniqueId))
                 return PackReply(null, $"{supplement.ProductName} is already in your pack.");
-            added.Pills.Add(JObject.FromObject(supplement).ToObject<Pill>());
+            var pill = JObject.FromObject(supplement).ToObject<Pill>();
+            pill.PillName = supplement.ProductName;
+            added.Pills.Add(pill);
             return PackReply(order, $"{supplement.ProductName} was added to your pack.");
         });
 

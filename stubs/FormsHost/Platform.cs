@@ -144,8 +144,8 @@ namespace FormsHost
         {
             protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
-                var ui = Host.Current.Ui;
-                ui.OperationStarted();
+                var ui = Host.Current?.Ui;
+                ui?.OperationStarted();
                 try
                 {
                     var response = await base.SendAsync(request, cancellationToken);
@@ -154,7 +154,7 @@ namespace FormsHost
                 }
                 finally
                 {
-                    ui.Post(_ => ui.OperationCompleted(), null);
+                    ui?.Post(_ => ui.OperationCompleted(), null);
                 }
             }
         }
