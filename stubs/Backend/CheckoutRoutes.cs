@@ -2,7 +2,8 @@
 // states, saving the shipping and billing addresses, the cart with its charges, placing the order
 // (the card must pass the account area's card check, else it is declined), the order's
 // confirmation and the customer's feedback. A placed order empties the cart, keeps the card on
-// file and becomes the customer's standing order. State: the lists below and seed.checkout.json.
+// file, joins the customer's order history and becomes the customer's standing order. State: the
+// lists below and seed.checkout.json.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -182,6 +183,24 @@ public static partial class BackendServer
                 InternationalTaxes = Store.Money(0m),
                 GrandTotal = cart.TotalAmount
             };
+            store.OrdersByCustomer.TryAdd(customer.Cid, new List<PastOrder>());
+            store.OrdersByCustomer[customer.Cid].Add(new PastOrder
+            {
+                TransactionId = transactionId,
+                OrderNo = $"EV-{customer.Cid}-{store.OrdersByCustomer[customer.Cid].Count + 1:0000}",
+                OrderDate = DateTime.Today.ToString(OrderDateFormat, CultureInfo.InvariantCulture),
+                Protocols = OrderProtocols(store, customer),
+                Shipping = cart.ShippingAmount,
+                TaxAmount = cart.TaxAmount,
+                DiscountAmount = cart.DiscountAmount,
+                DiscountRate = cart.DiscountRate,
+                ReferralDiscount = Store.Money(0m),
+                RefundAmount = Store.Money(0m),
+                DutiesAmount = cart.Duties,
+                DocketNumber = string.Empty,
+                ShipCarrier = string.Empty,
+                TrackingUrl = string.Empty
+            });
             customer.StandingOrder = StandingOrderFrom(store, customer);
             customer.Subscriber = true;
             customer.Profile.AutoShip = true;
@@ -222,16 +241,33 @@ public static partial class BackendServer
     }
 
     /// <summary>
+    /// The cart's protocols with their pills, and its single supplements as one protocol priced at
+    /// their quantities.
+    /// </summary>
+    static List<Protocol> OrderProtocols(Store store, Customer customer)
+    {
+        var cart = store.CartOf(customer.Cid);
+        var protocols = cart.Protocols.Select(store.FindProtocol).Where(p => p != null).Select(p => Copy(p)).ToList();
+        var supplements = cart.Supplements.Select(s => (supplement: store.FindSupplement(s.Key), quantity: s.Value)).Where(s => s.supplement != null).ToList();
+        if (supplements.Count > 0)
+            protocols.Add(new Protocol
+            {
+                ProtocolId = AddedSupplementsId,
+                ProtocolName = "Supplements Added",
+                TheWhy = "",
+                Price = Store.Money(supplements.Sum(s => Store.Money(s.supplement.UnitPrice) * s.quantity)),
+                Pills = supplements.Select(s => Copy<Pill>(s.supplement)).ToList()
+            });
+        return protocols;
+    }
+
+    /// <summary>
     /// The next order, 28 days on, with the cart's protocols and its single supplements; the first
     /// order's promo code does not carry over.
     /// </summary>
     static StandingOrderData StandingOrderFrom(Store store, Customer customer)
     {
-        var cart = store.CartOf(customer.Cid);
-        var protocols = cart.Protocols.Select(store.FindProtocol).Where(p => p != null).Select(p => Copy(p)).ToList();
-        var supplements = cart.Supplements.Keys.Select(store.FindSupplement).Where(s => s != null).ToList();
-        if (supplements.Count > 0)
-            protocols.Add(new Protocol { ProtocolId = AddedSupplementsId, ProtocolName = "Supplements Added", TheWhy = "", Pills = supplements.Select(s => Copy<Pill>(s)).ToList() });
+        var protocols = OrderProtocols(store, customer);
         string Day(int days) => DateTime.Today.AddDays(days).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
         var order = new StandingOrderData
         {

@@ -52,7 +52,7 @@ namespace Evlefen.Tests
         [Fact]
         public void PlacingTheOrderConfirmsItAsksForAStoreReviewAndMakesTheStandingOrder()
         {
-            using var phone = AtPlaceOrder(GoodCard);
+            using var phone = AtPlaceOrder(GoodCard, out string cid);
             // Essentials 15.00 less WELCOME20's 20%.
             Assert.Contains("Label: $12.00", phone.Show());
             var placed = phone.Do("tap PLACE ORDER");
@@ -70,6 +70,8 @@ namespace Evlefen.Tests
             var home = phone.Show();
             Assert.Contains("tabs: [Order] Nutritionist Account", home);
             Assert.Contains("Label: Essentials", home);
+            using var http = new HttpClient();
+            Assert.Single(JObject.Parse(http.GetStringAsync(backend.Url.TrimEnd('/') + "/orders?c_id=" + cid).Result)["transactions"]);
         }
 
         [Fact]
@@ -152,9 +154,11 @@ namespace Evlefen.Tests
             return phone;
         }
 
-        Phone AtShipping()
+        Phone AtShipping() => AtShipping(out _);
+
+        Phone AtShipping(out string cid)
         {
-            var phone = AtCreateAccount(out _);
+            var phone = AtCreateAccount(out cid);
             phone.Do("type password Secret1");
             phone.Do("type re-enter password Secret1");
             phone.Do("tap CREATE ACCOUNT");
@@ -162,9 +166,11 @@ namespace Evlefen.Tests
             return phone;
         }
 
-        Phone AtPlaceOrder(string cardNumber)
+        Phone AtPlaceOrder(string cardNumber) => AtPlaceOrder(cardNumber, out _);
+
+        Phone AtPlaceOrder(string cardNumber, out string cid)
         {
-            var phone = AtShipping();
+            var phone = AtShipping(out cid);
             Address(phone);
             phone.Do("tap CONTINUE TO BILLING");
             Card(phone, cardNumber);
