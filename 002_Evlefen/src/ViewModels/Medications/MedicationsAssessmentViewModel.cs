@@ -588,7 +588,7 @@ namespace Evlefen.ViewModels.Medications
                         Answers = answers,
                         Cid = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty),
                         Chn = 1,
-                        Gender = GetSignUpData.Gender
+                        Gender = GetSignUpData?.Gender
                     };
 
                     var ServiceModule = IocHelper.Resolve<IServiceModule>();
