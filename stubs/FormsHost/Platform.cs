@@ -144,7 +144,6 @@ namespace FormsHost
         {
             protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
-                // Without a running host (a test calling the service directly), the request just goes out.
                 var ui = Host.Current?.Ui;
                 ui?.OperationStarted();
                 try
