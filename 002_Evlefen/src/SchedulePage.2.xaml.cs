@@ -436,32 +436,24 @@ namespace Evlefen
 			MainLayout.Children.Add(changeOrderDateFrame);
 
 			// Date dialog (auto-ship on) or restart (auto-ship off), and cancel of the shipment
-			var pickDateButton = new Button
+			void AddActionButton(string text, string visibleWhen)
 			{
-				Text = "PICK A DATE",
-				Margin = new Thickness(0, 15, 0, 0),
-				FontSize = 18,
-				FontFamily = "OpenSansBold",
-				BackgroundColor = ResourceColor("CoralPrimary"),
-				TextColor = Color.White,
-				HeightRequest = (double)new OnIdiom<double> { Phone = 60, Tablet = 50 }
-			};
-			pickDateButton.SetBinding(VisualElement.IsVisibleProperty, "ShowCancelShipment");
-			pickDateButton.Clicked += OnTapGestureRecognizerTapped;
-			MainLayout.Children.Add(pickDateButton);
-			var restartButton = new Button
-			{
-				Text = "RESTART SHIPMENT",
-				Margin = new Thickness(0, 15, 0, 0),
-				FontSize = 18,
-				FontFamily = "OpenSansBold",
-				BackgroundColor = ResourceColor("CoralPrimary"),
-				TextColor = Color.White,
-				HeightRequest = (double)new OnIdiom<double> { Phone = 60, Tablet = 50 }
-			};
-			restartButton.SetBinding(VisualElement.IsVisibleProperty, "ShowBeginChatAutoShipOff");
-			restartButton.Clicked += OnTapGestureRecognizerTapped;
-			MainLayout.Children.Add(restartButton);
+				var button = new Button
+				{
+					Text = text,
+					Margin = new Thickness(0, 15, 0, 0),
+					FontSize = 18,
+					FontFamily = "OpenSansBold",
+					BackgroundColor = ResourceColor("CoralPrimary"),
+					TextColor = Color.White,
+					HeightRequest = (double)new OnIdiom<double> { Phone = 60, Tablet = 50 }
+				};
+				button.SetBinding(VisualElement.IsVisibleProperty, visibleWhen);
+				button.Clicked += OnTapGestureRecognizerTapped;
+				MainLayout.Children.Add(button);
+			}
+			AddActionButton("PICK A DATE", "ShowCancelShipment");
+			AddActionButton("RESTART SHIPMENT", "ShowBeginChatAutoShipOff");
 			var cancelShipmentLabel = new Label
 			{
 				Text = "Cancel shipment",
