@@ -2,8 +2,8 @@
  * Backs the supplement detail screen for one protocol. The constructor picks add or detail mode
  * from the fromPage argument, fills name, price, pill list and the optional "why" text from the
  * passed Protocol, and wires the back command to the page. Tapping a pill opens its detail page.
- * The add-or-remove command sends a removal request for the tapped pill under the current protocol
- * and customer id. The popup commands close the right-hand popup and pop one or two pages off the
+ * The add-or-remove command sends an add (in add mode) or a removal request for the tapped pill
+ * under the current protocol and customer id. The popup commands close the right-hand popup and pop one or two pages off the
  * navigation stack.
  */
 using Microsoft.AppCenter.Crashes;
@@ -148,8 +148,8 @@ namespace Evlefen
         /// </summary>
         private Command _AddOrRemovePackCommand;
         /// <summary>
-        /// Both the add and the remove button bind here. Whatever the mode, the handler sends a
-        /// RemoveSupplement request.
+        /// Both the add and the remove button bind here. In add mode the handler sends an
+        /// AddSupplement request, otherwise a RemoveSupplement request.
         /// </summary>
         public Command AddOrRemovePackCommand => _AddOrRemovePackCommand ?? (_AddOrRemovePackCommand = new Command( async x=> await ExecuteAddOrRemoveSupplement(x)));
 
@@ -269,12 +269,19 @@ namespace Evlefen
                     };
 
                     AddRemoveProtocolSuppResponse response = null;
-                    response = await serviceModule.RemoveSupplement(removeRequest);
+                    response = ShowAddBtn ? await serviceModule.AddSupplement(removeRequest) : await serviceModule.RemoveSupplement(removeRequest);
                     // A non-OK status shows response.Status. An OK status shows response.Message
-                    // and, only when Success is true, pops this page after the alert is dismissed.
+                    // and, only when Success is true, pops this page after the alert is dismissed;
+                    // a successful add opens the right popup with the new subtotal instead.
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        if (response.Success && response != null)
+                        if (response.Success && response != null && ShowAddBtn)
+                        {
+                            ShowRightPopup = true;
+                            ProductName = selectedItem.PillName;
+                            SubtotalAmount = "$" + response.SubTotal.ToString();
+                        }
+                        else if (response.Success && response != null)
                         {
                             await KcDetailsPageRef.DisplayAlert("", response.Message, strings.OK);
                             await navigationRef.PopAsync();

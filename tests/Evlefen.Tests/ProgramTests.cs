@@ -97,6 +97,24 @@ namespace Evlefen.Tests
         }
 
         [Fact]
+        public void APillOfARecommendationIsAddedOnItsProtocolPage()
+        {
+            using var backend = new BackendFixture();
+            using var phone = Jane(backend);
+            phone.Do("tap ADD PROTOCOLS");
+            Assert.Contains("KCDetailsPage", phone.Do("tap Immunity"));
+            phone.Do("tap ADD"); // its first pill, Vitamin C $5
+            var popup = phone.Show();
+            Assert.Contains("Vitamin C 500 mg has been added to your order.", popup);
+            Assert.Contains("Label: $63", popup);
+            Assert.Contains("AddToPackPage", phone.Do("tap Add More"));
+            Assert.Contains("KCDetailsPage", phone.Do("tap Immunity"));
+            phone.Do("tap ADD @2"); // Zinc $4
+            Assert.Contains("MyProgramPage", phone.Do("tap View Order"));
+            Assert.Contains("Subtotal $67.00", phone.Show());
+        }
+
+        [Fact]
         public void APillIsAddedFromTheShopAndRemovedFromItsDetails()
         {
             using var backend = new BackendFixture();
