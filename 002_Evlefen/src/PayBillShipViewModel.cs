@@ -227,7 +227,7 @@ namespace Evlefen
                     await billingShippingPageRef.DisplayAlert("", strings.LostInternet, strings.OK);
                     return;
                 }
-                var validate = ValidateFields();
+                var validate = ViewModels.Checkout.AddShippingViewModel.ValidateAddress(FirstName, LastName, Address1, City, ZipCode, SelectedCountryName, SelectedState);
                 if (!validate.Equals("Pass"))
                 {
                     await billingShippingPageRef.DisplayAlert("", validate, strings.OK);
@@ -266,28 +266,6 @@ namespace Evlefen
                     {"Where","ExecuteSubmitAddress()"}
                 });
             }
-        }
-
-        /// <summary>
-        /// Returns "Pass" or the first message to show; Address2 is optional.
-        /// </summary>
-        string ValidateFields()
-        {
-            if (string.IsNullOrWhiteSpace(FirstName))
-                return "Please enter your first name";
-            if (string.IsNullOrWhiteSpace(LastName))
-                return "Please enter your last name";
-            if (string.IsNullOrWhiteSpace(Address1))
-                return "Please enter address line 1";
-            if (string.IsNullOrWhiteSpace(City))
-                return "Please enter your city";
-            if (string.IsNullOrWhiteSpace(ZipCode))
-                return "Please enter your zip code";
-            if (SelectedCountryName == null)
-                return "Please select your country";
-            if (SelectedState == null)
-                return "Please select your state";
-            return "Pass";
         }
     }
 }

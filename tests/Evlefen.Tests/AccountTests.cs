@@ -21,13 +21,7 @@ namespace Evlefen.Tests
         // Signs in on the login page; accepting the terms leads to the tabbed home, whose Account tab is shown.
         Phone OnAccountTab(string email, string password)
         {
-            var phone = new Phone(backend);
-            phone.Do("tap SIGN IN");
-            phone.Do("type Enter your email address " + email);
-            phone.Do("type PassEntry " + password);
-            phone.Do("tap SIGN IN");
-            phone.Do("tap AgreeCheckbox");
-            phone.Do("tap " + strings.strAcceptContinue);
+            var phone = Phone.SignedIn(backend, email, password);
             Dismiss(phone);
             phone.Do("tab Account");
             Dismiss(phone);

@@ -97,13 +97,7 @@ namespace Evlefen.Tests
         [Fact]
         public void ChatTabOfTheTabbedHomeShowsTheChatUrl()
         {
-            using var phone = new Phone(backend);
-            phone.Do("tap SIGN IN");
-            phone.Do("type Enter your email address jane@example.com");
-            phone.Do("type PassEntry Vitamins#1");
-            phone.Do("tap SIGN IN");
-            phone.Do("tap AgreeCheckbox");
-            phone.Do("tap " + strings.strAcceptContinue);
+            using var phone = Phone.SignedIn(backend, "jane@example.com", "Vitamins#1");
             phone.Do("tab Nutritionist");
             Assert.Contains("WebView #webview: https://support.evlefen.example/chat", phone.Show());
         }

@@ -18,13 +18,7 @@ namespace Evlefen.Tests
         /// <summary>Jane signs in and opens the Account tab (answering a load alert, if any).</summary>
         static Phone JaneOnAccount(BackendFixture backend)
         {
-            var phone = new Phone(backend);
-            phone.Do("tap SIGN IN");
-            phone.Do("type Enter your email address jane@example.com");
-            phone.Do("type PassEntry Vitamins#1");
-            phone.Do("tap SIGN IN");
-            phone.Do("tap AgreeCheckbox");
-            phone.Do("tap " + strings.strAcceptContinue);
+            var phone = Phone.SignedIn(backend, "jane@example.com", "Vitamins#1");
             if (phone.Do("tab Account").Contains("alert: "))
                 phone.Do("answer OK");
             return phone;

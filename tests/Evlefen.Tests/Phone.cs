@@ -26,6 +26,21 @@ namespace Evlefen.Tests
             Host.Start(() => new App());
         }
 
+        /// <summary>
+        /// A fresh phone that has signed in on the login page and accepted the terms: the tabbed home shows.
+        /// </summary>
+        public static Phone SignedIn(BackendFixture backend, string email, string password)
+        {
+            var phone = new Phone(backend);
+            phone.Do("tap SIGN IN");
+            phone.Do("type Enter your email address " + email);
+            phone.Do("type PassEntry " + password);
+            phone.Do("tap SIGN IN");
+            phone.Do("tap AgreeCheckbox");
+            phone.Do("tap " + strings.strAcceptContinue);
+            return phone;
+        }
+
         public string Do(string command) => Host.Do(command);
 
         public string Show() => Host.Do("show");

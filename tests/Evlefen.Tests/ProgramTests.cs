@@ -13,19 +13,7 @@ namespace Evlefen.Tests
     /// </summary>
     public class ProgramTests
     {
-        static Phone SignIn(BackendFixture backend, string email, string password)
-        {
-            var phone = new Phone(backend);
-            phone.Do("tap SIGN IN");
-            phone.Do("type Enter your email address " + email);
-            phone.Do("type PassEntry " + password);
-            phone.Do("tap SIGN IN");
-            phone.Do("tap AgreeCheckbox");
-            phone.Do("tap " + strings.strAcceptContinue);
-            return phone;
-        }
-
-        static Phone Jane(BackendFixture backend) => SignIn(backend, "jane@example.com", "Vitamins#1");
+        static Phone Jane(BackendFixture backend) => Phone.SignedIn(backend, "jane@example.com", "Vitamins#1");
 
         // Opens a protocol of the pack as its "See n supplements" link does.
         static void SeeSupplements(Phone phone, string protocolName)
@@ -56,7 +44,7 @@ namespace Evlefen.Tests
         public void WithoutAnOrderTheRecommendationsOrTheAssessmentShow()
         {
             using var backend = new BackendFixture();
-            using (var assessed = SignIn(backend, "lena@example.com", "Fresh-Start9"))
+            using (var assessed = Phone.SignedIn(backend, "lena@example.com", "Fresh-Start9"))
             {
                 var screen = assessed.Show();
                 Assert.Contains("Label: Healthy Aging", screen);
@@ -64,7 +52,7 @@ namespace Evlefen.Tests
                 // A recommendation is not in a pack: removing it fails.
                 Assert.Contains(strings.ProblemInSync, assessed.Do("tap REMOVE"));
             }
-            using var fresh = SignIn(backend, "omar@example.com", "Pack-2024");
+            using var fresh = Phone.SignedIn(backend, "omar@example.com", "Pack-2024");
             Assert.Contains("Looks like you haven't taken an assessment", fresh.Show());
             Assert.Contains("KycPage", fresh.Do("tap TAKE ASSESSMENT"));
         }

@@ -286,7 +286,7 @@ namespace Evlefen.ViewModels.Checkout
         /// <summary>
         /// Returns "Pass" or the first message to show; address line 2 is optional.
         /// </summary>
-        static string ValidateAddress(string firstName, string lastName, string address1, string city, string zipCode, Country country, State state)
+        internal static string ValidateAddress(string firstName, string lastName, string address1, string city, string zipCode, Country country, State state)
         {
             if (string.IsNullOrWhiteSpace(firstName))
                 return "Please enter your first name";
