@@ -2,7 +2,6 @@
 // keeps the modal stack, answers alerts, action sheets and prompts from the user, shows the current page as
 // text, and turns the user's commands (tap, type, pick, back, ...) into what a touch would do.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -214,11 +213,11 @@ namespace FormsHost
             var list = new List<(Element, string)>();
             var screen = Screen();
             if (screen != null)
-                Walk(screen, list, null);
+                Walk(screen, list);
             return list;
         }
 
-        void Walk(Element element, List<(Element, string)> list, object row)
+        void Walk(Element element, List<(Element, string)> list)
         {
             if (element is VisualElement visual && !visual.IsVisible)
             {
@@ -236,7 +235,7 @@ namespace FormsHost
                     {
                         list.Add((cell, $"row {index++}:"));
                         if (cell is ViewCell viewCell && viewCell.View != null)
-                            Walk(viewCell.View, list, cell);
+                            Walk(viewCell.View, list);
                         else if (cell is TextCell textCell)
                             list.Add((cell, "  TextCell: " + textCell.Text + (string.IsNullOrEmpty(textCell.Detail) ? "" : " " + textCell.Detail)));
                     }
@@ -247,13 +246,13 @@ namespace FormsHost
                     foreach (var view in ItemViews(collection))
                     {
                         list.Add((view, $"item {item++}:"));
-                        Walk(view, list, view);
+                        Walk(view, list);
                     }
                     WalkHeaderOrFooter(collection, collection.Footer, list);
                     return;
             }
             foreach (var child in element.LogicalChildren.ToList())
-                Walk(child, list, row);
+                Walk(child, list);
         }
 
         // A header or footer view is shown with the list's binding context, as a platform list shows it.
@@ -266,7 +265,7 @@ namespace FormsHost
                 view.Parent = collection;
                 Enable(view);
             }
-            Walk(view, list, null);
+            Walk(view, list);
         }
 
         // A date picker whose dialog is open (Show) shows that dialog over the page, even when the picker itself is hidden.
@@ -297,7 +296,6 @@ namespace FormsHost
                 case ImageButton imageButton: return $"ImageButton{name}";
                 case View other when tap != "" || (name != "" && other is Layout == false && other.GetType().Namespace?.StartsWith("Xamarin.Forms") == false):
                     return $"{other.GetType().Name}{name}{tap}";
-                case Layout layout when tap != "": return $"{layout.GetType().Name}{name}{tap}";
             }
             return null;
         }
@@ -340,7 +338,7 @@ namespace FormsHost
             return views;
         }
 
-        public string Show()
+        public void Show()
         {
             var screen = Screen();
             var lines = new List<string> { screen == null ? "(nothing on screen)" : "== " + Describe(screen) + " ==" };
@@ -349,9 +347,7 @@ namespace FormsHost
                 lines.Add("tabs: " + string.Join(" ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + c.Title + "]" : c.Title)));
             lines.AddRange(Visible().Select(v => v.text));
             lines.AddRange(dialogs.Select(d => "(waiting for an answer to the " + d.GetType().Name.Replace("Arguments", "").ToLowerInvariant() + ")"));
-            var text = string.Join(Environment.NewLine, lines);
-            Print(text);
-            return text;
+            Print(string.Join(Environment.NewLine, lines));
         }
 
         // ---- the user's commands ----
@@ -492,13 +488,6 @@ namespace FormsHost
                 if (e is Page)
                     break;
             }
-            // A view in a list row taps the row.
-            foreach (var (rowElement, _) in Visible())
-                if (rowElement is ViewCell viewCell && Contains(viewCell.View, element) && viewCell.Parent is ListView list)
-                {
-                    list.NotifyRowTapped(Rows(list).ToList().IndexOf(viewCell), viewCell);
-                    return true;
-                }
             // A text beside the one button of its row (a check box and its text) taps that button.
             for (var e = element.Parent; e is Layout; e = e.Parent)
             {
@@ -515,14 +504,6 @@ namespace FormsHost
         }
 
         static IEnumerable<Element> Descendants(Element element) => element.LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
-
-        static bool Contains(Element root, Element element)
-        {
-            for (var e = element; e != null; e = e.Parent)
-                if (e == root)
-                    return true;
-            return false;
-        }
 
         void Pick(Element element, string value)
         {

@@ -3,7 +3,6 @@
 // the screen size, and device-UI services that print what they would show.
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
@@ -25,7 +24,6 @@ namespace FormsHost
         int running;
 
         public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
-        public override void Send(SendOrPostCallback d, object state) => d(state);
         public override void OperationStarted() => Interlocked.Increment(ref running);
         public override void OperationCompleted() => Interlocked.Decrement(ref running);
 
