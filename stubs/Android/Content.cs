@@ -1,7 +1,6 @@
 // Stand-in for Android.Content and Android.Content.PM: Context, Intent, ComponentName, BroadcastReceiver,
 // PackageManager and the permission results. Starting an activity or a broadcast goes to Device.
 using System;
-using System.Collections.Generic;
 using Android.OS;
 
 namespace Android.Content

@@ -11,19 +11,18 @@ namespace Android.Views
 	public class View : Java.Lang.Object
 	{
 		internal string IdName;   // the name the layout gave the id
-		EventHandler click;
 
 		public int Id { get; set; }
 		public object Tag { get; set; }
 		public float Alpha { get; set; } = 1;
 
-		public event EventHandler Click { add { click += value; } remove { click -= value; } }
-		public bool HasOnClickListeners => click != null;
+		public event EventHandler Click;
+		public bool HasOnClickListeners => Click != null;
 
 		public virtual bool PerformClick()
 		{
-			click?.Invoke(this, EventArgs.Empty);
-			return click != null;
+			Click?.Invoke(this, EventArgs.Empty);
+			return Click != null;
 		}
 
 		public bool RequestFocus() => true;
@@ -57,16 +56,13 @@ namespace Android.Views
 	{
 		public static LayoutInflater From(Context context) => new LayoutInflater();
 
-		public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
+		public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, false);
 
+		// The app never attaches the new view to root: it passes no root, or attachToRoot false.
 		public View Inflate(int resource, ViewGroup root, bool attachToRoot)
 		{
 			var file = Path.Combine(Device.Dir, "Resources", "layout", Device.ResourceName("Layout", resource) + ".axml");
-			var view = Build(XElement.Load(file));
-			if (!attachToRoot)
-				return view;
-			root.AddView(view);
-			return root;
+			return Build(XElement.Load(file));
 		}
 
 		// Element names are Android.Widget classes; layouts (LinearLayout, FrameLayout, ...) are plain ViewGroups.

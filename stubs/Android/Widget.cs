@@ -57,13 +57,7 @@ namespace Android.Widget
 		public long MinDate { get; set; }
 	}
 
-	public interface IListAdapter
-	{
-		int Count { get; }
-		View GetView(int position, View convertView, ViewGroup parent);
-	}
-
-	public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
+	public abstract class BaseAdapter : Java.Lang.Object
 	{
 		internal event Action Changed;
 
@@ -94,19 +88,19 @@ namespace Android.Widget
 
 	public class ListView : AdapterView
 	{
-		IListAdapter adapter;
+		BaseAdapter adapter;
 
-		public IListAdapter Adapter
+		public BaseAdapter Adapter
 		{
 			get => adapter;
 			set
 			{
-				if (adapter is BaseAdapter old)
-					old.Changed -= Layout;
+				if (adapter != null)
+					adapter.Changed -= Layout;
 				adapter = value;
 				RemoveAllViews();   // a new adapter makes new rows
-				if (value is BaseAdapter notifying)
-					notifying.Changed += Layout;
+				if (value != null)
+					value.Changed += Layout;
 				Layout();
 			}
 		}
