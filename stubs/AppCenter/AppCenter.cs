@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.AppCenter (Crashes and Analytics), which no registry here serves.
-// It keeps what the app reports in Log, so the host can print it.
+// It passes what the app reports to AppCenterLog.Written, so the host can print it.
 using System;
 using System.Collections.Generic;
 
@@ -7,12 +7,10 @@ namespace Microsoft.AppCenter
 {
     public static class AppCenterLog
     {
-        public static readonly List<string> Entries = new List<string>();
         public static event Action<string> Written;
 
         internal static void Write(string line)
         {
-            lock (Entries) Entries.Add(line);
             Written?.Invoke(line);
         }
 

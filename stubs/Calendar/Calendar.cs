@@ -8,7 +8,7 @@ namespace Xamarin.Plugin.Calendar.Controls
 {
     public class Calendar : ContentView
     {
-        public static readonly BindableProperty FooterSectionVisibleProperty = BindableProperty.Create(nameof(FooterSectionVisible), typeof(bool), typeof(Calendar), true);
+        public static readonly BindableProperty FooterSectionVisibleProperty = BindableProperty.Create("FooterSectionVisible", typeof(bool), typeof(Calendar), true);
         public static readonly BindableProperty ShowYearPickerProperty = BindableProperty.Create("ShowYearPicker", typeof(bool), typeof(Calendar), true);
         public static readonly BindableProperty DayTappedCommandProperty = BindableProperty.Create(nameof(DayTappedCommand), typeof(ICommand), typeof(Calendar));
         public static readonly BindableProperty MinimumDateProperty = BindableProperty.Create(nameof(MinimumDate), typeof(DateTime), typeof(Calendar), DateTime.MinValue, propertyChanged: Redraw);
@@ -26,7 +26,6 @@ namespace Xamarin.Plugin.Calendar.Controls
         public Color SelectedDayBackgroundColor { get; set; }
         public Color DeselectedDayTextColor { get; set; }
         public Color DaysTitleColor { get; set; }
-        public bool FooterSectionVisible { get => (bool)GetValue(FooterSectionVisibleProperty); set => SetValue(FooterSectionVisibleProperty, value); }
         public ICommand DayTappedCommand { get => (ICommand)GetValue(DayTappedCommandProperty); set => SetValue(DayTappedCommandProperty, value); }
         public DateTime MinimumDate { get => (DateTime)GetValue(MinimumDateProperty); set => SetValue(MinimumDateProperty, value); }
         public DateTime? SelectedDate { get => (DateTime?)GetValue(SelectedDateProperty); set => SetValue(SelectedDateProperty, value); }

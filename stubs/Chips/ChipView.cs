@@ -1,6 +1,4 @@
 // Stand-in for Xamarin.Forms.Chips: a chip showing a text, with the properties the app's XAML sets.
-using Xamarin.Forms;
-
 namespace Xamarin.Forms.Chips
 {
     public class ChipView : ContentView

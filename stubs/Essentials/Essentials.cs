@@ -8,12 +8,10 @@ namespace Xamarin.Essentials
 {
     public static class DeviceLog
     {
-        public static readonly List<string> Actions = new List<string>();
         public static event Action<string> Recorded;
 
         internal static void Record(string action)
         {
-            lock (Actions) Actions.Add(action);
             Recorded?.Invoke(action);
         }
     }
@@ -22,10 +20,7 @@ namespace Xamarin.Essentials
 
     public enum NetworkAccess { Unknown, None, Local, ConstrainedInternet, Internet }
 
-    public class FeatureNotSupportedException : NotSupportedException
-    {
-        public FeatureNotSupportedException(string message = null) : base(message) { }
-    }
+    public class FeatureNotSupportedException : NotSupportedException { }
 
     public static class Browser
     {
@@ -75,24 +70,15 @@ namespace Xamarin.Essentials
         public static string BuildString => "1";
     }
 
-    public readonly struct DevicePlatform
-    {
-        readonly string name;
-        public DevicePlatform(string name) => this.name = name;
-        public static DevicePlatform Unknown { get; } = new DevicePlatform("Unknown");
-        public override string ToString() => name ?? "Unknown";
-    }
-
     public static class DeviceInfo
     {
         public static string Model => Environment.MachineName;
-        public static DevicePlatform Platform => new DevicePlatform(Environment.OSVersion.Platform.ToString());
+        public static string Platform => Environment.OSVersion.Platform.ToString();
         public static string VersionString => Environment.OSVersion.VersionString;
     }
 
     public static class Connectivity
     {
-        // The host sets what the device's connection would be.
-        public static NetworkAccess NetworkAccess { get; set; } = NetworkAccess.Internet;
+        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
     }
 }

@@ -9,9 +9,7 @@ namespace FFImageLoading.Forms
     // Aspect values are those of Xamarin.Forms, so both spellings of an assignment compile.
     public static class Aspect
     {
-        public const Xamarin.Forms.Aspect AspectFit = Xamarin.Forms.Aspect.AspectFit;
         public const Xamarin.Forms.Aspect AspectFill = Xamarin.Forms.Aspect.AspectFill;
-        public const Xamarin.Forms.Aspect Fill = Xamarin.Forms.Aspect.Fill;
     }
 
     public class CachedImage : View
