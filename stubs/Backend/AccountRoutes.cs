@@ -158,7 +158,7 @@ public static partial class BackendServer
             State = sent.State,
             ZipCode = sent.ZipCode.Trim(),
             CountryCode = sent.CountryCode,
-            CountryName = store.CountryName(sent.CountryCode, countryName)
+            CountryName = store.Countries.FirstOrDefault(c => c.CountryCode == sent.CountryCode)?.CountryName ?? countryName
         });
         return Reply(new EditAddressResponseModel
         {
@@ -223,7 +223,7 @@ public static partial class BackendServer
 public partial class Store
 {
     /// <summary>
-    /// Seed only: the addresses and card of customers already loaded, keyed by customer id.
+    /// Seed only: the addresses, card and standing order of customers already loaded, keyed by customer id.
     /// </summary>
     [JsonProperty("accounts")]
     Dictionary<string, JObject> Accounts
@@ -234,18 +234,6 @@ public partial class Store
                 JsonConvert.PopulateObject(account.Value.ToString(), FindById(account.Key));
         }
     }
-
-    /// <summary>
-    /// The name of the country with this code in the store's country list (the checkout area's,
-    /// through NameCountry), else the fallback.
-    /// </summary>
-    public string CountryName(string code, string fallback)
-    {
-        NameCountry(code, ref fallback);
-        return fallback;
-    }
-
-    partial void NameCountry(string code, ref string name);
 }
 
 public partial class Customer

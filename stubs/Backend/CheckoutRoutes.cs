@@ -49,9 +49,6 @@ public partial class Store
     [JsonProperty("reviews")]
     public List<SubmitReviewRequestModel> Reviews { get; set; } = new List<SubmitReviewRequestModel>();
 
-    partial void NameCountry(string code, ref string name) =>
-        name = Countries.FirstOrDefault(c => c.CountryCode == code)?.CountryName ?? name;
-
     /// <summary>
     /// The cart as the checkout shows it: its protocols, the single supplements as one line, and
     /// its charges (the promo code's discount and free delivery, no tax or duties).

@@ -48,18 +48,6 @@ public class CancellationReason
     public string ReasonText { get; set; }
 }
 
-/// <summary>
-/// The reasons and comment a customer gave on cancelling.
-/// </summary>
-public class CancellationAnswer
-{
-    [JsonProperty("reasons")]
-    public List<string> Reasons { get; set; }
-
-    [JsonProperty("comment")]
-    public string Comment { get; set; }
-}
-
 public partial class Store
 {
     [JsonProperty("orders_by_customer")]
@@ -75,7 +63,7 @@ public partial class Store
     public string OtherReasonId { get; set; }
 
     [JsonProperty("cancellations_by_customer")]
-    public Dictionary<string, List<CancellationAnswer>> CancellationsByCustomer { get; set; } = new Dictionary<string, List<CancellationAnswer>>();
+    public Dictionary<string, List<SubmitCancellationReasonsModel>> CancellationsByCustomer { get; set; } = new Dictionary<string, List<SubmitCancellationReasonsModel>>();
 
     /// <summary>
     /// The customer's orders, newest first.
@@ -216,8 +204,8 @@ public static partial class BackendServer
             if (problem != null)
                 return Reply(new SubmitCancellationReasonsModel { ResponseData = new ResponseData { Message = problem } });
             if (!store.CancellationsByCustomer.TryGetValue(submitted.CustomerId, out var answers))
-                store.CancellationsByCustomer[submitted.CustomerId] = answers = new List<CancellationAnswer>();
-            answers.Add(new CancellationAnswer { Reasons = reasons, Comment = submitted.Comments });
+                store.CancellationsByCustomer[submitted.CustomerId] = answers = new List<SubmitCancellationReasonsModel>();
+            answers.Add(submitted);
             return Reply(new SubmitCancellationReasonsModel { Success = true, ResponseData = new ResponseData { ResponseCode = "CR0002", Message = "Thank you for your feedback." } });
         });
     }

@@ -27,12 +27,6 @@ public partial class Customer
 public partial class Store
 {
     /// <summary>
-    /// The seeded standing orders by customer id, handed to the customers when the routes are mapped.
-    /// </summary>
-    [JsonProperty("standing_orders")]
-    public Dictionary<string, StandingOrderData> StandingOrders { get; set; } = new Dictionary<string, StandingOrderData>();
-
-    /// <summary>
     /// The knowledge center details of each catalogue supplement, by its unique id.
     /// </summary>
     [JsonProperty("supplement_details")]
@@ -51,13 +45,6 @@ public static partial class BackendServer
 
     static partial void MapProgram(WebApplication app, Store store)
     {
-        foreach (var seeded in store.StandingOrders)
-        {
-            var customer = store.FindById(seeded.Key);
-            if (customer != null)
-                customer.StandingOrder ??= seeded.Value;
-        }
-
         app.MapGet("/standing-order", (string c_id) =>
         {
             var customer = store.FindById(c_id);
