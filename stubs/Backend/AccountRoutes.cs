@@ -51,7 +51,7 @@ public static partial class BackendServer
             {
                 return Reply(new BillingDetailsResponse { Status = CustomerNotFound, BillingData = new BillingData { ResponseMessage = CustomerNotFound } });
             }
-            var billing = JObject.FromObject(customer.Billing).ToObject<BillingData>();
+            var billing = Copy<BillingData>(customer.Billing);
             billing.CardDetails = new CardDetails { CardNumber = LastFour(customer.Card), CardType = customer.Card?.CardType, ExpirationDate = customer.Card?.ExpirationDate };
             return Reply(new BillingDetailsResponse { Success = true, Status = "Success", BillingData = billing });
         });

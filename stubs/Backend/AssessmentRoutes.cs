@@ -141,7 +141,7 @@ public static partial class BackendServer
             {
                 index = Math.Max(0, index - 1);
             }
-            var question = JsonConvert.DeserializeObject<QuestionModel>(JsonConvert.SerializeObject(path[index]));
+            var question = Copy<QuestionModel>(path[index]);
             question.CurrentSequence = index + 1;
             question.TotalCount = path.Count;
             question.FirstQuestion = index == 0;

@@ -244,7 +244,7 @@ public static partial class BackendServer
     static List<Protocol> OrderProtocols(Store store, Customer customer)
     {
         var cart = store.CartOf(customer.Cid);
-        var protocols = cart.Protocols.Select(store.FindProtocol).Where(p => p != null).Select(p => Copy(p)).ToList();
+        var protocols = cart.Protocols.Select(store.FindProtocol).Where(p => p != null).Select(p => Copy<Protocol>(p)).ToList();
         var supplements = cart.Supplements.Select(s => (supplement: store.FindSupplement(s.Key), quantity: s.Value)).Where(s => s.supplement != null).ToList();
         if (supplements.Count > 0)
             protocols.Add(new Protocol
@@ -265,7 +265,7 @@ public static partial class BackendServer
     static StandingOrderData StandingOrderFrom(Store store, Customer customer)
     {
         var protocols = OrderProtocols(store, customer);
-        string Day(int days) => DateTime.Today.AddDays(days).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+        string Day(int days) => DateTime.Today.AddDays(days).ToString(OrderDateFormat, CultureInfo.InvariantCulture);
         var order = new StandingOrderData
         {
             AutoShip = true,

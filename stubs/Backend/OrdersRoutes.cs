@@ -79,11 +79,11 @@ public static partial class BackendServer
     internal static DateTime ParseOrderDate(string text) =>
         DateTime.TryParseExact(text, OrderDateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : DateTime.MinValue;
 
-    static string SubtotalOf(PastOrder order) => Money(order.Protocols.Sum(p => Amount(p.Price)));
+    static string SubtotalOf(PastOrder order) => Store.Money(order.Protocols.Sum(p => Store.Money(p.Price)));
 
     static string GrandTotalOf(PastOrder order) =>
-        Money(Amount(SubtotalOf(order)) + Amount(order.Shipping) + Amount(order.TaxAmount) + Amount(order.DutiesAmount)
-              - Amount(order.DiscountAmount) - Amount(order.ReferralDiscount));
+        Store.Money(Store.Money(SubtotalOf(order)) + Store.Money(order.Shipping) + Store.Money(order.TaxAmount) + Store.Money(order.DutiesAmount)
+              - Store.Money(order.DiscountAmount) - Store.Money(order.ReferralDiscount));
 
     static int LeadDays(StandingOrderData order) => order.TransitDays + order.RestrictedShipDays;
 
@@ -119,7 +119,7 @@ public static partial class BackendServer
             var order = store.OrdersOf(c_id).FirstOrDefault(o => o.TransactionId == t_id);
             if (order == null)
                 return Reply(new CurrentOrderModel { Status = store.FindById(c_id) == null ? "Customer not found" : $"Order {t_id} was not found." });
-            var data = JsonConvert.DeserializeObject<CurrentOrderData>(JsonConvert.SerializeObject(order));
+            var data = Copy<CurrentOrderData>(order);
             data.SubTotal = SubtotalOf(order);
             data.GrandTotal = GrandTotalOf(order);
             return Reply(new CurrentOrderModel { Success = true, Status = "Success", Data = data });

@@ -20,18 +20,16 @@ BackendServer.Build(args).Run();
 
 public static partial class BackendServer
 {
-    public const string DefaultUrl = "http://localhost:5080";
-
-    public static WebApplication Build(string[] args, string seedFile = null)
+    public static WebApplication Build(string[] args)
     {
         var builder = WebApplication.CreateBuilder(args);
         if (string.IsNullOrEmpty(builder.Configuration["urls"]))
         {
-            builder.WebHost.UseUrls(DefaultUrl);
+            builder.WebHost.UseUrls("http://localhost:5080");
         }
         builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
         var app = builder.Build();
-        var store = Store.Load(seedFile ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
+        var store = Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
 
         app.MapPost("/login", async (HttpRequest request) =>
         {

@@ -5,7 +5,6 @@
 // the protocols' prices and the total the subtotal less the order's discount.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Evlefen.BusinessObjects;
 using Evlefen.BusinessObjects.Model;
@@ -108,7 +107,7 @@ public static partial class BackendServer
                 return PackReply(null, $"No protocol has the id {change.ProtocolId}.");
             if (order.Protocols.Any(p => p.ProtocolId == protocol.ProtocolId))
                 return PackReply(null, $"{protocol.ProtocolName} is already in your pack.");
-            order.Protocols.Add(Copy(protocol));
+            order.Protocols.Add(Copy<Protocol>(protocol));
             return PackReply(order, $"{protocol.ProtocolName} was added to your pack.");
         });
 
@@ -140,7 +139,7 @@ public static partial class BackendServer
             }
             if (added.Pills.Any(p => p.UniqueId == supplement.UniqueId))
                 return PackReply(null, $"{supplement.ProductName} is already in your pack.");
-            var pill = JObject.FromObject(supplement).ToObject<Pill>();
+            var pill = Copy<Pill>(supplement);
             pill.PillName = supplement.ProductName;
             added.Pills.Add(pill);
             return PackReply(order, $"{supplement.ProductName} was added to your pack.");
@@ -166,9 +165,7 @@ public static partial class BackendServer
     /// The customer's recommended protocols from the catalogue; empty for an unknown customer.
     /// </summary>
     static List<Protocol> RecommendedTo(Store store, string cid) =>
-        store.FindById(cid) == null ? new List<Protocol>() : store.Recommend(cid).Select(Copy).ToList();
-
-    static Protocol Copy(Protocol protocol) => JObject.FromObject(protocol).ToObject<Protocol>();
+        store.FindById(cid) == null ? new List<Protocol>() : store.Recommend(cid).Select(p => Copy<Protocol>(p)).ToList();
 
     /// <summary>
     /// Reprices the changed order and replies with the message and its new subtotal, or replies
@@ -179,7 +176,7 @@ public static partial class BackendServer
         if (order == null)
             return Reply(new JObject { ["success"] = false, ["Status"] = message, ["message"] = message, ["subtotal"] = 0 });
         Reprice(order);
-        return Reply(new JObject { ["success"] = true, ["Status"] = "Success", ["message"] = message, ["subtotal"] = Amount(order.Subtotal) });
+        return Reply(new JObject { ["success"] = true, ["Status"] = "Success", ["message"] = message, ["subtotal"] = Store.Money(order.Subtotal) });
     }
 
     /// <summary>
@@ -188,14 +185,9 @@ public static partial class BackendServer
     public static void Reprice(StandingOrderData order)
     {
         foreach (var protocol in order.Protocols)
-            protocol.Price = Money(protocol.Pills.Sum(p => Amount(p.UnitPrice)));
-        var subtotal = order.Protocols.Sum(p => Amount(p.Price));
-        order.Subtotal = Money(subtotal);
-        order.TotalAmount = Money(Math.Max(0, subtotal - Amount(order.DiscountAmount)));
+            protocol.Price = Store.Money(protocol.Pills.Sum(p => Store.Money(p.UnitPrice)));
+        var subtotal = order.Protocols.Sum(p => Store.Money(p.Price));
+        order.Subtotal = Store.Money(subtotal);
+        order.TotalAmount = Store.Money(Math.Max(0, subtotal - Store.Money(order.DiscountAmount)));
     }
-
-    static double Amount(string value) =>
-        double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var amount) ? amount : 0;
-
-    static string Money(double amount) => amount.ToString("0.00", CultureInfo.InvariantCulture);
 }
