@@ -351,17 +351,7 @@ public static partial class BackendServer
             {
                 return Reply(new CheckCustomerStandingOrderResponse { Status = problem, Data = new CheckCustomerStandingOrderResponseData { Message = problem } });
             }
-            order.Protocols = cart.Protocols.Select(store.FindProtocol).Where(p => p != null).Select(p => Copy<Protocol>(p)).ToList();
-            if (cart.Supplements.Count > 0)
-            {
-                order.Protocols.Add(new Protocol
-                {
-                    ProtocolId = AddedSupplementsId,
-                    ProtocolName = "Supplements Added",
-                    TheWhy = "",
-                    Pills = cart.Supplements.SelectMany(s => Enumerable.Repeat(store.FindSupplement(s.Key), s.Value)).Where(s => s != null).Select(s => Copy<Pill>(s)).ToList()
-                });
-            }
+            order.Protocols = OrderProtocols(store, customer);
             Reprice(order);
             store.Carts[customer.Cid] = new Cart { Promocode = cart.Promocode };
             return Reply(new CheckCustomerStandingOrderResponse

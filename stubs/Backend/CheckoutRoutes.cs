@@ -238,8 +238,8 @@ public static partial class BackendServer
     }
 
     /// <summary>
-    /// The cart's protocols with their pills, and its single supplements as one protocol priced at
-    /// their quantities.
+    /// The cart's protocols with their pills, and its single supplements as one protocol with a
+    /// pill for each one of their quantities, priced at them.
     /// </summary>
     static List<Protocol> OrderProtocols(Store store, Customer customer)
     {
@@ -253,9 +253,19 @@ public static partial class BackendServer
                 ProtocolName = "Supplements Added",
                 TheWhy = "",
                 Price = Store.Money(supplements.Sum(s => Store.Money(s.supplement.UnitPrice) * s.quantity)),
-                Pills = supplements.Select(s => Copy<Pill>(s.supplement)).ToList()
+                Pills = supplements.SelectMany(s => Enumerable.Repeat(s.supplement, s.quantity)).Select(PillOf).ToList()
             });
         return protocols;
+    }
+
+    /// <summary>
+    /// A single supplement as a pill of an order, named by its product name.
+    /// </summary>
+    static Pill PillOf(CatalogSupplement supplement)
+    {
+        var pill = Copy<Pill>(supplement);
+        pill.PillName = supplement.ProductName;
+        return pill;
     }
 
     /// <summary>

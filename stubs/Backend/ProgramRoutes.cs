@@ -139,9 +139,7 @@ public static partial class BackendServer
             }
             if (added.Pills.Any(p => p.UniqueId == supplement.UniqueId))
                 return PackReply(null, $"{supplement.ProductName} is already in your pack.");
-            var pill = Copy<Pill>(supplement);
-            pill.PillName = supplement.ProductName;
-            added.Pills.Add(pill);
+            added.Pills.Add(PillOf(supplement));
             return PackReply(order, $"{supplement.ProductName} was added to your pack.");
         });
 
