@@ -49,9 +49,6 @@ public partial class Store
     [JsonProperty("reviews")]
     public List<SubmitReviewRequestModel> Reviews { get; set; } = new List<SubmitReviewRequestModel>();
 
-    partial void NameCountry(string code, ref string name) =>
-        name = Countries.FirstOrDefault(c => c.CountryCode == code)?.CountryName ?? name;
-
     /// <summary>
     /// The cart as the checkout shows it: its protocols, the single supplements as one line, and
     /// its charges (the promo code's discount and free delivery, no tax or duties).
@@ -241,13 +238,13 @@ public static partial class BackendServer
     }
 
     /// <summary>
-    /// The cart's protocols with their pills, and its single supplements as one protocol priced at
-    /// their quantities.
+    /// The cart's protocols with their pills, and its single supplements as one protocol with a
+    /// pill for each one of their quantities, priced at them.
     /// </summary>
     static List<Protocol> OrderProtocols(Store store, Customer customer)
     {
         var cart = store.CartOf(customer.Cid);
-        var protocols = cart.Protocols.Select(store.FindProtocol).Where(p => p != null).Select(p => Copy(p)).ToList();
+        var protocols = cart.Protocols.Select(store.FindProtocol).Where(p => p != null).Select(p => Copy<Protocol>(p)).ToList();
         var supplements = cart.Supplements.Select(s => (supplement: store.FindSupplement(s.Key), quantity: s.Value)).Where(s => s.supplement != null).ToList();
         if (supplements.Count > 0)
             protocols.Add(new Protocol
@@ -256,9 +253,19 @@ public static partial class BackendServer
                 ProtocolName = "Supplements Added",
                 TheWhy = "",
                 Price = Store.Money(supplements.Sum(s => Store.Money(s.supplement.UnitPrice) * s.quantity)),
-                Pills = supplements.Select(s => Copy<Pill>(s.supplement)).ToList()
+                Pills = supplements.SelectMany(s => Enumerable.Repeat(s.supplement, s.quantity)).Select(PillOf).ToList()
             });
         return protocols;
+    }
+
+    /// <summary>
+    /// A single supplement as a pill of an order, named by its product name.
+    /// </summary>
+    static Pill PillOf(CatalogSupplement supplement)
+    {
+        var pill = Copy<Pill>(supplement);
+        pill.PillName = supplement.ProductName;
+        return pill;
     }
 
     /// <summary>
@@ -268,7 +275,7 @@ public static partial class BackendServer
     static StandingOrderData StandingOrderFrom(Store store, Customer customer)
     {
         var protocols = OrderProtocols(store, customer);
-        string Day(int days) => DateTime.Today.AddDays(days).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+        string Day(int days) => DateTime.Today.AddDays(days).ToString(OrderDateFormat, CultureInfo.InvariantCulture);
         var order = new StandingOrderData
         {
             AutoShip = true,

@@ -48,18 +48,6 @@ public class CancellationReason
     public string ReasonText { get; set; }
 }
 
-/// <summary>
-/// The reasons and comment a customer gave on cancelling.
-/// </summary>
-public class CancellationAnswer
-{
-    [JsonProperty("reasons")]
-    public List<string> Reasons { get; set; }
-
-    [JsonProperty("comment")]
-    public string Comment { get; set; }
-}
-
 public partial class Store
 {
     [JsonProperty("orders_by_customer")]
@@ -75,7 +63,7 @@ public partial class Store
     public string OtherReasonId { get; set; }
 
     [JsonProperty("cancellations_by_customer")]
-    public Dictionary<string, List<CancellationAnswer>> CancellationsByCustomer { get; set; } = new Dictionary<string, List<CancellationAnswer>>();
+    public Dictionary<string, List<SubmitCancellationReasonsModel>> CancellationsByCustomer { get; set; } = new Dictionary<string, List<SubmitCancellationReasonsModel>>();
 
     /// <summary>
     /// The customer's orders, newest first.
@@ -91,11 +79,11 @@ public static partial class BackendServer
     internal static DateTime ParseOrderDate(string text) =>
         DateTime.TryParseExact(text, OrderDateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : DateTime.MinValue;
 
-    static string SubtotalOf(PastOrder order) => Money(order.Protocols.Sum(p => Amount(p.Price)));
+    static string SubtotalOf(PastOrder order) => Store.Money(order.Protocols.Sum(p => Store.Money(p.Price)));
 
     static string GrandTotalOf(PastOrder order) =>
-        Money(Amount(SubtotalOf(order)) + Amount(order.Shipping) + Amount(order.TaxAmount) + Amount(order.DutiesAmount)
-              - Amount(order.DiscountAmount) - Amount(order.ReferralDiscount));
+        Store.Money(Store.Money(SubtotalOf(order)) + Store.Money(order.Shipping) + Store.Money(order.TaxAmount) + Store.Money(order.DutiesAmount)
+              - Store.Money(order.DiscountAmount) - Store.Money(order.ReferralDiscount));
 
     static int LeadDays(StandingOrderData order) => order.TransitDays + order.RestrictedShipDays;
 
@@ -131,7 +119,7 @@ public static partial class BackendServer
             var order = store.OrdersOf(c_id).FirstOrDefault(o => o.TransactionId == t_id);
             if (order == null)
                 return Reply(new CurrentOrderModel { Status = store.FindById(c_id) == null ? "Customer not found" : $"Order {t_id} was not found." });
-            var data = JsonConvert.DeserializeObject<CurrentOrderData>(JsonConvert.SerializeObject(order));
+            var data = Copy<CurrentOrderData>(order);
             data.SubTotal = SubtotalOf(order);
             data.GrandTotal = GrandTotalOf(order);
             return Reply(new CurrentOrderModel { Success = true, Status = "Success", Data = data });
@@ -216,8 +204,8 @@ public static partial class BackendServer
             if (problem != null)
                 return Reply(new SubmitCancellationReasonsModel { ResponseData = new ResponseData { Message = problem } });
             if (!store.CancellationsByCustomer.TryGetValue(submitted.CustomerId, out var answers))
-                store.CancellationsByCustomer[submitted.CustomerId] = answers = new List<CancellationAnswer>();
-            answers.Add(new CancellationAnswer { Reasons = reasons, Comment = submitted.Comments });
+                store.CancellationsByCustomer[submitted.CustomerId] = answers = new List<SubmitCancellationReasonsModel>();
+            answers.Add(submitted);
             return Reply(new SubmitCancellationReasonsModel { Success = true, ResponseData = new ResponseData { ResponseCode = "CR0002", Message = "Thank you for your feedback." } });
         });
     }
