@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xamarin.Forms;
@@ -19,35 +18,17 @@ namespace Evlefen.Tests
         public AccountTests(BackendFixture backend) => this.backend = backend;
 
         // Signs in on the login page; accepting the terms leads to the tabbed home, whose Account tab is shown.
-        Phone OnAccountTab(string email, string password)
-        {
-            var phone = Phone.SignedIn(backend, email, password);
-            Dismiss(phone);
-            phone.Do("tab Account");
-            Dismiss(phone);
-            return phone;
-        }
+        Phone OnAccountTab(string email, string password) => Phone.OnAccountTab(backend, email, password);
 
         // A customer signed in before: the app starts on the home page; the side menu's My Account section opens the item.
         Phone FromMenu(string customerId, string item, out string said)
         {
-            var phone = new Phone(backend, settings =>
-            {
-                settings.AddOrUpdateValue("CustomerID", customerId);
-                settings.AddOrUpdateValue("IsTermsAndConditionAccepted", true);
-            });
-            Dismiss(phone);
+            var phone = Phone.Returning(backend, customerId);
+            phone.Dismiss();
             phone.Do("menu");
             phone.Do("tap My Account");
             said = phone.Do("tap " + item);
             return phone;
-        }
-
-        // Closes the alerts other pages raised while loading.
-        static void Dismiss(Phone phone)
-        {
-            for (int i = 0; i < 5 && phone.Show().Contains("(waiting for an answer to the alert)"); i++)
-                phone.Do("answer OK");
         }
 
         static string FirstChoice(string actionSheet) => Regex.Match(actionSheet, @"action sheet: [^\[]*\[([^\]]+)\]").Groups[1].Value;
@@ -70,7 +51,7 @@ namespace Evlefen.Tests
             {
                 phone.Do("tap " + item);
                 Assert.Equal(page, phone.Screen.GetType().Name);
-                Dismiss(phone);
+                phone.Dismiss();
                 phone.Do("back");
                 Assert.Equal("MyAccountPage", phone.Screen.GetType().Name);
             }

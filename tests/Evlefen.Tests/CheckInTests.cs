@@ -13,11 +13,7 @@ namespace Evlefen.Tests
 
         public CheckInTests(BackendFixture backend) => this.backend = backend;
 
-        Phone SignedIn(string customerId) => new Phone(backend, s =>
-        {
-            s.AddOrUpdateValue("CustomerID", customerId);
-            s.AddOrUpdateValue("IsTermsAndConditionAccepted", true);
-        });
+        Phone SignedIn(string customerId) => Phone.Returning(backend, customerId);
 
         [Fact]
         public void PackReminderIsSetKeptAcrossVisitsAndRemoved()

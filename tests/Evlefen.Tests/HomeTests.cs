@@ -14,11 +14,7 @@ namespace Evlefen.Tests
 
         public HomeTests(BackendFixture backend) => this.backend = backend;
 
-        Phone SignedIn(string customerId = "100234") => new Phone(backend, s =>
-        {
-            s.AddOrUpdateValue("CustomerID", customerId);
-            s.AddOrUpdateValue("IsTermsAndConditionAccepted", true);
-        });
+        Phone SignedIn(string customerId = "100234") => Phone.Returning(backend, customerId);
 
         // The header's home icon, as a tap on it runs it.
         static void TapHome(Phone phone)

@@ -15,14 +15,8 @@ namespace Evlefen.Tests
     /// </summary>
     public class OrdersTests
     {
-        /// <summary>Jane signs in and opens the Account tab (answering a load alert, if any).</summary>
-        static Phone JaneOnAccount(BackendFixture backend)
-        {
-            var phone = Phone.SignedIn(backend, "jane@example.com", "Vitamins#1");
-            if (phone.Do("tab Account").Contains("alert: "))
-                phone.Do("answer OK");
-            return phone;
-        }
+        /// <summary>Jane signs in and opens the Account tab (answering the load alerts, if any).</summary>
+        static Phone JaneOnAccount(BackendFixture backend) => Phone.OnAccountTab(backend, "jane@example.com", "Vitamins#1");
 
         [Fact]
         public void ScheduleShowsTheOrderAndMovesItToACalendarDay()
@@ -97,11 +91,7 @@ namespace Evlefen.Tests
         public void OrderHistoryOpensAnOrderWithItsTotals()
         {
             using var backend = new BackendFixture();
-            using var phone = new Phone(backend, settings =>
-            {
-                settings.AddOrUpdateValue("CustomerID", "100234");
-                settings.AddOrUpdateValue("IsTermsAndConditionAccepted", true);
-            });
+            using var phone = Phone.Returning(backend, "100234");
             phone.Do("menu");
             phone.Do("tap My Orders");
             var history = phone.Do("tap History") + phone.Show();

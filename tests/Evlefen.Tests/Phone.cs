@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Evlefen;
 using FormsHost;
 using Xamarin.Forms;
 
@@ -39,6 +38,35 @@ namespace Evlefen.Tests
             phone.Do("tap AgreeCheckbox");
             phone.Do("tap " + strings.strAcceptContinue);
             return phone;
+        }
+
+        /// <summary>
+        /// A fresh phone of a customer who signed in before and accepted the terms: the app starts on the home page.
+        /// </summary>
+        public static Phone Returning(BackendFixture backend, string customerId) => new Phone(backend, settings =>
+        {
+            settings.AddOrUpdateValue("CustomerID", customerId);
+            settings.AddOrUpdateValue("IsTermsAndConditionAccepted", true);
+        });
+
+        /// <summary>
+        /// Signs in on the login page; accepting the terms leads to the tabbed home, whose Account tab is shown
+        /// (the alerts other pages raised while loading answered).
+        /// </summary>
+        public static Phone OnAccountTab(BackendFixture backend, string email, string password)
+        {
+            var phone = SignedIn(backend, email, password);
+            phone.Dismiss();
+            phone.Do("tab Account");
+            phone.Dismiss();
+            return phone;
+        }
+
+        /// <summary>Closes the alerts other pages raised while loading.</summary>
+        public void Dismiss()
+        {
+            for (int i = 0; i < 5 && Show().Contains("(waiting for an answer to the alert)"); i++)
+                Do("answer OK");
         }
 
         public string Do(string command) => Host.Do(command);
