@@ -77,10 +77,11 @@ namespace Evlefen
 
         private void FetchFinance()
         {
-            lstFinance = showSummary ? dbr.GetFinanceSummary() : dbr.GetAllRecords();
+            var records = dbr.GetAllRecords();
+            lstFinance = showSummary ? dbr.GetFinanceSummary() : records;
             lstTodo.Adapter = new FinanceListViewAdapter(this.Activity, lstFinance);
 
-            var spent = dbr.GetAllRecords().Where(x => x.Spent).ToList();
+            var spent = records.Where(x => x.Spent).ToList();
             var today = DateTime.Now.Date;
             txtWeekSum.Text = "Week: " + spent.Where(x => x.Date >= today.AddDays(-(int)today.DayOfWeek)).Sum(x => x.Amount);
             txtMonthSum.Text = "Month: " + spent.Where(x => x.Date.Year == today.Year && x.Date.Month == today.Month).Sum(x => x.Amount);

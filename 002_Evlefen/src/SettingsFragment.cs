@@ -86,7 +86,8 @@ namespace Evlefen
             {
                 try
                 {
-                    String copyFilePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "main.db3");
+                    String dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "main.db3");
+                    String copyFilePath = dbPath;
                     Java.IO.File copyFile = new Java.IO.File(copyFilePath);
                     Java.IO.FileInputStream sourceFile = new Java.IO.FileInputStream(copyFile);
 
@@ -102,7 +103,7 @@ namespace Evlefen
                     savePath.Close();
                     sourceFile.Close();
 
-                    copyFilePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "main.db3") + "-shm";
+                    copyFilePath = dbPath + "-shm";
                     if (System.IO.File.Exists(copyFilePath)) // only sqlite's WAL mode makes the -shm and -wal files
                     {
                     copyFile = new Java.IO.File(copyFilePath);
@@ -121,7 +122,7 @@ namespace Evlefen
                     sourceFile.Close();
 
 
-                copyFilePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "main.db3") + "-wal";
+                copyFilePath = dbPath + "-wal";
                     copyFile = new Java.IO.File(copyFilePath);
                     sourceFile = new Java.IO.FileInputStream(copyFile);
 

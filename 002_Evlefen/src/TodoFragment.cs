@@ -63,7 +63,7 @@ namespace Evlefen
             RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
             ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
             remoteViews.SetTextViewText(Resource.Id.txtTasks, new TodoDBR().GetAllRecordsForWidget());
-            AppWidgetManager.GetInstance(Android.App.Application.Context).PartiallyUpdateAppWidget(AppWidgetManager.GetInstance(Android.App.Application.Context).GetAppWidgetIds(watchWidget), remoteViews);
+            appWidgetManager.PartiallyUpdateAppWidget(appWidgetIds, remoteViews);
         }
         private void FetchTodos(bool FirstTime)
         {

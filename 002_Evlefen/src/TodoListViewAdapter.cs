@@ -51,7 +51,7 @@ namespace Evlefen
 					RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
 					remoteViews.SetTextViewText(Resource.Id.txtTasks, todoRecord.GetAllRecordsForWidget());
 					var widgets = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
-					widgets.PartiallyUpdateAppWidget(widgets.GetAppWidgetIds(new Android.Content.ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name)), remoteViews);
+					widgets.PartiallyUpdateAppWidget(widgets.GetAppWidgetIds(new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name)), remoteViews);
 				};
 
 			txtTodo = row.FindViewById<TextView>(Resource.Id.txtTodo);

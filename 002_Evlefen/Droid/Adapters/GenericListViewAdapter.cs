@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Android.Content;
-using Android.Views;
 using Android.Widget;
 
 namespace Evlefen.Adapters
