@@ -1,12 +1,9 @@
 /*
- * A daily reminder scheduled for one pack (AM, Noon, PM or bedtime) and the time it was set for.
+ * A daily reminder scheduled for one pack (AM, Noon, PM or bedtime).
  */
 namespace Evlefen
 {
     public class LocalNotificationModel
     {
-        public string Pack { get; set; }
-
-        public string Time { get; set; }
     }
 }

@@ -29,6 +29,10 @@ namespace Evlefen
         /// </summary>
         List<State> states;
         string statesCountryCode;
+        /// <summary>
+        /// The saved address's state, chosen once its country's states have loaded.
+        /// </summary>
+        string savedStateId;
 
         string _PhoneNumber;
         public string PhoneNumber { get => _PhoneNumber; set => SetProperty(ref _PhoneNumber, value); }
@@ -119,9 +123,9 @@ namespace Evlefen
                         Address2 = shipping.Address2;
                         City = shipping.City;
                         ZipCode = shipping.ZipCode;
+                        savedStateId = shipping.State;
+                        // The country picker's CountrySelected then loads its states.
                         SelectedCountryName = CountriesItemSource?.FirstOrDefault(x => x.CountryCode == shipping.CountryCode);
-                        await ExecuteCountrySelected();
-                        SelectedState = states?.FirstOrDefault(x => x.StateId == shipping.State);
                     }
                     else
                     {
@@ -147,12 +151,12 @@ namespace Evlefen
         /// </summary>
         async Task<bool> LoadStates()
         {
-            if (SelectedCountryName == null)
-                return false;
             var response = await IocHelper.Resolve<IServiceModule>().GetStatesByCountryCode(SelectedCountryName.CountryCode);
             if (response.StatusCode == HttpStatusCode.OK && response.Data != null)
             {
                 states = response.Data.States;
+                SelectedState = states.FirstOrDefault(x => x.StateId == savedStateId);
+                savedStateId = null;
                 statesCountryCode = SelectedCountryName.CountryCode;
                 return true;
             }
@@ -227,7 +231,7 @@ namespace Evlefen
                     await billingShippingPageRef.DisplayAlert("", strings.LostInternet, strings.OK);
                     return;
                 }
-                var validate = ViewModels.Checkout.AddShippingViewModel.ValidateAddress(FirstName, LastName, Address1, City, ZipCode, SelectedCountryName, SelectedState);
+                var validate = ViewModels.Payment.PaymentsViewModel.ValidateBillingFields(FirstName, LastName, Address1, City, ZipCode, SelectedCountryName, SelectedState);
                 if (!validate.Equals("Pass"))
                 {
                     await billingShippingPageRef.DisplayAlert("", validate, strings.OK);

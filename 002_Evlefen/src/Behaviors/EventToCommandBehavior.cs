@@ -18,12 +18,10 @@ namespace Evlefen.Behaviors
 
         EventInfo eventInfo;
         Delegate handler;
-        View associatedObject;
 
         protected override void OnAttachedTo(View bindable)
         {
             base.OnAttachedTo(bindable);
-            associatedObject = bindable;
             bindable.BindingContextChanged += OnBindingContextChanged;
             BindingContext = bindable.BindingContext;
             eventInfo = bindable.GetType().GetRuntimeEvent(EventName);
@@ -35,11 +33,10 @@ namespace Evlefen.Behaviors
         {
             eventInfo.RemoveEventHandler(bindable, handler);
             bindable.BindingContextChanged -= OnBindingContextChanged;
-            associatedObject = null;
             base.OnDetachingFrom(bindable);
         }
 
-        void OnBindingContextChanged(object sender, EventArgs e) => BindingContext = associatedObject.BindingContext;
+        void OnBindingContextChanged(object sender, EventArgs e) => BindingContext = ((View)sender).BindingContext;
 
         void OnEvent(object sender, EventArgs e)
         {

@@ -20,7 +20,7 @@ namespace Evlefen
 
         public Task<LocalNotificationModel> ScheduleNotification(string pack, string selectedDate)
         {
-            var notification = new LocalNotificationModel { Pack = pack, Time = selectedDate };
+            var notification = new LocalNotificationModel();
             lock (Scheduled)
             {
                 Scheduled[pack] = notification;
@@ -40,13 +40,8 @@ namespace Evlefen
 
         public void RemoveAllNotifications()
         {
-            lock (Scheduled)
-            {
-                Scheduled.Clear();
-            }
             foreach (var pack in new[] { "AM", "Noon", "PM", "Night" })
-                DependencyService.Get<ISettingsService>().RemoveValue("Selected" + pack + "Time");
-            DependencyService.Get<ISettingsService>().Save();
+                RemoveNotification(pack);
         }
 
         public void TestMethod()

@@ -3,7 +3,6 @@
  * in memory until Save writes the file; the file is read when the service is created.
  */
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

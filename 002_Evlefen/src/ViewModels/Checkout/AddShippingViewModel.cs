@@ -186,7 +186,7 @@ namespace Evlefen.ViewModels.Checkout
         /// </summary>
         async Task ExecuteSubmitShippingAddress()
         {
-            var validate = ValidateAddress(FirstName, LastName, Address1, City, ZipCode, SelectedCountryName, SelectedState);
+            var validate = Payment.PaymentsViewModel.ValidateBillingFields(FirstName, LastName, Address1, City, ZipCode, SelectedCountryName, SelectedState);
             if (!validate.Equals("Pass"))
             {
                 await addShippingPageRef.DisplayAlert("", validate, strings.OK);
@@ -211,7 +211,7 @@ namespace Evlefen.ViewModels.Checkout
             var validate = ValidateCard();
             if (validate.Equals("Pass"))
             {
-                validate = ValidateAddress(B_FirstName, B_LastName, B_Address1, B_City, B_Zipcode, B_SelectedCountryName, B_SelectedState);
+                validate = Payment.PaymentsViewModel.ValidateBillingFields(B_FirstName, B_LastName, B_Address1, B_City, B_Zipcode, B_SelectedCountryName, B_SelectedState);
             }
             if (!validate.Equals("Pass"))
             {
@@ -281,28 +281,6 @@ namespace Evlefen.ViewModels.Checkout
                 ZipCode = zipCode,
                 C_id = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty)
             };
-        }
-
-        /// <summary>
-        /// Returns "Pass" or the first message to show; address line 2 is optional.
-        /// </summary>
-        internal static string ValidateAddress(string firstName, string lastName, string address1, string city, string zipCode, Country country, State state)
-        {
-            if (string.IsNullOrWhiteSpace(firstName))
-                return "Please enter your first name";
-            if (string.IsNullOrWhiteSpace(lastName))
-                return "Please enter your last name";
-            if (string.IsNullOrWhiteSpace(address1))
-                return "Please enter address line 1";
-            if (string.IsNullOrWhiteSpace(city))
-                return "Please enter your city";
-            if (string.IsNullOrWhiteSpace(zipCode))
-                return "Please enter your zip code";
-            if (country == null)
-                return "Please select your country";
-            if (state == null)
-                return "Please select your state";
-            return "Pass";
         }
 
         string ValidateCard()

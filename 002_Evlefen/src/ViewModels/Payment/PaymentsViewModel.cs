@@ -716,7 +716,7 @@ namespace Evlefen.ViewModels.Payment
                 var networkService = DependencyService.Get<INetworkService>();
                 if (networkService.CheckInternetConnection())
                 {
-                    var validate = ValidateBillingFields();
+                    var validate = ValidateBillingFields(B_FirstName, B_LastName, B_Address1, B_City, B_Zipcode, SelectedCountryName, SelectedState);
                     if (validate.Equals("Pass"))
                     {
                         DependencyService.Get<IProgressService>().ShowProgress("Loading...");
@@ -797,7 +797,7 @@ namespace Evlefen.ViewModels.Payment
         /// Same "Pass" convention as ValidateFields. Text fields are checked before the two picker
         /// selections, and Address2 is optional.
         /// </summary>
-        private string ValidateBillingFields()
+        internal static string ValidateBillingFields(string B_FirstName, string B_LastName, string B_Address1, string B_City, string B_Zipcode, Country SelectedCountryName, State SelectedState)
         {
             if (string.IsNullOrWhiteSpace(B_FirstName))
             {

@@ -25,7 +25,7 @@ namespace Evlefen.Views.MasterDetail
 
             // remove navigation bar 
 
-            Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
+            NavigationPage.SetHasNavigationBar(this, false);
 
 
             // This only needs to be done for iPhone X. The rest is controlling by the background

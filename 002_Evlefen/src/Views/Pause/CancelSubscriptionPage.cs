@@ -42,11 +42,7 @@ namespace Evlefen.Views.Pause
             }
             // The popup hands the chosen reasons and comment on in this message before it closes;
             // once it has closed, this page listens no more.
-            MessagingCenter.Subscribe<SubmitCancellationReasonsModel>(this, "ReasonsAndComment", async submitted =>
-            {
-                MessagingCenter.Unsubscribe<SubmitCancellationReasonsModel>(this, "ReasonsAndComment");
-                await CancelSubscription(submitted);
-            });
+            MessagingCenter.Subscribe<SubmitCancellationReasonsModel>(this, "ReasonsAndComment", async submitted => await CancelSubscription(submitted));
             var reasonsPopUp = new CancellationReasonPopUp(reasons);
             reasonsPopUp.Disappearing += (sender, e) => MessagingCenter.Unsubscribe<SubmitCancellationReasonsModel>(this, "ReasonsAndComment");
             await Navigation.PushModalAsync(reasonsPopUp);
