@@ -19,11 +19,6 @@ namespace Evlefen
         public event Action<string, string> DateSelectedAction;
         public event Action<string, string> CancelAction;
 
-        public CustomDateTimePicker()
-        {
-            DateSelected += (sender, e) => SelectDate(e.NewDate.Date + HasDate.TimeOfDay);
-        }
-
         /// <summary>
         /// The platform's dialog calls this with the chosen date and time: HasDate takes it, the
         /// dialog closes and DateSelectedAction is raised.

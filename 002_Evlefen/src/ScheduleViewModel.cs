@@ -766,11 +766,11 @@ namespace Evlefen
                 if (ShowCancelShipment)
                 {
                     await GetCancellationReasonsAndShowPopUp(this);
-                    // A new subscription is added on every cancel attempt. Messages are keyed by
-                    // sender string and subscriber string, so a repeated subscribe with the same
-                    // pair is not guaranteed to replace the earlier one.
+                    // The handler answers one message: it ends its subscription before it cancels,
+                    // so a later popup's message (CancelSubscriptionPage's) does not reach it.
                     MessagingCenter.Subscribe<SubmitCancellationReasonsModel>("ReasonsAndComment", "ReasonsAndComment", async (arg) =>
                     {
+                        MessagingCenter.Unsubscribe<SubmitCancellationReasonsModel>("ReasonsAndComment", "ReasonsAndComment");
                         await PerformCancelOrder(arg, AutoShip);
                     });
                 }

@@ -1,6 +1,7 @@
 // Stand-in for the phone that runs the Xamarin.Forms app: it starts the app, sends Appearing/Disappearing,
-// keeps the modal stack, answers alerts, action sheets and prompts from the user, shows the current page as
-// text, and turns the user's commands (tap, type, pick, back, ...) into what a touch would do.
+// keeps the modal stack, answers alerts, action sheets and prompts from the user, keeps the pack reminders the
+// app schedules, shows the current page as text, and turns the user's commands (tap, type, pick, back, ...)
+// into what a touch would do.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +33,7 @@ namespace FormsHost
         readonly HashSet<Page> appeared = new HashSet<Page>();
         readonly Queue<object> dialogs = new Queue<object>();
         readonly Dictionary<CollectionView, List<View>> itemViews = new Dictionary<CollectionView, List<View>>();
+        readonly Dictionary<string, LocalNotificationModel> reminders = new Dictionary<string, LocalNotificationModel>();
         Page lastScreen;
 
         public Host(TextWriter output)
@@ -70,6 +72,16 @@ namespace FormsHost
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => Ask(a, $"action sheet: {a.Title} {Buttons(a.Buttons.Concat(new[] { a.Destruction, a.Cancel }).ToArray())}"));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => Ask(a, $"prompt: {a.Title}: {a.Message} {Buttons(a.Accept, a.Cancel)}"));
             MessagingCenter.Subscribe<Page, bool>(this, Page.BusySetSignalName, (p, busy) => Log(busy ? "busy" : "not busy"));
+            MessagingCenter.Subscribe<ILocalNotifications, LocalNotificationModel>(this, LocalNotifications.ScheduledSignalName, (s, r) =>
+            {
+                reminders[r.Pack] = r;
+                Print($"reminder {r.Pack} every day at {DateTime.Today + r.Time:hh:mm tt}");
+            });
+            MessagingCenter.Subscribe<ILocalNotifications, string>(this, LocalNotifications.CancelledSignalName, (s, pack) =>
+            {
+                if (reminders.Remove(pack))
+                    Print($"reminder {pack} cancelled");
+            });
             App = createApp();
             App.DescendantAdded += (s, e) => Enable(e.Element);
             Enable(App);
@@ -85,6 +97,8 @@ namespace FormsHost
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
             MessagingCenter.Unsubscribe<Page, bool>(this, Page.BusySetSignalName);
+            MessagingCenter.Unsubscribe<ILocalNotifications, LocalNotificationModel>(this, LocalNotifications.ScheduledSignalName);
+            MessagingCenter.Unsubscribe<ILocalNotifications, string>(this, LocalNotifications.CancelledSignalName);
             Application.Current = null;
             Current = null;
         }
@@ -390,11 +404,8 @@ namespace FormsHost
                     }
                 case "pick":
                     {
-                        // A date picker the page holds out of sight is the platform's date dialog: picked by its name.
-                        var words = rest.Split(' ', 2);
-                        var dialog = Screen() == null || words.Length < 2 ? null
-                            : Descendants(Screen()).OfType<DatePicker>().FirstOrDefault(d => d.StyleId == words[0] && Visible().All(v => v.element != d));
-                        var (picker, item) = dialog != null ? (dialog, words[1]) : Target<View>(rest);
+                        // What is on screen only: a visible picker, or an open date dialog (shown even when its page hides it).
+                        var (picker, item) = Target<View>(rest);
                         Pick(picker, item);
                         break;
                     }

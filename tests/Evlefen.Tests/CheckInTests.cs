@@ -29,22 +29,20 @@ namespace Evlefen.Tests
 
             phone.Do("tap AM");
             Assert.Contains("(dialog open)", phone.Show());
-            phone.Do("pick dateEntry 07:30");
-            Assert.Contains("07:30 AM", phone.Show());
+            Assert.Contains("reminder AM every day at 08:15 AM", phone.Do("pick dateEntry 08:15"));
+            Assert.Contains("08:15 AM", phone.Show());
             Assert.Contains("Tap here to edit", phone.Show());
-            Assert.True(LocalNotifications.Scheduled.ContainsKey("AM"));
 
             phone.Do("menu");
             phone.Do("tap Morning");
             var reopened = phone.Show();
-            Assert.Contains("07:30 AM", reopened);
+            Assert.Contains("08:15 AM", reopened);
             Assert.Contains("Switch: on", reopened);
 
-            phone.Do("tap AM");
-            Assert.False(LocalNotifications.Scheduled.ContainsKey("AM"));
+            Assert.Contains("reminder AM cancelled", phone.Do("tap AM"));
             phone.Do("menu");
             phone.Do("tap Morning");
-            Assert.DoesNotContain("07:30 AM", phone.Show());
+            Assert.DoesNotContain("08:15 AM", phone.Show());
         }
 
         // A customer without a pack gets the no-packs text instead of the alerts.
@@ -60,24 +58,24 @@ namespace Evlefen.Tests
             Assert.DoesNotContain("Morning alert", page);
         }
 
-        // Logout keeps the id as OldCustomerID: only another customer's login clears the reminders.
+        // Logout keeps the id as OldCustomerID: only another customer's login cancels the reminders.
         [Theory]
-        [InlineData("100871", false)]
-        [InlineData("100234", true)]
-        public void LoginClearsTheRemindersOfAnotherCustomerOnly(string oldCustomerId, bool kept)
+        [InlineData("omar@example.com", "Pack-2024", true)]
+        [InlineData("jane@example.com", "Vitamins#1", false)]
+        public void LoginCancelsTheRemindersOfAnotherCustomerOnly(string email, string password, bool cancelled)
         {
-            using var phone = new Phone(backend, s =>
-            {
-                s.AddOrUpdateValue("OldCustomerID", oldCustomerId);
-                s.AddOrUpdateValue("SelectedPMTime", "12/18/2026 21:00:00");
-            });
-            new LocalNotifications().ScheduleNotification("PM", "12/18/2026 21:00:00");
+            using var phone = Phone.OnAccountTab(backend, "jane@example.com", "Vitamins#1");
+            phone.Do("tap Reminders");
+            phone.Do("tap AM");
+            Assert.Contains("reminder AM every day at 08:15 AM", phone.Do("pick dateEntry 08:15"));
+            phone.Do("back");
+            phone.Do("tap Logout");
+            phone.Do("answer Yes");
             phone.Do("tap SIGN IN");
-            phone.Do("type Enter your email address jane@example.com");
-            phone.Do("type PassEntry Vitamins#1");
-            Assert.Contains("TermsConditionsPage", phone.Do("tap SIGN IN"));
-            Assert.Equal(kept, LocalNotifications.Scheduled.ContainsKey("PM"));
-            Assert.Equal(kept, phone.Settings.GetValueOrDefault("SelectedPMTime", "") != "");
+            phone.Do("type Enter your email address " + email);
+            phone.Do("type PassEntry " + password);
+            Assert.Equal(cancelled, phone.Do("tap SIGN IN").Contains("reminder AM cancelled"));
+            Assert.Equal(cancelled, phone.Settings.GetValueOrDefault("SelectedAMTime", "") == "");
         }
 
         // Nothing in the app opens CheckInPage (LandingPage's BtnCheckIn branch is not wired): it is pushed as that branch does.

@@ -47,6 +47,7 @@ namespace Evlefen.Tests
             using var phone = JaneOnAccount(backend);
             phone.Do("tap Change order date");
             phone.Do("tap PICK A DATE");
+            Assert.Contains("(dialog open)", phone.Show());
             var day = DateTime.Today.AddDays(30);
             Assert.Contains("Your next order is now scheduled for " + day.ToString("MMMM d, yyyy"), phone.Do("pick dateEntry " + day.ToString("yyyy-MM-dd")));
             phone.Do("answer OK");
@@ -74,6 +75,40 @@ namespace Evlefen.Tests
             Assert.Contains("Your shipments have been restarted.", phone.Do("tap RESTART SHIPMENT"));
             phone.Do("answer OK");
             Assert.Contains("CHANGE ORDER DATE", phone.Show());
+        }
+
+        // The reasons given for a cancelled shipment answer that cancellation only, not a later one of the subscription.
+        [Fact]
+        public void CancellingTheSubscriptionAfterAShipmentSendsOneCancellation()
+        {
+            using var backend = new BackendFixture();
+            using var phone = JaneOnAccount(backend);
+            phone.Do("tap Change order date");
+            phone.Do("tap Cancel shipment");
+            phone.Do("answer Yes");
+            phone.Do("tap It costs too much");
+            phone.Do("tap CANCEL SUBSCRIPTION");
+            phone.Do("answer OK");
+            phone.Do("back");
+            phone.Do("tap REACTIVATE MY SUBSCRIPTION");
+            phone.Do("tap Delay or cancel subscription");
+            phone.Do("tap Cancel subscription");
+            phone.Do("tap It costs too much");
+            var cancelled = phone.Do("tap CANCEL SUBSCRIPTION");
+            phone.Do("answer OK");
+            cancelled += phone.Show();
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(cancelled, "Your shipment has been cancelled."));
+            Assert.DoesNotContain("There was a problem", cancelled);
+        }
+
+        [Fact]
+        public void PauseWithoutAStandingOrderSaysTheLoadFailed()
+        {
+            using var backend = new BackendFixture();
+            using var phone = Phone.Returning(backend, "100871");
+            phone.Do("menu");
+            phone.Do("tap My Account");
+            Assert.Contains("alert: : " + strings.ProblemInSync, phone.Do("tap Pause"));
         }
 
         [Fact]

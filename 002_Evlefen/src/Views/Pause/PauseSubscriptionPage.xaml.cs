@@ -30,6 +30,8 @@ namespace Evlefen.Views.Pause
                 {
                     var standingOrder = await IocHelper.Resolve<IServiceModule>().GetStandingOrder(DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty));
                     nextOrderDate = standingOrder.Data?.NextOrderDate;
+                    if (!standingOrder.Success)
+                        await DisplayAlert("", standingOrder.StatusCode == System.Net.HttpStatusCode.OK ? strings.ProblemInSync : standingOrder.Status, strings.OK);
                 }
                 else
                 {
