@@ -197,13 +197,12 @@ namespace Evlefen
             if (result)
             {
 
-                await navigationRef.PushAsync(new WelcomePage());
+                Application.Current.MainPage = new Xamarin.Forms.NavigationPage(new WelcomePage());
 
                 if (Application.Current.MainPage.Navigation != null)
                 {
-                    // Takes every page except the top one, which is the welcome page just pushed.
-                    // With Landing and Welcome on the stack, Count − 1 = 1, so only Landing is
-                    // removed.
+                    // Takes every page except the top one, the welcome page, which is now the
+                    // app's only page, so nothing is left below it to remove.
                     var pagesToRemove = Application.Current.MainPage.Navigation.NavigationStack.ToList().
                         Take(Application.Current.MainPage.Navigation.NavigationStack.ToList().Count - 1);
 

@@ -1,7 +1,8 @@
 // The stand-in service's assessment and recommendation routes (issue 6): signup and the advisor
-// check, the questions from 1076 on and their answers, the medications (question 4800), the
-// recommendations worked out from the stored answers, the cart's protocols and supplements, the
-// shop and its best sellers. State: Catalog.cs, the questions and medications below.
+// check, the questions (the app's start id 1076 answers with the first) and their answers, the
+// medications (question 4800), the recommendations worked out from the stored answers, the cart's
+// protocols and supplements, the shop and its best sellers. State: Catalog.cs, the questions and
+// medications below.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,6 +41,11 @@ public class AssessmentQuestion : QuestionModel
 public static partial class BackendServer
 {
     const string MedicationsQuestionId = "4800";
+
+    /// <summary>
+    /// The id the app asks for first: it answers with the first question of the path.
+    /// </summary>
+    const string StartQuestionId = "1076";
 
     /// <summary>
     /// The signup's fixed rows (gender, birth year and two zeros) are not questions of the assessment.
@@ -132,7 +138,7 @@ public static partial class BackendServer
         app.MapGet("/assessment/question", (string question_id, string gender, bool previous, string c_id) =>
         {
             var path = PathFor(gender);
-            int index = path.FindIndex(q => q.QuestionId.ToString() == question_id?.Trim());
+            int index = question_id?.Trim() == StartQuestionId ? 0 : path.FindIndex(q => q.QuestionId.ToString() == question_id?.Trim());
             if (index < 0)
             {
                 return Reply(new AssessmentModel { Status = $"Unknown question {question_id}" });

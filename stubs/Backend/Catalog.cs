@@ -28,7 +28,7 @@ public partial class Store
 
     /// <summary>
     /// Each customer's assessment answers by customer id, then by question id (the signup's
-    /// fixed rows 1020 gender and 1030 birth year, the questions from 1076, the medications 4800).
+    /// fixed rows 1020 gender and 1030 birth year, the questions from 1077, the medications 4800).
     /// </summary>
     [JsonProperty("assessment_answers")]
     public Dictionary<string, Dictionary<string, List<Answer>>> AssessmentAnswers { get; set; } = new Dictionary<string, Dictionary<string, List<Answer>>>();

@@ -45,9 +45,9 @@ namespace Evlefen.Tests
         // A man of 55 or older, stress relief, no concerns, vegetarian: on to the medications.
         static string AssessmentOfAnOlderMan(Phone phone)
         {
-            phone.Do("tap 55 or older");
             phone.Do("tap Stress relief");
             phone.Do("tap NEXT");
+            phone.Do("tap 55 or older");
             phone.Do("tap None of these");
             return phone.Do("tap Vegetarian");
         }
@@ -100,9 +100,10 @@ namespace Evlefen.Tests
 
             phone.Do("type you@example.com ann@example.com");
             Assert.Contains("AssessmentPage", phone.Do("tap NEXT"));
-            Assert.Contains("How old are you?", phone.Show());
+            Assert.Contains("What are your health goals?", phone.Show());
             Assert.NotEqual("", phone.Settings.GetValueOrDefault("CustomerID", ""));
             Assert.Contains("\"first_name\":\"Ann\"", phone.Settings.GetValueOrDefault("SignupData", ""));
+            Assert.Contains("KycPage", phone.Do("back")); // back on the first question leaves the assessment
         }
 
         [Fact]
@@ -117,13 +118,14 @@ namespace Evlefen.Tests
             using (var phone = new Phone(backend))
             {
                 Kyc(phone, "Dan", "Male", "1960-05-01", "dan@example.com");
-                phone.Do("tap 55 or older");
+                phone.Do("tap Stress relief");
+                phone.Do("tap NEXT");
             }
             using (var phone = new Phone(backend))
             {
                 Assert.Contains("Continue Previous Assessment", Kyc(phone, "Dan", "Male", "1960-05-01", "dan@example.com") + phone.Show());
                 phone.Do("tap Continue Previous Assessment");
-                Assert.Contains("What are your health goals?", phone.Show());
+                Assert.Contains("How old are you?", phone.Show());
             }
             using (var phone = new Phone(backend))
             {
@@ -139,13 +141,13 @@ namespace Evlefen.Tests
         {
             using var phone = new Phone(backend);
             Kyc(phone, "Ben", "Male", "1960-05-01", "ben@example.com");
-            phone.Do("tap 55 or older");
             var goals = phone.Show();
             Assert.Contains("Healthy aging", goals);
             Assert.DoesNotContain("Women's health", goals);
             Assert.DoesNotContain("Hormone balance", goals);
             phone.Do("tap Healthy aging");
             phone.Do("tap NEXT");
+            phone.Do("tap 55 or older");
 
             foreach (var concern in new[] { "Joints", "Heart", "Digestion", "Focus and memory" })
                 phone.Do("tap " + concern);
@@ -167,6 +169,8 @@ namespace Evlefen.Tests
             using (var phone = new Phone(backend))
             {
                 Kyc(phone, "Kid", "Female", "1990-01-01", "kid@example.com");
+                phone.Do("tap More energy");
+                phone.Do("tap NEXT");
                 Assert.Contains("WelcomePage", phone.Do("tap Under 18"));
                 Assert.Equal("", phone.Settings.GetValueOrDefault("CustomerID", ""));
                 Assert.Equal("", phone.Settings.GetValueOrDefault("SignupData", ""));
@@ -174,12 +178,12 @@ namespace Evlefen.Tests
             using (var phone = new Phone(backend))
             {
                 Kyc(phone, "Cleo", "Female", "1990-01-01", "cleo@example.com");
-                phone.Do("tap 18 to 54");
                 var goals = phone.Show();
                 Assert.DoesNotContain("Healthy aging", goals);
                 Assert.Contains("Women's health", goals);
                 phone.Do("tap Women's health");
                 phone.Do("tap NEXT");
+                phone.Do("tap 18 to 54");
                 phone.Do("tap Heart");
                 phone.Do("tap NEXT");
                 Assert.Contains("Pregnant or nursing", phone.Do("tap Nursing") + phone.Show());
@@ -295,9 +299,9 @@ namespace Evlefen.Tests
             var check = await service.AdvisorCheckAsync("hal@example.com", "M");
             Assert.False(check.Success || check.AdvisorCheckData.TakenAdvisor);
 
-            var wrongAnswer = await service.SubmitAssessmentAnswers(new AnswerRequestModel { Cid = cid, Gender = "M", QuestionId = "1076", Answers = new() { new Answer { QuestionAnswerId = "1077A", ActualAnswer = "A" } } });
+            var wrongAnswer = await service.SubmitAssessmentAnswers(new AnswerRequestModel { Cid = cid, Gender = "M", QuestionId = "1081", Answers = new() { new Answer { QuestionAnswerId = "1077A", ActualAnswer = "A" } } });
             Assert.False(wrongAnswer.Success);
-            var noCustomer = await service.SubmitAssessmentAnswers(new AnswerRequestModel { Cid = "1", Gender = "M", QuestionId = "1076", Answers = new() { new Answer { QuestionAnswerId = "1076A", ActualAnswer = "A" } } });
+            var noCustomer = await service.SubmitAssessmentAnswers(new AnswerRequestModel { Cid = "1", Gender = "M", QuestionId = "1081", Answers = new() { new Answer { QuestionAnswerId = "1081A", ActualAnswer = "A" } } });
             Assert.False(noCustomer.Success);
 
             settings.AddOrUpdateValue("CustomerID", cid);

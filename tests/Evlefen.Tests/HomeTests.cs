@@ -31,7 +31,7 @@ namespace Evlefen.Tests
             var screen = phone.Show();
             Assert.Contains("LandingPage", screen);
             Assert.Contains(", Jane", screen);
-            Assert.DoesNotContain("July 15, 2025", screen); // a ship date in the past is not shown
+            Assert.Contains("January 15, 2027", screen); // the standing order's ship date
             Assert.Equal("https://www.evlefen.example/medications/?cid=100234", phone.Settings.GetValueOrDefault("MedicationsUrl", ""));
 
             Assert.Contains("Are you sure you want to logout?", phone.Do("tap Logout"));
@@ -39,6 +39,9 @@ namespace Evlefen.Tests
             Assert.Equal("", phone.Settings.GetValueOrDefault("CustomerID", ""));
             Assert.Equal("100234", phone.Settings.GetValueOrDefault("OldCustomerID", ""));
             Assert.False(phone.Settings.GetValueOrDefault("DataLoaded", false));
+            Assert.Contains("no menu on screen", phone.Do("menu"));
+            Assert.DoesNotContain("LandingPage", phone.Do("back"));
+            Assert.Equal("WelcomePage", phone.Screen.GetType().Name);
         }
 
         [Fact]

@@ -122,6 +122,7 @@ namespace Evlefen.Tests
             Assert.Contains("Subtotal $62.00", phone.Show());
 
             SeeSupplements(phone, "Supplements Added");
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(phone.Show(), "QTY 28").Count); // Omega-3 and Melatonin
             phone.Do("tap Melatonin");
             Assert.Contains("Button: [Remove]", phone.Show());
             Assert.Contains("Melatonin was removed from your pack.", phone.Do("tap Remove"));
