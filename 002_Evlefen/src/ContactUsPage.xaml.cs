@@ -53,6 +53,7 @@ namespace Evlefen
                 catch (Exception)
                 {
                     // #_# Other error has occurred.
+                    await DisplayAlert("", strings.ProblemInSync, strings.OK);
                 }
             }
             if (currentControl.ClassId.Equals("BtnEmail"))
@@ -83,7 +84,14 @@ namespace Evlefen
             if (currentControl.ClassId.Equals("BtnChat"))
             {
                 IocHelper.Resolve<IAnalytics>().LogEvent("Contact Nutritionists Page", "Chat Nutritionist Button", "User Actions/Clicks");
-                await Browser.OpenAsync(contactUsViewModel.ChatUrl, BrowserLaunchMode.SystemPreferred);
+                try
+                {
+                    await Browser.OpenAsync(contactUsViewModel.ChatUrl, BrowserLaunchMode.SystemPreferred);
+                }
+                catch (Exception)
+                {
+                    await DisplayAlert("", strings.ProblemInSync, strings.OK);
+                }
             }
         }
 

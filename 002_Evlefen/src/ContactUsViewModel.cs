@@ -1,6 +1,6 @@
 /*
  * Backs the contact screen. The constructor sets up a white-text "Contact" header with menu and
- * home buttons wired to page handlers, then starts loading support details in the background. When
+ * home buttons wired to page handlers, then queues loading support details on the main thread. When
  * the service answers OK and reports success, the phone, email, chat, referral and video values
  * replace the placeholder strings, and change notifications update the screen. Any other answer
  * shows the service's message and pops the page.
@@ -105,9 +105,9 @@ namespace Evlefen
             RightNavImageSource = "resource://Evlefen.Images.home-white.svg";
             ClickHome = new Command(contactUsPageRef.ExecuteHomeClicked);
 
-            // Started without awaiting: the constructor returns before any data arrives, and
-            // results reach the screen only through the property setters' notifications.
-            Task.Run(async () => await GetContactInfo());
+            // Queued on the main thread without awaiting: the constructor returns before any data
+            // arrives, and results reach the screen only through the property setters' notifications.
+            Device.BeginInvokeOnMainThread(async () => await GetContactInfo());
         }
 
         /// <summary>

@@ -147,12 +147,12 @@ namespace Evlefen
                     landingData = response;
                     if (!string.IsNullOrEmpty(response.Data.ProfileInformation.NextOrderShipDate))
                     {
-                        // ParseExact accepts only a two-digit month and day with a four-digit year
-                        // and throws on anything else. The display form spells out the month and
+                        // Only a two-digit month and day with a four-digit year parse; any other
+                        // form keeps the previous text. The display form spells out the month and
                         // drops the day's leading zero.
-                        DateTime shipDate = DateTime.ParseExact(response.Data.ProfileInformation.NextOrderShipDate,
-                            "MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
-                        if (shipDate > DateTime.Now)
+                        if (DateTime.TryParseExact(response.Data.ProfileInformation.NextOrderShipDate,
+                            "MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime shipDate)
+                            && shipDate > DateTime.Now)
                         {
                             NextOrderDate = shipDate.ToString("MMMM d, yyyy");
                         }

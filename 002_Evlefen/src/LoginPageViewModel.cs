@@ -64,7 +64,7 @@ namespace Evlefen
 
         /// <summary>
         /// Shows the progress overlay only on the valid-email path. If the API call throws, the
-        /// catch only logs the error and never hides it.
+        /// catch logs the error, hides it and shows the sync-problem alert.
         /// </summary>
         internal async Task ExecuteForgotPassword(string emailId)
         {
@@ -96,6 +96,8 @@ namespace Evlefen
             catch (Exception ex)
             {
                 Crashes.TrackError(ex, new Dictionary<string, string>{{"Filename", "LoginPageViewModel"}, {"Where", "ExecuteForgotPassword"}});
+                DependencyService.Get<IProgressService>().HideProgress();
+                await loginPageReference.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
         }
 
@@ -222,8 +224,8 @@ namespace Evlefen
             catch (Exception ex)
             {
                 Crashes.TrackError(ex, new Dictionary<string, string> { { "Filename", "LoginPageViewModel" }, { "Where", "ExecuteLoginCommand" } });
-                // Any failure shows the sync-problem alert. The progress overlay is not hidden on
-                // this path.
+                // Any failure hides the progress overlay and shows the sync-problem alert.
+                DependencyService.Get<IProgressService>().HideProgress();
                 await loginPageReference.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
         }

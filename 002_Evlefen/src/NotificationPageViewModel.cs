@@ -401,8 +401,9 @@ namespace Evlefen
 
                 this.notificationPageRef.ShowDateDialog(CloseDatePicker, DateSelected, "time", GetDate(), DateTime.Now.ToString(),
                     classID, true, DateTime.Now, false);
-                // A new subscription is added on every call on this path, so a closed picker may
-                // run CloseDatePicker more than once.
+                // The earlier subscription is dropped first, so a closed picker runs
+                // CloseDatePicker once.
+                MessagingCenter.Unsubscribe<string, string>("DatePicker", "PickerClosed");
                 MessagingCenter.Subscribe<string, string>("DatePicker", "PickerClosed", (sender, args) => { CloseDatePicker(args); });
 
             }

@@ -45,6 +45,14 @@ namespace Evlefen.Tests
         }
 
         [Fact]
+        public void ShipDateInAnotherFormatStillLoadsTheLandingAndHidesTheProgress()
+        {
+            using var phone = SignedIn("100318"); // ship date 2027-01-15
+            Assert.Contains(", Mira", phone.Show());
+            Assert.False(phone.Host.Busy);
+        }
+
+        [Fact]
         public void BackOnTheLandingPageExitsOnlyWhenPressedTwice()
         {
             using var phone = SignedIn();

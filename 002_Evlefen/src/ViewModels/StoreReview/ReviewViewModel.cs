@@ -90,6 +90,7 @@ namespace Evlefen.ViewModels.StoreReview
                     {"Filename","ReviewViewModel.cs" },
                     {"Where","ExecuteSubmitReview()" }
                 });
+                await reviewPageRef.DisplayAlert("", strings.ProblemInSync, "OK");
             }
 
             // Reached on every path, including validation failures where progress was never shown.

@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 
 namespace Evlefen.BusinessObjects.Model.SlideMenu
 {
-    public class Sections
+    public class Sections : INotifyPropertyChanged
     {
         public string CategoryImageSource { set; get; }
 
