@@ -34,6 +34,10 @@ namespace Evlefen
             Note = note;
         }
 
+        public PasswordDialogFragment()
+        {
+        }
+
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -63,7 +67,7 @@ namespace Evlefen
                 return;
             }
 
-            this.mOnPasswordCompleteEvent.Invoke(this, new OnPasswordCompleteEvent(txtPassword.Text,Note));
+            this.mOnPasswordCompleteEvent?.Invoke(this, new OnPasswordCompleteEvent(txtPassword.Text,Note));
             this.Dismiss();
 
         }

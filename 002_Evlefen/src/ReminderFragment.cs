@@ -45,7 +45,7 @@ namespace Evlefen
         private void TxtTime_Click(object sender, EventArgs e)
         {
             var t = DateTime.Parse(txtTime.Text);
-            var timePickerDialog = new TimePickerDialog(Application.Context, TimePickerDialog.ThemeHoloLight, TimePickerCallback, t.Hour, t.Minute, false);
+            var timePickerDialog = new TimePickerDialog(this.Activity, TimePickerDialog.ThemeHoloLight, TimePickerCallback, t.Hour, t.Minute, false);
             timePickerDialog.Show();
         }
 
@@ -53,7 +53,7 @@ namespace Evlefen
         {
 
             var defaultDate = DateTime.Parse(txtDate.Text);
-            var datePickerDialog = new DatePickerDialog(Application.Context, OnDateSet, defaultDate.Year, defaultDate.Month - 1, defaultDate.Day);
+            var datePickerDialog = new DatePickerDialog(this.Activity, OnDateSet, defaultDate.Year, defaultDate.Month - 1, defaultDate.Day);
             datePickerDialog.DatePicker.MinDate = Java.Lang.JavaSystem.CurrentTimeMillis();
             datePickerDialog.Show();
         }

@@ -64,6 +64,9 @@ namespace Evlefen
                     savePath.Flush();
                     savePath.Close();
                     sourceFile.Close();
+                    foreach (var log in new[] { "-shm", "-wal" }) // the write-ahead log files that backup saved go with main.db3
+                        if (System.IO.File.Exists(copyFilePath + log))
+                            System.IO.File.Copy(copyFilePath + log, savedFilePath + log, true);
                     Toast.MakeText(this.Activity, "Backup Restored From Internal Storage named main_copy.db3", ToastLength.Long).Show();
                 }
                 catch (System.Exception)

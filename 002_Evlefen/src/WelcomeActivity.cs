@@ -24,7 +24,7 @@ namespace Evlefen
 
 		public async override void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
 		{
-			if ((int)grantResults[0] == (int)Permission.Granted)
+			if (grantResults.Length > 0 && (int)grantResults[0] == (int)Permission.Granted)
 			{
 				//Permission granted
 				LoadTabs();
@@ -49,25 +49,25 @@ namespace Evlefen
 				SetContentView(Resource.Layout.Welcome);
 				ActionBar.NavigationMode = ActionBarNavigationMode.Tabs;
 
+				Bundle bundle = this.Intent?.Extras;
+				try
+				{
+					if (bundle != null)
+					{
+						value = bundle != null ? bundle.Get("ActionCall").ToString() : null;
+					}
+				}
+				catch (Exception)
+				{
+					value = "";
+				}
+
 				if (ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage) != (int)Permission.Granted)
 				{
 					TryLoadTabsync();
 				}
 				else
 				{
-					Bundle bundle = this.Intent?.Extras;
-					try
-					{
-						if (bundle != null)
-						{
-							value = bundle != null ? bundle.Get("ActionCall").ToString() : null;
-						}
-					}
-					catch (Exception)
-					{
-						value = "";
-					}
-					
 					LoadTabs();
 				}
 			}

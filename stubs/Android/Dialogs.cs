@@ -1,5 +1,6 @@
 // Stand-in for Android.App's dialogs: AlertDialog with its Builder (the buttons can be pressed through
 // Device.Dialogs), TimePickerDialog and DatePickerDialog, and Android.Widget.Toast (recorded in Device.Toasts).
+// As on Android, a dialog built on a context that is not an activity has no window, so showing it throws.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -13,10 +14,16 @@ namespace Android.App
 
 		internal string Message;
 		internal View View;
+		internal Context Context;
 		internal readonly List<(string text, EventHandler<DialogClickEventArgs> handler)> Buttons =
 			new List<(string, EventHandler<DialogClickEventArgs>)>();
 
-		public void Show() => Device.Dialogs.Add(this);
+		public void Show()
+		{
+			if (!(Context is Activity))
+				throw new InvalidOperationException("Unable to add window -- token null is not valid; is your activity running?");
+			Device.Dialogs.Add(this);
+		}
 
 		// A button press runs its handler, then the dialog closes.
 		internal void Press(string text)
@@ -32,7 +39,7 @@ namespace Android.App
 		{
 			readonly AlertDialog dialog = new AlertDialog();
 
-			public Builder(Context context) { }
+			public Builder(Context context) { dialog.Context = context; }
 
 			public Builder SetMessage(string message) { dialog.Message = message; return this; }
 			public Builder SetView(View view) { dialog.View = view; return this; }
@@ -51,7 +58,7 @@ namespace Android.App
 
 	public class TimePickerDialog : AlertDialog
 	{
-		public TimePickerDialog(Context context, int themeResId, EventHandler<TimeSetEventArgs> callBack, int hourOfDay, int minute, bool is24HourView) { }
+		public TimePickerDialog(Context context, int themeResId, EventHandler<TimeSetEventArgs> callBack, int hourOfDay, int minute, bool is24HourView) { Context = context; }
 
 		public class TimeSetEventArgs : EventArgs
 		{
@@ -62,7 +69,7 @@ namespace Android.App
 
 	public class DatePickerDialog : AlertDialog
 	{
-		public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth) { }
+		public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth) { Context = context; }
 
 		public Android.Widget.DatePicker DatePicker { get; } = new Android.Widget.DatePicker();
 

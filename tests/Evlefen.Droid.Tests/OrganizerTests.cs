@@ -81,6 +81,15 @@ namespace Evlefen.Droid.Tests
 		}
 
 		[Fact]
+		public void RestoreAlsoTakesTheWriteAheadLogSavedWithTheBackup()
+		{
+			new TodoDBR().ExecuteScalar<string>("PRAGMA journal_mode=WAL");
+			Run("type txtTodo kept", "click btnAdd", "tab Settings", "click btnBackup", "dialog OK");
+			Run("tab Plan", "type txtTodo lost", "click btnAdd", "tab Settings", "click btnRestore", "dialog OK");
+			Assert.Contains("lstTodo: 1 rows\n    #0 txtTodo: \"kept\"", Run("tab Plan"));
+		}
+
+		[Fact]
 		public void EmptyFieldsAndADeniedPermissionAreRefused()
 		{
 			Assert.Contains("txtTodo: \"\" (Task)  ! Todo field can not be empty", Run("click btnAdd"));

@@ -77,6 +77,17 @@ namespace Evlefen.Droid.Tests
 		}
 
 		[Fact]
+		public void TheReminderTimeAndDateFieldsOpenTheirPickers()
+		{
+			Device.Activity.FragmentManager.BeginTransaction().Replace(Resource.Id.fragmentContainer, new ReminderFragment()).Commit();
+			Run("click txtTime");
+			Assert.IsType<Android.App.TimePickerDialog>(Device.Dialogs.Single());
+			Device.Dialogs.Clear();
+			Run("click txtDate");
+			Assert.IsType<Android.App.DatePickerDialog>(Device.Dialogs.Single());
+		}
+
+		[Fact]
 		public void ADueReminderIsNotifiedAndSnoozeRearmsItTenMinutesLater()
 		{
 			Assert.Contains("Persona Reminder: It is time to call mom  (Snooze)", Run("alarm fire It is time to call mom"));

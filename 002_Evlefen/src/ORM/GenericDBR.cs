@@ -13,8 +13,7 @@ namespace Evlefen.ORM
 		public GenericDBR() : base(Path.Combine(
 			Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "main.db3"))
 		{
-			var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "main.db3");
-			db = new SQLiteConnection(folder);
+			db = this;
 			db.CreateTable<T>();
 		}
 
@@ -46,7 +45,7 @@ namespace Evlefen.ORM
 			}
 			catch (Exception)
 			{
-
+				throw;
 			}
 		}
 
