@@ -310,12 +310,14 @@ namespace Evlefen
             catch (Exception ex)
             {
                 // Any failure, including from the service call or an alert, is logged with file
-                // and method names and then swallowed.
+                // and method names; the progress indicator is hidden and the sync-problem alert shown.
+                DependencyService.Get<IProgressService>().HideProgress();
                 Crashes.TrackError(ex, new Dictionary<string, string>
                 {
                     { "Filename", "KCDetailsViewModel.cs" },
                     {"Where","ExecuteAddOrRemoveSupplement()" }
                 });
+                await KcDetailsPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
         }
 

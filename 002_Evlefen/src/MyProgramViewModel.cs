@@ -152,8 +152,8 @@ namespace Evlefen
         }
 
         /// <summary>
-        /// Any exception is only reported to crash tracking, so if something throws after the
-        /// progress indicator is shown, it is not hidden here.
+        /// Any exception is reported to crash tracking, hides the progress indicator and shows the
+        /// sync-problem alert.
         /// </summary>
         internal async Task GetStandingOrderData()
         {
@@ -207,12 +207,15 @@ namespace Evlefen
                             {
                                 //DATE NOT NULL
                                 var isChangReqAvailable = DateTime.Parse(response.Data.LastDayOrderChange);
-                                // A date that is not empty but is already past leaves the label's
-                                // visibility as it was before this call.
+                                // A date that is not empty but is already past hides the label.
                                 if (isChangReqAvailable > DateTime.Now)
                                 {
                                     ShowMakeChangesLbl = true;
                                     MakeChangesText = isChangReqAvailable.ToString("MMM, d");
+                                }
+                                else
+                                {
+                                    ShowMakeChangesLbl = false;
                                 }
                             }
                             else
@@ -241,10 +244,12 @@ namespace Evlefen
             }
             catch (Exception ex)
             {
+                DependencyService.Get<IProgressService>().HideProgress();
                 Crashes.TrackError(ex, new Dictionary<string, string>{ 
                     {"Filename", "MyProgramViewModel.cs"},
                     {"Where", "GetStandingOrderData()"}
                 });
+                await myProgramPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
 
 
@@ -440,8 +445,8 @@ namespace Evlefen
                     Cid = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty),
                     ProtocolId = item.ProtocolId
                 };
-                // The call is made without a connectivity check; a network failure ends up in the
-                // catch and produces no alert.
+                // The call is made without a connectivity check; a failure shows the sync-problem
+                // alert.
                 var response = await serviceModule.RemoveProtocol(model);
                 if (response.Success)
                 {
@@ -458,6 +463,7 @@ namespace Evlefen
                     {"Filename", "MyProgramViewModel.cs"},
                     {"Where", "ExecuteRemoveTappedCommand()"}
                 });
+                await myProgramPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
 
 
@@ -497,6 +503,7 @@ namespace Evlefen
                     {"Filename", "MyProgramViewModel.cs"},
                     {"Where", "ExecuteAddUpsellProduct()"}
                 });
+                await myProgramPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
 
 

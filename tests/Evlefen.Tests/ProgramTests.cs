@@ -131,6 +131,18 @@ namespace Evlefen.Tests
         }
 
         [Fact]
+        public void AddingAPillWhoseDetailsDidNotLoadShowsASyncProblem()
+        {
+            using var backend = new BackendFixture();
+            using var phone = Jane(backend);
+            phone.Do("tap SHOP SUPPLEMENTS");
+            Task.Run(() => backend.Server.StopAsync()).Wait(); // the service goes away
+            Assert.Contains("PillDetailPage", phone.Do("tap Melatonin"));
+            Assert.Contains(strings.ProblemInSync, phone.Do("tap Add to pack"));
+            Assert.False(phone.Host.Busy);
+        }
+
+        [Fact]
         public void AddToPackAddsARecommendationAndAFilteredSupplement()
         {
             using var backend = new BackendFixture();

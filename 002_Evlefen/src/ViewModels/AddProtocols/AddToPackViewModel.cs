@@ -325,12 +325,14 @@ namespace Evlefen.ViewModels.AddProtocols
             }
             catch (Exception ex)
             {
-                // The exception is logged with file and method tags and is not rethrown, so the
-                // command's task always completes normally.
+                // The exception is logged with file and method tags and is not rethrown; the
+                // indicator is hidden and the sync-problem alert shown.
+                DependencyService.Get<IProgressService>().HideProgress();
                 Crashes.TrackError(ex, new Dictionary<string, string>{
                 { "Filename", "AddToPackViewModel.cs" },
                 { "Where", "GetRemainingRecommendations()"},
             });
+                await addToPackPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
         }
 
@@ -357,6 +359,8 @@ namespace Evlefen.ViewModels.AddProtocols
                             // A separate collection holds the same Supplement items, so later
                             // filters can replace AllSupplementsList without losing the full set.
                             AllSupplementsListUnfiltered = new ObservableCollection<Supplement>(AllSupplementsList);
+                            FilterCategoryName = string.Empty;
+                            ShowClearFilterButton = false;
                         }
                         DependencyService.Get<IProgressService>().HideProgress();
                     }
@@ -373,10 +377,12 @@ namespace Evlefen.ViewModels.AddProtocols
             }
             catch (Exception ex)
             {
+                DependencyService.Get<IProgressService>().HideProgress();
                 Crashes.TrackError(ex, new Dictionary<string, string>{
                 { "Filename", "AddToPackViewModel.cs" },
                 { "Where", "GetAllSupplements()"},
             });
+                await addToPackPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
         }
         /// <summary>
@@ -496,10 +502,12 @@ namespace Evlefen.ViewModels.AddProtocols
             }
             catch (Exception ex)
             {
+                DependencyService.Get<IProgressService>().HideProgress();
                 Crashes.TrackError(ex, new Dictionary<string, string>{
                 { "Filename", "AddToPackViewModel.cs" },
                 { "Where", "ExecuteListAddToPackClicked()"},
             });
+                await addToPackPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
         }
 
@@ -552,10 +560,12 @@ namespace Evlefen.ViewModels.AddProtocols
             }
             catch (Exception ex)
             {
+                DependencyService.Get<IProgressService>().HideProgress();
                 Crashes.TrackError(ex, new Dictionary<string, string>{
                 { "Filename", "AddToPackViewModel.cs" },
                 { "Where", "ExecuteAddSupplementToPackClicked()"},
             });
+                await addToPackPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
         }
         /// <summary>

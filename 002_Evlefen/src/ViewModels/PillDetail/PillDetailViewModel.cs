@@ -242,11 +242,13 @@ namespace Evlefen.ViewModels.PillDetail
             }
             catch (Exception ex)
             {
+                DependencyService.Get<IProgressService>().HideProgress();
                 Crashes.TrackError(ex, new Dictionary<string, string>
                 {
                     {"Filename", "PillDetailViewModel.cs"},
                     {"Where", "GetSupplementData()"}
                 });
+                await pillDetailPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
         }
 
@@ -316,8 +318,8 @@ namespace Evlefen.ViewModels.PillDetail
                         await pillDetailPageRef.DisplayAlert("", _AddedResult.Status, strings.OK);
                     }
 
-                    // Progress is hidden here only after a response has been handled. Offline, it
-                    // was never shown.
+                    // Progress is hidden here after a response has been handled, or in the catch
+                    // below. Offline, it was never shown.
                     DependencyService.Get<IProgressService>().HideProgress();
                 }
                 else
@@ -327,11 +329,13 @@ namespace Evlefen.ViewModels.PillDetail
             }
             catch (Exception ex)
             {
+                DependencyService.Get<IProgressService>().HideProgress();
                 Crashes.TrackError(ex, new Dictionary<string, string>
                 {
                     {"Filename", "KCDetailsViewModel.cs"},
                     {"Where", "ExecuteAddOrRemoveSupplement()"}
                 });
+                await pillDetailPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
         }
 

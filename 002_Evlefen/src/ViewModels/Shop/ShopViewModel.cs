@@ -33,10 +33,10 @@ namespace Evlefen.ViewModels.Shop
         }
 
         /// <summary>
-        /// Full list from the last load; both tabs filter from this, so they stay null until
-        /// GetTopOrAllSupplements succeeds and tapping a tab before then throws.
+        /// Full list from the last load; both tabs filter from this, so they stay empty until
+        /// GetTopOrAllSupplements succeeds.
         /// </summary>
-        private ObservableCollection<Product> _AllProductsUnFiltered;
+        private ObservableCollection<Product> _AllProductsUnFiltered = new ObservableCollection<Product>();
 
         private Command ShowTopSellingProtocolsClickedCommand;
         public Command ShowTopSellingProtocolsClicked => ShowTopSellingProtocolsClickedCommand ?? (ShowTopSellingProtocolsClickedCommand = new Command(ExecuteShowTopSellingProtocolsClicked));
@@ -117,9 +117,10 @@ namespace Evlefen.ViewModels.Shop
                 }
                 catch (Exception ex)
                 {
-                    // Failures are only logged, so the list keeps its previous contents and no
-                    // message is shown.
+                    // Failures are logged and shown as a sync problem; the list keeps its previous
+                    // contents.
                     Crashes.TrackError(ex, new System.Collections.Generic.Dictionary<string, string> { { "Filename", "ShopViewModel.cs" }, { "Where", "GetTopOrAllSupplements()" } }); //Adds Crash file
+                    await ShopPageRef.DisplayAlert("", strings.ProblemInSync, "OK");
 
                 }
                 // Runs after both success and a caught failure, so the progress indicator is never
@@ -212,6 +213,7 @@ namespace Evlefen.ViewModels.Shop
             catch (Exception ex)
             {
                 Crashes.TrackError(ex, new System.Collections.Generic.Dictionary<string, string> { { "Filename", "ShopViewModel.cs" }, { "Where", "PerfromAddRemoveFromCart()" } }); //Adds Crash file
+                await ShopPageRef.DisplayAlert("", strings.ProblemInSync, "OK");
             }
             // Outside the try so the indicator hides after both success and a caught error.
             DependencyService.Get<IProgressService>().HideProgress();

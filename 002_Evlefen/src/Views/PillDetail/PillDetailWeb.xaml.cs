@@ -48,9 +48,10 @@ namespace Evlefen.Views.PillDetail
         async void webview_Navigating(System.Object sender, Xamarin.Forms.WebNavigatingEventArgs e)
         {
             // The page signals a restart by navigating to this exact address; the app then opens
-            // the assessment instead, and only an exact string match triggers it.
+            // the assessment instead of loading it, and only an exact string match triggers it.
             if(e.Url.Equals("http://localhost/"))
             {
+                e.Cancel = true;
                 await this.Navigation.PushAsync(new ViewModels.Assessment.StartAssessPage());
             }
         }
