@@ -7,6 +7,8 @@ using Evlefen.BusinessObjects.Model.Assessment;
 using Evlefen.BusinessObjects.Model.Recommendations;
 using Evlefen.BusinessObjects.Model.Shop;
 using Evlefen.ViewModels.Assessment;
+using Evlefen.Views.Medications;
+using Evlefen.Views.Welcome;
 using Xamarin.Forms;
 using Xunit;
 
@@ -162,6 +164,34 @@ namespace Evlefen.Tests
             Assert.Contains("MedicationsAssessmentPage", phone.Do("tap I eat everything"));
         }
 
+        // A signup that fails keeps her on Kyc with the reason, not on recommendations without her id.
+        [Fact]
+        public void SeeRecommendationsStaysOnKycWhenTheSignupFails()
+        {
+            using var phone = new Phone(backend);
+            Kyc(phone, "Jane", "Female", "1985-03-02", "jane@example.com");
+            phone.Settings.AddOrUpdateValue("ApiBaseUrl", "http://127.0.0.1:1/");
+            Assert.Contains("alert: : " + strings.ProblemInSync, phone.Do("tap See Recommendations"));
+            phone.Do("answer OK");
+            Assert.IsType<KycPage>(phone.Screen);
+        }
+
+        // Back on the age question, another pick replaces the earlier one.
+        [Fact]
+        public void ASingleChoiceChangedOnTheWayBackKeepsOnlyTheNewAnswer()
+        {
+            using var phone = new Phone(backend);
+            Kyc(phone, "Hal", "Male", "1960-05-01", "hal.b@example.com");
+            phone.Do("tap Stress relief");
+            phone.Do("tap NEXT");
+            phone.Do("tap 55 or older");
+            phone.Do("back");
+            phone.Do("tap 18 to 54");
+            phone.Do("back");
+            var model = (AssessmentViewModel)phone.Screen.BindingContext;
+            Assert.Equal(new[] { "1081A" }, model.AnswersOptions.Where(o => o.AnswerChecked).Select(o => o.AnswerId));
+        }
+
         // The forbidden and the pregnant answers are not sent: one wipes the signup, the other sends her to the website.
         [Fact]
         public void ForbiddenAndPregnantAnswersEndTheAssessmentInTheApp()
@@ -213,6 +243,26 @@ namespace Evlefen.Tests
             var screen = phone.Show();
             Assert.Contains("Healthy Aging", screen);
             Assert.DoesNotContain("Label: Stress", screen);
+        }
+
+        [Fact]
+        public void UpdatedMedicationsReturnWithTheProgressHidden()
+        {
+            using var phone = new Phone(backend);
+            Kyc(phone, "Ivo", "Male", "1960-05-01", "ivo@example.com");
+            phone.Screen.Navigation.PushAsync(new MedicationsAssessmentPage("4800", true));
+            phone.Do("tap not currently taking");
+            phone.Do("tap UPDATE MEDICATIONS");
+            Assert.False(phone.Host.Busy);
+        }
+
+        [Fact]
+        public void MedicationsThatCannotBeLoadedSayWhy()
+        {
+            using var phone = new Phone(backend);
+            phone.Settings.AddOrUpdateValue("ApiBaseUrl", "http://127.0.0.1:1/");
+            phone.Screen.Navigation.PushAsync(new MedicationsAssessmentPage("4800", false));
+            Assert.Contains("alert: : " + strings.ProblemInSync, phone.Show());
         }
 
         [Fact]

@@ -75,6 +75,14 @@ namespace Evlefen.Tests
         }
 
         [Fact]
+        public void AnOrderPlacedWithoutSignupDataOnThisPhoneIsConfirmed()
+        {
+            using var phone = AtPlaceOrder(GoodCard);
+            phone.Settings.RemoveValue("SignupData");
+            Assert.Contains("== OrderConfirmationPage ==", phone.Do("tap PLACE ORDER"));
+        }
+
+        [Fact]
         public void NoToTheQuestionOpensTheFeedbackThatIsSentAndClosed()
         {
             using var phone = AtPlaceOrder(GoodCard);

@@ -164,10 +164,7 @@ namespace Evlefen.ViewModels.Assessment
                     // app's font and centring.
                     QuestionText = "<body style=\"font-family:OpenSansBold; font-size:18px; color:#12284C; line-height: 1.5; text-align: center;\">" + responseContent.QuestionModel.QuestionDesc + "</body>";
                     SetAnswers(gender.Trim(), age.Trim(), new ObservableCollection<AnswerOption>(responseContent.QuestionModel.AnswerOptions));
-                    // CurrentSequence and TotalCount are divided before the result becomes a
-                    // float, so if both are integers the division truncates: 3 of 10 gives 0, and
-                    // only the final question gives 1. A zero TotalCount would throw and land in
-                    // the catch below, leaving the rest of the question unset.
+                    // CurrentSequence and TotalCount are floats, so 3 of 10 gives 0.3.
                     SetProgress = responseContent.QuestionModel.CurrentSequence / responseContent.QuestionModel.TotalCount;
 
                     if (!string.IsNullOrWhiteSpace(responseContent.QuestionModel.SageAdvise))
@@ -223,6 +220,7 @@ namespace Evlefen.ViewModels.Assessment
                         { "Filename", "AssessmentViewModel.cs" },
                         { "Where", "GetAdvisorQuestions()" },
                     });
+                    await _AssessmentPage.DisplayAlert("", strings.ProblemInSync, "OK");
                 }
             }
             else
@@ -355,6 +353,7 @@ namespace Evlefen.ViewModels.Assessment
                             QuestionAnswerId = selectedOption.AnswerId.Trim(),
                             ActualAnswer = selectedOption.AnswerId[selectedOption.AnswerId.Trim().Length - 1].ToString()
                         };
+                        AnswerList.Clear();
                         AnswerList.Add(answer);
                         // A copy is sent so the list can be cleared during submission without
                         // affecting the request.
@@ -417,8 +416,11 @@ namespace Evlefen.ViewModels.Assessment
 
                 if (selectedOption.AnswerValue.Equals("z", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    AnswerList.Clear();
-                    ResetOtherOptions("Checkbox");
+                    if (!AnswerList.Any(item => item.QuestionAnswerId == answer.QuestionAnswerId))
+                    {
+                        AnswerList.Clear();
+                        ResetOtherOptions("Checkbox");
+                    }
                     if(!CheckIfAnswerExists(answer, selectedOption))
                         await SubmitAdvisorQuestions(AnswerList.ToList());
                 }
@@ -534,10 +536,10 @@ namespace Evlefen.ViewModels.Assessment
 
         async Task ExecuteNextCommand(object obj)
         {
-            await SubmitAdvisorQuestions(AnswerList.ToList());
-            // Disabled after submitting so a repeated tap cannot resend; loading the next question
+            // Disabled before submitting so a repeated tap cannot resend; loading the next question
             // clears AnswerList anyway.
             EnableNextButton = false;
+            await SubmitAdvisorQuestions(AnswerList.ToList());
         }
 
         /// <summary>

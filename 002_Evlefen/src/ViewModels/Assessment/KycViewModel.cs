@@ -399,9 +399,9 @@ namespace Evlefen.ViewModels.Assessment
         /// <summary>
         /// Registers the customer with the four fixed KYC answers. On success it stores the
         /// customer id, signup data and started flag. GoToAssessmentPage controls whether this
-        /// method opens the questionnaire itself.
+        /// method opens the questionnaire itself. Returns whether the signup succeeded.
         /// </summary>
-        private async Task SubmitKycDetails(bool GoToAssessmentPage)
+        private async Task<bool> SubmitKycDetails(bool GoToAssessmentPage)
         {
             try
             {
@@ -441,7 +441,7 @@ namespace Evlefen.ViewModels.Assessment
                     Email = CustomerEmail,
                     SendOffer = false,
                     Dataset = _DataSetRequestModel,
-                    Age = DateTime.Now.Year - BirthDate.Year,
+                    Age = DateTime.Today.Year - BirthDate.Year - (BirthDate.Date.AddYears(DateTime.Today.Year - BirthDate.Year) > DateTime.Today ? 1 : 0),
                 };
 
                 var response = await IocHelper.Resolve<IServiceModule>().SignupUserAsync(_UserSigupSignRequestModel);
@@ -463,9 +463,8 @@ namespace Evlefen.ViewModels.Assessment
                 {
                     await _KycPage.DisplayAlert("", strings.ProblemInSync, "OK");
                 }
-                // Progress is hidden only on the normal path. If an exception is thrown, it is
-                // logged but the progress indicator stays up.
                 DependencyService.Get<IProgressService>().HideProgress();
+                return response.Success;
             }
             catch (Exception ex)
             {
@@ -473,6 +472,9 @@ namespace Evlefen.ViewModels.Assessment
                     { "Filename", "KycViewModel.cs" },
                     { "Where","SubmitKycDetails()" }
                 });
+                DependencyService.Get<IProgressService>().HideProgress();
+                await _KycPage.DisplayAlert("", strings.ProblemInSync, "OK");
+                return false;
             }
         }
 
@@ -500,10 +502,11 @@ namespace Evlefen.ViewModels.Assessment
                 if (button.Equals("See Recommendations"))
                 {
                     //save we tapped see recommendations
-                    await SubmitKycDetails(false);
-
-                    //go to RecommendationsPage
-                    await _KycPage.Navigation.PushAsync(new RecommendationPage());
+                    if (await SubmitKycDetails(false))
+                    {
+                        //go to RecommendationsPage
+                        await _KycPage.Navigation.PushAsync(new RecommendationPage());
+                    }
                     return;
                 }
                 if (button.Equals("Retake Assessment"))
@@ -517,11 +520,12 @@ namespace Evlefen.ViewModels.Assessment
                     //call kyc and start at MaxQuestionId
 
                     //save we tapped continue assessment
-                    await SubmitKycDetails(false);
-
-                    //go to next question
-                    Config.StartingQuestionId = MaxQuestionID;
-                    await _KycPage.Navigation.PushAsync(new AssessmentPage());
+                    if (await SubmitKycDetails(false))
+                    {
+                        //go to next question
+                        Config.StartingQuestionId = MaxQuestionID;
+                        await _KycPage.Navigation.PushAsync(new AssessmentPage());
+                    }
                     return;
                 }
                 if (button.Equals("Continue Assessment"))

@@ -46,9 +46,9 @@ namespace Evlefen.ViewModels.Checkout
             createAccountPageRef = createAccountPage;
 
              // When "SignupData" has never been stored, the empty default deserializes to null,
-             // and reading .Email from it throws inside the constructor.
+             // and the email is left for the user to type.
              var signupData = DependencyService.Get<ISettingsService>().GetValueOrDefault("SignupData", string.Empty);
-            CustomerEmail = JsonConvert.DeserializeObject<SignupRequestModel>(signupData).Email;
+            CustomerEmail = JsonConvert.DeserializeObject<SignupRequestModel>(signupData)?.Email;
         }
 
         /// <summary>
@@ -70,11 +70,10 @@ namespace Evlefen.ViewModels.Checkout
                 return "Please enter password";
             if ((string.IsNullOrEmpty(rePassword)) || (rePassword.Trim().Equals(string.Empty)))
                 return "Please re-enter your password";
-            // Lengths are measured before trimming, but the request sends the trimmed values. A
-            // password like " abc  " passes here at length 6 and is then submitted as "abc".
-            if (newPassword.Length < 6)
+            // Minimum lengths are measured after trimming, as the request sends the trimmed values.
+            if (newPassword.Trim().Length < 6)
                 return "Password must be at least 6 characters long";
-            if (rePassword.Length < 6)
+            if (rePassword.Trim().Length < 6)
                 return "Re-entered password must have at least 6 characters";
             if (newPassword.Length > 100)
                 return "Password must be less than 100 characters";

@@ -106,13 +106,11 @@ namespace Evlefen.ViewModels.Checkout
         {
             orderConfirmationPageRef = orderConfirmationPage;
 
-            // An empty "SignupData" deserializes to null, and reading FirstName from it would then
-            // throw. This happens in the constructor, outside the try block in
-            // GetOrderConfirmationDetails.
+            // An empty "SignupData" deserializes to null, which leaves the first name empty.
             var signupData = DependencyService.Get<ISettingsService>().GetValueOrDefault("SignupData", string.Empty);
             SignupRequestModel userSignupData = JsonConvert.DeserializeObject<SignupRequestModel>(signupData);
 
-            CustomerFirstName = userSignupData.FirstName;
+            CustomerFirstName = userSignupData?.FirstName;
             FormattedAddress = formattedAddress;
             CardNumber = cardNumber;
 

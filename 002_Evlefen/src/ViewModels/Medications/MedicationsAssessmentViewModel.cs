@@ -36,7 +36,7 @@ namespace Evlefen.ViewModels.Medications
         Command _SearchCommand;
         Command _RemoveSelectedMedicine;
         bool _CheckedMedicine;
-        ObservableCollection<Medication> MedicationsUnflitered;
+        ObservableCollection<Medication> MedicationsUnflitered = new ObservableCollection<Medication>();
         /// <summary>
         /// Letter-filtered subset; once set, later searches narrow this list instead of the full
         /// one.
@@ -386,8 +386,8 @@ namespace Evlefen.ViewModels.Medications
                     }
                     else
                     {
-                        // A null response and a thrown exception both leave the lists unset; only
-                        // the null case alerts the user.
+                        // A null response and a thrown exception both leave the lists unset, and
+                        // both alert the user.
                         await MedicationsAssessmentPageRef.DisplayAlert("", strings.ProblemInSync, "OK");
                     }
                 }
@@ -398,6 +398,7 @@ namespace Evlefen.ViewModels.Medications
                         {"Filename", "MedicationsAssessmentViewModel.cs"},
                         {"Where", "GetMedications()"},
                     });
+                    await MedicationsAssessmentPageRef.DisplayAlert("", strings.ProblemInSync, "OK");
                 }
                 // Stopping loading view
                 DependencyService.Get<IProgressService>().HideProgress();
@@ -470,6 +471,7 @@ namespace Evlefen.ViewModels.Medications
                 else if (string.IsNullOrEmpty(searchText.NewTextValue))
                 {
                     ShowMedicationList = false;
+                    ShowNoResults = false;
                     MedicationsList = new ObservableCollection<Medication>();
                 }
                 // Reset after the list swap so that taps made afterwards change the selection
@@ -607,6 +609,7 @@ namespace Evlefen.ViewModels.Medications
                             // tracked and back navigation is left alone.
                             if(IsFromCustomerPortal){
                                 await MedicationsAssessmentPageRef.Navigation.PopAsync();
+                                DependencyService.Get<IProgressService>().HideProgress();
                                 return;
                             }
                             else{
@@ -642,7 +645,8 @@ namespace Evlefen.ViewModels.Medications
                         {"Filename", "MedicationsAssessmentViewModel.cs"},
                         {"Where", "SubmitMedications()"}
                     });
-
+                DependencyService.Get<IProgressService>().HideProgress();
+                await MedicationsAssessmentPageRef.DisplayAlert("", strings.ProblemInSync, "OK");
             }
         }
         /// <summary>
@@ -680,9 +684,9 @@ namespace Evlefen.ViewModels.Medications
                     }
                     SearchText = string.Empty;
                     SelectedMedications.Clear();
-                    // MedicationsList is cleared in place, and it is the same instance as the
-                    // filtered list the view is bound to.
-                    MedicationsList.Clear();
+                    // A new empty list replaces MedicationsList, which may be the same instance as
+                    // a filtered list that later searches read.
+                    MedicationsList = new ObservableCollection<Medication>();
                 }
             }
             else

@@ -103,9 +103,10 @@ namespace Evlefen.ViewModels.Recommendations
             }
             catch (System.Exception ex)
             {
-                // No progress indicator is used here, so an error needs no cleanup beyond logging.
+                // No progress indicator is used here, so an error needs no cleanup.
                 Crashes.TrackError(ex, new System.Collections.Generic.Dictionary<string, string>
                 { { "Filename", "ProtocolDetailsViewModel.cs" }, { "Where", "ExecuteRemoveSupplement()" } });
+                await ProtocolDetailsPageRef.DisplayAlert("", strings.ProblemInSync, "OK");
             }
         }
 

@@ -284,8 +284,6 @@ namespace Evlefen.ViewModels.Recommendations
                 {
                     await recommendationPageRef.DisplayAlert("", strings.LostInternet, "OK");
                 }
-                // The spinner is hidden only on paths that return normally. If an exception is
-                // thrown after ShowProgress, the catch below does not hide it.
                 Xamarin.Forms.DependencyService.Get<IProgressService>().HideProgress();
             }
             catch (Exception ex)
@@ -294,6 +292,8 @@ namespace Evlefen.ViewModels.Recommendations
                         new System.Collections.Generic.Dictionary<string, string> {
                         { "Filename", "RecommendationViewModel.cs" },
                         { "Where", "GetRecommendationsAsync()" }});
+                Xamarin.Forms.DependencyService.Get<IProgressService>().HideProgress();
+                await recommendationPageRef.DisplayAlert("", strings.ProblemInSync, "OK");
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Evlefen.DependencyServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -9,6 +10,8 @@ namespace Evlefen.Views.Recommendations
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RecommendationsLoader : BaseContentPage
     {
+        CancellationTokenSource timerCancellation;
+
         public RecommendationsLoader()
         {
             InitializeComponent();
@@ -39,13 +42,22 @@ namespace Evlefen.Views.Recommendations
             DependencyService.Get<IStatusBarColor>().ChangeColor(((Color)Application.Current.Resources["White"]).ToHex());
             DependencyService.Get<IStatusBarColor>().SetStyle("Dark");
 
+            // Each appearance starts its own timer; leaving the page cancels it.
+            var cancellation = timerCancellation = new CancellationTokenSource();
             Device.StartTimer(new TimeSpan(0, 0, 10), () =>
             {
-                Navigation.PushAsync(new RecommendationPage());
+                if (!cancellation.IsCancellationRequested)
+                    Navigation.PushAsync(new RecommendationPage());
 
                 return false; // True = Repeat again, False = Stop the timer
             });
 
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            timerCancellation?.Cancel();
         }
     }
 }

@@ -1,7 +1,8 @@
 /*
  * Holds one medication entry read from JSON by id and name, plus a selection flag the UI can
- * toggle. Setting SelectedMed raises a change notice, and CheckBoxImage is worked out from that
- * flag: while it is true the getter returns the checked resource, otherwise the stored field.
+ * toggle. Setting SelectedMed raises a change notice for it and for CheckBoxImage, which is worked
+ * out from that flag: while it is true the getter returns the checked resource, otherwise the
+ * stored field.
  */
 using System.ComponentModel;
 
@@ -30,9 +31,8 @@ namespace Evlefen.BusinessObjects.Model.Medications
                 if (_SelectedMed != value)
                 {
                     _SelectedMed = value;
-                    // Only SelectedMed is named here, so listeners to CheckBoxImage hear of a
-                    // change only when CheckBoxImage's own setter runs.
                     OnPropertyChanged(nameof(SelectedMed));
+                    OnPropertyChanged(nameof(CheckBoxImage));
                 }
             }
         }
