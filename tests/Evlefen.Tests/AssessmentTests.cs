@@ -266,6 +266,17 @@ namespace Evlefen.Tests
         }
 
         [Fact]
+        public void AShopThatCannotLoadSaysWhyAndItsTabsStillWork()
+        {
+            using var phone = new Phone(backend);
+            phone.Settings.AddOrUpdateValue("ApiBaseUrl", "http://127.0.0.1:1/");
+            phone.Screen.Navigation.PushAsync(new Views.Shop.ShopPage(""));
+            Assert.Contains("alert: : " + strings.ProblemInSync, phone.Show());
+            phone.Do("answer OK");
+            Assert.DoesNotContain("error:", phone.Do("tap Also Recommended"));
+        }
+
+        [Fact]
         public void RecommendationsAreAddedAndRemovedWithTheirTotalsThenCheckout()
         {
             using var phone = new Phone(backend);
