@@ -224,9 +224,9 @@ namespace Evlefen
             }
             catch (Exception ex)
             {
-                // A throw after ShowProgress leaves the overlay visible, because this catch only
-                // logs the error.
                 Crashes.TrackError(ex, new Dictionary<string, string> { { "Filename", "MyAccountViewModel.cs" }, { "Where", "PerformCancelOrder()" } });
+                DependencyService.Get<IProgressService>().HideProgress();
+                await myAccountPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
             }
         }
 

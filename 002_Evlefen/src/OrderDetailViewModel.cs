@@ -125,10 +125,9 @@ namespace Evlefen
                     Shipping = currentOrderModel.Data.Shipping;
                     TaxAmount = currentOrderModel.Data.TaxAmount;
                     GrandTotal = currentOrderModel.Data.GrandTotal;
-                    // Each optional row is shown only when its amount is above zero. Double.Parse
-                    // uses the current culture and throws on null or non-numeric text, and nothing
-                    // in this method catches that.
-                    if (Double.Parse(currentOrderModel.Data.DiscountAmount) > 0)
+                    // Each optional row is shown only when its amount is above zero; a missing or
+                    // non-numeric amount hides it.
+                    if (Double.TryParse(currentOrderModel.Data.DiscountAmount, out double discountAmount) && discountAmount > 0)
                     {
                         ShowDiscountLbl = true;
                         DiscountAmount = currentOrderModel.Data.DiscountAmount;
@@ -138,7 +137,7 @@ namespace Evlefen
                     {
                         ShowDiscountLbl = false;
                     }
-                    if (Double.Parse(currentOrderModel.Data.ReferralDiscount) > 0)
+                    if (Double.TryParse(currentOrderModel.Data.ReferralDiscount, out double referralDiscount) && referralDiscount > 0)
                     {
                         ReferralDiscount = currentOrderModel.Data.ReferralDiscount;
                         ShowAddDiscountLbl = true;
@@ -147,7 +146,7 @@ namespace Evlefen
                     {
                         ShowAddDiscountLbl = false;
                     }
-                    if (Double.Parse(currentOrderModel.Data.RefundAmount) > 0)
+                    if (Double.TryParse(currentOrderModel.Data.RefundAmount, out double refundAmount) && refundAmount > 0)
                     {
                         RefundAmount = currentOrderModel.Data.RefundAmount;
                         ShowRefundLbl = true;
@@ -157,7 +156,7 @@ namespace Evlefen
                         ShowRefundLbl = false;
                     }
 
-                    if (Double.Parse(currentOrderModel.Data.DutiesAmount) > 0)
+                    if (Double.TryParse(currentOrderModel.Data.DutiesAmount, out double dutiesAmount) && dutiesAmount > 0)
                     {
                         DutiesAmount = currentOrderModel.Data.DutiesAmount;
                         ShowDutiesLbl = true;
@@ -167,8 +166,6 @@ namespace Evlefen
                         ShowDutiesLbl = false;
                     }
 
-                    // Reached only if every parse above succeeded, so the spinner is hidden only
-                    // on a fully applied order.
                     DependencyService.Get<IProgressService>().HideProgress();
 
                 }

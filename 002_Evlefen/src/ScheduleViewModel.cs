@@ -564,6 +564,7 @@ namespace Evlefen
             catch (Exception error)
             {
                 Crashes.TrackError(error, new Dictionary<string, string> { { "Filename", "ScheduleViewModel.cs" }, { "Where", "getScheduledDate()" } });
+                DependencyService.Get<IProgressService>().HideProgress();
                 await ((Page)schedulePageRef).DisplayAlert("", "There was a problem", strings.OK);
             }
         }
@@ -739,7 +740,7 @@ namespace Evlefen
                     DependencyService.Get<IProgressService>().HideProgress();
                     // Also covers the non-success branches. This is the normal way the guard is
                     // released. A thrown exception skips this line and the progress hide, so the
-                    // catch releases the guard itself.
+                    // catch releases the guard and hides the progress itself.
                     MethodCounter = true;
                 }
 
@@ -747,6 +748,7 @@ namespace Evlefen
             catch (Exception error)
             {
                 MethodCounter = true;
+                DependencyService.Get<IProgressService>().HideProgress();
                 await ((Page)schedulePageRef).DisplayAlert("", "There was a problem: " + error.Message, strings.OK);
                 Crashes.TrackError(error, new Dictionary<string, string> { { "Filename", "ScheduleViewModel.cs" }, { "Where", "DateSelected()" } });
             }
@@ -767,7 +769,8 @@ namespace Evlefen
                 {
                     await GetCancellationReasonsAndShowPopUp(this);
                     // The handler answers one message: it ends its subscription before it cancels,
-                    // so a later popup's message (CancelSubscriptionPage's) does not reach it.
+                    // and the popup ends it when it closes, so a later popup's message
+                    // (CancelSubscriptionPage's) does not reach it.
                     MessagingCenter.Subscribe<SubmitCancellationReasonsModel>("ReasonsAndComment", "ReasonsAndComment", async (arg) =>
                     {
                         MessagingCenter.Unsubscribe<SubmitCancellationReasonsModel>("ReasonsAndComment", "ReasonsAndComment");
@@ -827,11 +830,11 @@ namespace Evlefen
                             }
                             await ((Page)schedulePageRef).DisplayAlert("", response.Data.Message, strings.OK);
                             // The progress indicator is hidden only after the alert is dismissed.
-                            // The non-success branch above never hides it.
                             DependencyService.Get<IProgressService>().HideProgress();
                         }
                         else
                         {
+                            DependencyService.Get<IProgressService>().HideProgress();
                             await ((Page)schedulePageRef).DisplayAlert("", "Sorry, looks like there was a problem. Please try again after sometime.", strings.OK);
                         }
                     }
@@ -849,6 +852,8 @@ namespace Evlefen
             catch (Exception error)
             {
                 Crashes.TrackError(error, new Dictionary<string, string> { { "Filename", "ScheduleViewModel.cs" }, { "Where", "PerformCancelOrder()" } });
+                DependencyService.Get<IProgressService>().HideProgress();
+                await ((Page)schedulePageRef).DisplayAlert("", "There was a problem", strings.OK);
             }
         }
 
@@ -885,7 +890,9 @@ namespace Evlefen
                 }
                 else
                 {
-                    await navigationRef.PushModalAsync(new Views.CancellationPopUp.CancellationReasonPopUp(retVal));
+                    var reasonsPopUp = new Views.CancellationPopUp.CancellationReasonPopUp(retVal);
+                    reasonsPopUp.Disappearing += (sender, e) => MessagingCenter.Unsubscribe<SubmitCancellationReasonsModel>("ReasonsAndComment", "ReasonsAndComment");
+                    await navigationRef.PushModalAsync(reasonsPopUp);
                 }
             }
             catch (Exception error)

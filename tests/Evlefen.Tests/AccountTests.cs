@@ -242,6 +242,34 @@ namespace Evlefen.Tests
             Assert.Contains("Card ending in 4242", saved);
         }
 
+        // A card left when its billing address editor was closed is not sent with a later address.
+        [Fact]
+        public void CardLeftInAClosedAddressEditorIsNotSavedWithALaterAddress()
+        {
+            using var phone = FromMenu("100512", "Payment", out _);
+            phone.Do("tap Add a new card");
+            phone.Do("type Card number 4242424242424242");
+            phone.Do("type Name on card Paula Reyes");
+            phone.Do("pick Month March");
+            phone.Do("pick Year " + (DateTime.Today.Year + 2));
+            phone.Do("type Security code (CVV) 123");
+            phone.Do("tap SAVE CARD");
+            phone.Do("answer No, Edit my billing address");
+            phone.Do("tap SvgCachedImage @3");
+
+            phone.Do("tap Edit");
+            phone.Do("type First name Paula");
+            phone.Do("type Last name Reyes");
+            phone.Do("type Address line 1 9 Bay St");
+            phone.Do("type City Salem");
+            phone.Do("pick Country United States");
+            phone.Do("pick StatePicker " + phone.Screen.FindByName<Picker>("StatePicker").Items[0]);
+            phone.Do("type Zip code 97301");
+            Assert.Contains("Your billing address has been updated.", phone.Do("tap SAVE ADDRESS"));
+            phone.Do("answer OK");
+            Assert.Contains("Card ending in 4444", phone.Show());
+        }
+
         [Fact]
         public void CardChecksOfTheAppAndTheService()
         {

@@ -101,6 +101,57 @@ namespace Evlefen.Tests
             Assert.DoesNotContain("There was a problem", cancelled);
         }
 
+        // A reasons popup closed unanswered leaves nothing behind for a later cancellation.
+        [Fact]
+        public void ClosedReasonsPopupAddsNoCancellationToALaterOne()
+        {
+            using var backend = new BackendFixture();
+            using var phone = JaneOnAccount(backend);
+            phone.Do("tap Change order date");
+            phone.Do("tap Cancel shipment");
+            phone.Do("answer Yes");
+            phone.Do("back");
+            phone.Do("back");
+            phone.Do("tap Delay or cancel subscription");
+            phone.Do("tap Cancel subscription");
+            phone.Do("tap It costs too much");
+            var cancelled = phone.Do("tap CANCEL SUBSCRIPTION");
+            phone.Do("answer OK");
+            cancelled += phone.Show();
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(cancelled, "Your shipment has been cancelled."));
+        }
+
+        // Ravi's next order date has passed: the delay counts from today.
+        [Fact]
+        public void PauseOfAPastOrderDelaysItFromTodayByTheMonthsChosen()
+        {
+            using var backend = new BackendFixture();
+            using var phone = Phone.Returning(backend, "100640");
+            phone.Do("menu");
+            phone.Do("tap My Account");
+            phone.Do("tap Pause");
+            phone.Do("tap 2 MONTHS");
+            var delayed = phone.Show();
+            Assert.Contains("Your next order is delayed by two months.", delayed);
+            Assert.Contains("It will ship on " + DateTime.Today.AddDays(56).ToString("MMMM d, yyyy"), delayed);
+        }
+
+        // With autoship off the reloaded order has no dates to confirm: the app says so and keeps the choice.
+        [Fact]
+        public void PauseWithAutoshipOffShowsNoEmptyConfirmation()
+        {
+            using var backend = new BackendFixture();
+            using var phone = Phone.Returning(backend, "100234");
+            Task.Run(() => IocHelper.Resolve<IServiceModule>().CancelOrder(new AutoShipRequestModel { Cid = "100234", Autoship = false })).Wait();
+            phone.Do("menu");
+            phone.Do("tap My Account");
+            phone.Do("tap Pause");
+            Assert.Contains("alert: ", phone.Do("tap 2 MONTHS"));
+            phone.Do("answer OK");
+            Assert.DoesNotContain("Your next order is delayed by", phone.Show());
+            Assert.False(phone.Host.Busy);
+        }
+
         [Fact]
         public void PauseWithoutAStandingOrderSaysTheLoadFailed()
         {
@@ -146,6 +197,20 @@ namespace Evlefen.Tests
             Assert.Contains("Vitamin B12", order);
             phone.Do("tap Energy");
             Assert.DoesNotContain("Vitamin B12", phone.Show());
+        }
+
+        // Omar's order has no refund field: its duties still show and the spinner goes.
+        [Fact]
+        public void OrderWithoutARefundAmountShowsItsDuties()
+        {
+            using var backend = new BackendFixture();
+            using var phone = Phone.Returning(backend, "100871");
+            phone.Do("menu");
+            phone.Do("tap My Orders");
+            phone.Do("tap History");
+            phone.Do("tap Dec 17, 2026");
+            Assert.Contains("$12.40", phone.Show());
+            Assert.False(phone.Host.Busy);
         }
 
         [Fact]

@@ -42,8 +42,7 @@ namespace Evlefen.ViewModels.ChangePassword
             ClickMenu = new Command(changePasswordPageRef.ExecuteMenuClicked);
             ClickHome = new Command(changePasswordPageRef.ExecuteHomeClicked);
 
-            // The command discards the task, so an exception thrown inside ExecuteSubmit is not
-            // seen by the caller.
+            // The command discards the task; ExecuteSubmit catches a failed call itself.
             SubmitPasswordClicked = new Command(async () => await ExecuteSubmit());
         }
 
@@ -155,8 +154,8 @@ namespace Evlefen.ViewModels.ChangePassword
         }
 
         /// <summary>
-        /// The progress indicator is hidden on both status branches; if the service call throws, it
-        /// is not hidden.
+        /// The progress indicator is hidden on both status branches, and on a throw, which is
+        /// reported as a sync problem.
         /// </summary>
         public async Task ExecuteSubmit()
         {
@@ -166,36 +165,44 @@ namespace Evlefen.ViewModels.ChangePassword
                 // Connectivity is checked again here even though validation already checked it.
                 if (DependencyService.Get<INetworkService>().CheckInternetConnection())
                 {
-                    DependencyService.Get<IProgressService>().ShowProgress("Loading...");
-                    // With no stored customer ID, an empty Cid is sent.
-                    var customerID = DependencyService.Get<ISettingsService>().GetValueOrDefault<string>("CustomerID", string.Empty);
-                    var service = DependencyInjection.IocHelper.Resolve<IServiceModule>();
-
-                    var changePasswordRequestModel = new ChangePasswordRequestModel()
+                    try
                     {
-                        Cid = customerID,
-                        OldPassword = OldPassword,
-                        NewPassword = ConfirmNewPassword
-                    };
+                        DependencyService.Get<IProgressService>().ShowProgress("Loading...");
+                        // With no stored customer ID, an empty Cid is sent.
+                        var customerID = DependencyService.Get<ISettingsService>().GetValueOrDefault<string>("CustomerID", string.Empty);
+                        var service = DependencyInjection.IocHelper.Resolve<IServiceModule>();
 
-                    ChangePasswordResponseModel response = await service.ChangePassword(changePasswordRequestModel);
+                        var changePasswordRequestModel = new ChangePasswordRequestModel()
+                        {
+                            Cid = customerID,
+                            OldPassword = OldPassword,
+                            NewPassword = ConfirmNewPassword
+                        };
 
-                    // Any status other than 200 OK is reported with response.Status rather than a
-                    // message from the response data.
-                    if (response.StatusCode == HttpStatusCode.OK)
-                    {
-                        // The fields are cleared only on success, so after a failure the user can
-                        // correct them and submit again.
-                        OldPassword = string.Empty;
-                        NewPassword = string.Empty;
-                        ConfirmNewPassword = string.Empty;
-                        DependencyService.Get<IProgressService>().HideProgress();
-                        await changePasswordPageRef.DisplayAlert("", response.Data.Message, strings.OK);
+                        ChangePasswordResponseModel response = await service.ChangePassword(changePasswordRequestModel);
+
+                        // Any status other than 200 OK is reported with response.Status rather than a
+                        // message from the response data.
+                        if (response.StatusCode == HttpStatusCode.OK)
+                        {
+                            // The fields are cleared only on success, so after a failure the user can
+                            // correct them and submit again.
+                            OldPassword = string.Empty;
+                            NewPassword = string.Empty;
+                            ConfirmNewPassword = string.Empty;
+                            DependencyService.Get<IProgressService>().HideProgress();
+                            await changePasswordPageRef.DisplayAlert("", response.Data.Message, strings.OK);
+                        }
+                        else
+                        {
+                            DependencyService.Get<IProgressService>().HideProgress();
+                            await changePasswordPageRef.DisplayAlert("", response.Status, strings.OK);
+                        }
                     }
-                    else
+                    catch (Exception)
                     {
                         DependencyService.Get<IProgressService>().HideProgress();
-                        await changePasswordPageRef.DisplayAlert("", response.Status, strings.OK);
+                        await changePasswordPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
                     }
                 }
                 else

@@ -89,7 +89,7 @@ namespace Evlefen.ViewModels.Pause
                         {
                             if (await PauseSubscriptionPage.DisplayAlert("", "Looks like you haven't placed an order with us. Would you like to place one?", strings.Yes, strings.No))
                             {
-                                await Browser.OpenAsync(DependencyService.Get<ISettingsService>().GetValueOrDefault("recoURL", "www.shop.example"));
+                                await Browser.OpenAsync(DependencyService.Get<ISettingsService>().GetValueOrDefault("recoURL", "https://www.shop.example"));
                             }
                         }
                         else
@@ -137,33 +137,30 @@ namespace Evlefen.ViewModels.Pause
                 DateTime NewDate = DateTime.Parse(_NextOrderDate);
 
                 // A "month" is fixed at 28 days, so the date moves by 28, 56 or 84 days; e.g. June
-                // 10 plus "2" gives August 5.
-                if (NewDate > DateTime.Now)
+                // 10 plus "2" gives August 5. A date already past moves from today.
+                if (NewDate <= DateTime.Now)
                 {
-                    switch (months)
-                    {
-                        case "1":
-                            NewDate = NewDate.AddDays(28);
-                            MonthsinWords = "one month.";
-                            break;
-
-                        case "2":
-                            NewDate = NewDate.AddDays(56);
-                            MonthsinWords = "two months.";
-                            break;
-
-                        case "3":
-                            NewDate = NewDate.AddDays(84);
-                            MonthsinWords = "three months.";
-                            break;
-
-                        default:
-                            break;
-                    }
+                    NewDate = DateTime.Now;
                 }
-                else
+                switch (months)
                 {
-                    NewDate = DateTime.Now.AddDays(28);
+                    case "1":
+                        NewDate = NewDate.AddDays(28);
+                        MonthsinWords = "one month.";
+                        break;
+
+                    case "2":
+                        NewDate = NewDate.AddDays(56);
+                        MonthsinWords = "two months.";
+                        break;
+
+                    case "3":
+                        NewDate = NewDate.AddDays(84);
+                        MonthsinWords = "three months.";
+                        break;
+
+                    default:
+                        break;
                 }
 
                 // The service receives the new date as MM/dd/yyyy, e.g. 08/05/2024; the date is
@@ -193,17 +190,17 @@ namespace Evlefen.ViewModels.Pause
                             // from the locally computed date.
                             await GetScheduledDate();
 
+                            // standingOrderData is only set when the reload succeeds with AutoShip
+                            // true; if it is still null here, the exception goes to the catch,
+                            // which reports it before the views switch to the confirmation.
+                            WillShipOnDate = DateTime.Parse(standingOrderData.TrueOrderDate).ToString("MMMM d, yyyy");
+                            LastDayChangeDate = DateTime.Parse(standingOrderData.LastDayOrderChange).ToString("MMMM d, yyyy");
+
                             MonthsText = MonthsinWords;
 
                             ShowDelayMonthsView = false;
 
                             ShowPushedBackView = true;
-
-                            // standingOrderData is only set when the reload succeeds with AutoShip
-                            // true; if it is still null here, the exception goes to the catch,
-                            // where only logging happens and the spinner is not hidden.
-                            WillShipOnDate = DateTime.Parse(standingOrderData.TrueOrderDate).ToString("MMMM d, yyyy");
-                            LastDayChangeDate = DateTime.Parse(standingOrderData.LastDayOrderChange).ToString("MMMM d, yyyy");
                         }
                         else
                         {
@@ -220,7 +217,8 @@ namespace Evlefen.ViewModels.Pause
                     await PauseSubscriptionPage.DisplayAlert("", strings.LostInternet, strings.OK);
                 }
 
-                // Inside the try, so an exception thrown after ShowProgress skips this line.
+                // Inside the try, so an exception thrown after ShowProgress skips this line and the
+                // catch hides the progress.
                 DependencyService.Get<IProgressService>().HideProgress();
             }
             catch (Exception ex)
@@ -229,6 +227,8 @@ namespace Evlefen.ViewModels.Pause
                                               { "Filename", "PauseSubscriptionViewModel.cs" },
                                               { "Where", "ExecuteDelaySubscription()" },
                                          });
+                DependencyService.Get<IProgressService>().HideProgress();
+                await PauseSubscriptionPage.DisplayAlert("", "There was a problem", strings.OK);
             }
         } 
         #endregion

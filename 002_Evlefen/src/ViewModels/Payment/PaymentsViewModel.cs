@@ -278,8 +278,8 @@ namespace Evlefen.ViewModels.Payment
                                                     .GetBillingDetails(c_id);
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        // A null BillingData with Success true falls through to the next branch,
-                        // which reads BillingData.
+                        // A null BillingData with Success true falls through to the next branches,
+                        // and ends in the sync problem alert.
                         if (response.Success && response.BillingData != null)
                         {
                             var addr = FormatAddress(response.BillingData);
@@ -289,7 +289,7 @@ namespace Evlefen.ViewModels.Payment
                             // without an order never get a filled country picker.
                             await GetCountriesData();
                         }
-                        else if (response.BillingData.ResponseMessage.Contains("Customer not found"))
+                        else if (response.BillingData?.ResponseMessage.Contains("Customer not found") == true)
                         {
                             bool answer = await paymentsPageRef.DisplayAlert("",
                                                                                 "Looks like you haven't placed an order with us. Would you like to place one?",
@@ -299,7 +299,7 @@ namespace Evlefen.ViewModels.Payment
                             {
                                 // The configured setting is preferred; the literal is the fallback
                                 // when the setting is missing.
-                                await Browser.OpenAsync(DependencyService.Get<ISettingsService>().GetValueOrDefault("recoURL", "www.vitaminshop.example"));
+                                await Browser.OpenAsync(DependencyService.Get<ISettingsService>().GetValueOrDefault("recoURL", "https://www.vitaminshop.example"));
                             }
                         }
                         else
@@ -556,13 +556,15 @@ namespace Evlefen.ViewModels.Payment
             }
         }
         /// <summary>
-        /// Returns from the address editor to the card section. The icon is reset only if it
-        /// currently shows close, so an already-closed state is left alone.
+        /// Returns from the address editor to the card section, dropping a card held for the
+        /// address. The icon is reset only if it currently shows close, so an already-closed state
+        /// is left alone.
         /// </summary>
         private void ExecuteEditCloseEditFields(object obj)
         {
             ShowAddCardView = true;
             ShowEditingFields = false;
+            isEditingBillingAddressWhileUpdatingCard = false;
             if (AddOrCloseImg.Equals("resource://Evlefen.Images.close.svg"))
             {
                 AddOrCloseImg = "resource://Evlefen.Images.add-light-blue.svg";
@@ -743,7 +745,7 @@ namespace Evlefen.ViewModels.Payment
                             if (isEditingBillingAddressWhileUpdatingCard)
                             {
                                 var result = await SubmitCardDetailsToServer();
-                                if (result.Success)
+                                if (result?.Success == true)
                                 {
                                     isEditingBillingAddressWhileUpdatingCard = false;
                                     // Closes and clears the card form once both saves have
