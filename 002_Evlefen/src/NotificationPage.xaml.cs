@@ -87,7 +87,7 @@ namespace Evlefen
         {
             if (DependencyService.Get<INetworkService>().CheckInternetConnection())
             {
-                DependencyService.Get<ISafariVCService>().ShowSafariPage(DependencyService.Get<ISettingsService>().GetValueOrDefault("recoURL", "www.shop.example"));
+                DependencyService.Get<ISafariVCService>().ShowSafariPage(DependencyService.Get<ISettingsService>().GetValueOrDefault("recoURL", "https://www.shop.example"));
             }
             else
             {

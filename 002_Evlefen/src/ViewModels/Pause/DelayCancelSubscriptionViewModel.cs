@@ -86,7 +86,7 @@ namespace Evlefen.ViewModels.Pause
                         {
                             if (await DelayCancelSubscriptionPageRef.DisplayAlert("", "Looks like you haven't placed an order with us. Would you like to place one?", strings.Yes, strings.No))
                             {
-                                await Browser.OpenAsync(DependencyService.Get<ISettingsService>().GetValueOrDefault("recoURL", "www.shop.example"));
+                                await Browser.OpenAsync(DependencyService.Get<ISettingsService>().GetValueOrDefault("recoURL", "https://www.shop.example"));
                             }
                         }
                         else
