@@ -18,6 +18,25 @@ namespace Evlefen.Tests
         /// <summary>Jane signs in and opens the Account tab (answering the load alerts, if any).</summary>
         static Phone JaneOnAccount(BackendFixture backend) => Phone.OnAccountTab(backend, "jane@example.com", "Vitamins#1");
 
+        /// <summary>Cancels the subscription from the Account tab with one reason; returns what the app showed.</summary>
+        static string CancelSubscription(Phone phone)
+        {
+            phone.Do("tap Delay or cancel subscription");
+            phone.Do("tap Cancel subscription");
+            phone.Do("tap It costs too much");
+            var cancelled = phone.Do("tap CANCEL SUBSCRIPTION");
+            phone.Do("answer OK");
+            return cancelled + phone.Show();
+        }
+
+        /// <summary>Opens the pause page from the menu's My Account; returns what the app showed.</summary>
+        static string OpenPause(Phone phone)
+        {
+            phone.Do("menu");
+            phone.Do("tap My Account");
+            return phone.Do("tap Pause");
+        }
+
         [Fact]
         public void ScheduleShowsTheOrderAndMovesItToACalendarDay()
         {
@@ -91,12 +110,7 @@ namespace Evlefen.Tests
             phone.Do("answer OK");
             phone.Do("back");
             phone.Do("tap REACTIVATE MY SUBSCRIPTION");
-            phone.Do("tap Delay or cancel subscription");
-            phone.Do("tap Cancel subscription");
-            phone.Do("tap It costs too much");
-            var cancelled = phone.Do("tap CANCEL SUBSCRIPTION");
-            phone.Do("answer OK");
-            cancelled += phone.Show();
+            var cancelled = CancelSubscription(phone);
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(cancelled, "Your shipment has been cancelled."));
             Assert.DoesNotContain("There was a problem", cancelled);
         }
@@ -112,12 +126,7 @@ namespace Evlefen.Tests
             phone.Do("answer Yes");
             phone.Do("back");
             phone.Do("back");
-            phone.Do("tap Delay or cancel subscription");
-            phone.Do("tap Cancel subscription");
-            phone.Do("tap It costs too much");
-            var cancelled = phone.Do("tap CANCEL SUBSCRIPTION");
-            phone.Do("answer OK");
-            cancelled += phone.Show();
+            var cancelled = CancelSubscription(phone);
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(cancelled, "Your shipment has been cancelled."));
         }
 
@@ -127,9 +136,7 @@ namespace Evlefen.Tests
         {
             using var backend = new BackendFixture();
             using var phone = Phone.Returning(backend, "100640");
-            phone.Do("menu");
-            phone.Do("tap My Account");
-            phone.Do("tap Pause");
+            OpenPause(phone);
             phone.Do("tap 2 MONTHS");
             var delayed = phone.Show();
             Assert.Contains("Your next order is delayed by two months.", delayed);
@@ -143,9 +150,7 @@ namespace Evlefen.Tests
             using var backend = new BackendFixture();
             using var phone = Phone.Returning(backend, "100234");
             Task.Run(() => IocHelper.Resolve<IServiceModule>().CancelOrder(new AutoShipRequestModel { Cid = "100234", Autoship = false })).Wait();
-            phone.Do("menu");
-            phone.Do("tap My Account");
-            phone.Do("tap Pause");
+            OpenPause(phone);
             Assert.Contains("alert: ", phone.Do("tap 2 MONTHS"));
             phone.Do("answer OK");
             Assert.DoesNotContain("Your next order is delayed by", phone.Show());
@@ -157,9 +162,7 @@ namespace Evlefen.Tests
         {
             using var backend = new BackendFixture();
             using var phone = Phone.Returning(backend, "100871");
-            phone.Do("menu");
-            phone.Do("tap My Account");
-            Assert.Contains("alert: : " + strings.ProblemInSync, phone.Do("tap Pause"));
+            Assert.Contains("alert: : " + strings.ProblemInSync, OpenPause(phone));
         }
 
         [Fact]
