@@ -1,4 +1,4 @@
-// The stand-in service's assessment and recommendation routes (issue 6): signup and the advisor
+// The stand-in service's assessment and recommendation routes: signup and the advisor
 // check, the questions (the app's start id 1076 answers with the first) and their answers, the
 // medications (question 4800), the recommendations worked out from the stored answers, the cart's
 // protocols and supplements, the shop and its best sellers. State: Catalog.cs, the questions and

@@ -1,4 +1,4 @@
-// The stand-in service's check-in routes (issue 11): the survey groups, one group's survey (its
+// The stand-in service's check-in routes: the survey groups, one group's survey (its
 // header, instructions and questions by section) and the customer's answers to it. A customer
 // checks in once a day per group: a second submission for the same day is refused with "PE0007".
 using System;

@@ -1,4 +1,4 @@
-// The stand-in service's checkout routes (issue 7): creating the account, the countries and their
+// The stand-in service's checkout routes: creating the account, the countries and their
 // states, saving the shipping and billing addresses, the cart with its charges, placing the order
 // (the card must pass the account area's card check, else it is declined), the order's
 // confirmation and the customer's feedback. A placed order empties the cart, keeps the card on

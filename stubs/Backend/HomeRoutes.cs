@@ -1,4 +1,4 @@
-// The stand-in backend's routes for the home area (issue 12): the customer's credits for the
+// The stand-in backend's routes for the home area: the customer's credits for the
 // referral page. Contact info and pill information are answered in Program.cs.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The stand-in service's order routes (issue 10): the customer's past orders (the history, one
+// The stand-in service's order routes: the customer's past orders (the history, one
 // order's details and the tracking of the last two), moving the standing order's date, turning its
 // autoship off (cancel) or on again (restart), and the cancellation reasons with the customers'
 // answers. An order's subtotal is the sum of its protocols' prices, its grand total the subtotal

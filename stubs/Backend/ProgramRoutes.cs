@@ -1,4 +1,4 @@
-// The stand-in service's My Program routes (issue 8): the customer's standing order (the next
+// The stand-in service's My Program routes: the customer's standing order (the next
 // order: its protocols with their pills, subtotal, discount, total, dates, autoship), the
 // knowledge center and supplement details, and adding protocols and supplements to the pack or
 // removing them. A protocol's price is the sum of its pills' unit prices, the subtotal the sum of

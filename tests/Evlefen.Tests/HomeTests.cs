@@ -5,7 +5,7 @@ using Xunit;
 namespace Evlefen.Tests
 {
     /// <summary>
-    /// The signed-in home (issue 12): the flyout container with the landing page and the side menu, and the
+    /// The signed-in home: the flyout container with the landing page and the side menu, and the
     /// contact, chat, brochure, referral credits and medications pages it opens.
     /// </summary>
     public class HomeTests : IClassFixture<BackendFixture>

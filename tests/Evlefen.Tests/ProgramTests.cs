@@ -7,7 +7,7 @@ using Xunit;
 namespace Evlefen.Tests
 {
     /// <summary>
-    /// The My Program tab (issue 8): the standing order, its protocols and supplements, adding to the pack.
+    /// The My Program tab: the standing order, its protocols and supplements, adding to the pack.
     /// Each test starts its own backend, so the seeded pack is the same in every test: Jane's Essentials
     /// $15, Energy $10, Joint Support $21 and Supplements Added (Omega-3 $12), subtotal $58, discount $5.
     /// </summary>
