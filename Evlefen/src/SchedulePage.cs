@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Evlefen
 {
-    [XamlFilePath("Views/SchedulePage.xaml")]
     public partial class SchedulePage : BaseContentPage
     {
         readonly ScheduleViewModel scheduleViewModel;
