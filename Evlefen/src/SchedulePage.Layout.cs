@@ -209,7 +209,7 @@ namespace Evlefen
 				BackgroundColor = ResourceColor("CoralPrimary"),
 				TextColor = Color.White,
 				HorizontalOptions = LayoutOptions.FillAndExpand,
-				HeightRequest = (double)new OnIdiom<double> { Phone = 60, Tablet = 50 }
+				HeightRequest = new OnIdiom<double> { Phone = 60, Tablet = 50 }
 			};
 			changeOrderButton.SetBinding(VisualElement.IsVisibleProperty, "ShowChangeOrderButton");
 			changeOrderButton.SetBinding(Button.CommandProperty, "ChangeOrderDateTapped");
@@ -411,7 +411,7 @@ namespace Evlefen
 				BackgroundColor = ResourceColor("CoralPrimary"),
 				TextColor = Color.White,
 				HorizontalOptions = LayoutOptions.FillAndExpand,
-				HeightRequest = (double)new OnIdiom<double> { Phone = 60, Tablet = 50 }
+				HeightRequest = new OnIdiom<double> { Phone = 60, Tablet = 50 }
 			};
 			updateOrderButton.SetBinding(VisualElement.IsVisibleProperty, "ShowUpdateOrderButton");
 			updateOrderButton.SetBinding(Button.CommandProperty, "UpdateOrderDate");
@@ -427,7 +427,7 @@ namespace Evlefen
 				BackgroundColor = Color.White,
 				TextColor = ResourceColor("CoralPrimary"),
 				HorizontalOptions = LayoutOptions.FillAndExpand,
-				HeightRequest = (double)new OnIdiom<double> { Phone = 60, Tablet = 50 }
+				HeightRequest = new OnIdiom<double> { Phone = 60, Tablet = 50 }
 			};
 			cancelButton.SetBinding(Button.CommandProperty, "CancelBtnTapped");
 			changeOrderDateLayout.Children.Add(cancelButton);
@@ -446,7 +446,7 @@ namespace Evlefen
 					FontFamily = "OpenSansBold",
 					BackgroundColor = ResourceColor("CoralPrimary"),
 					TextColor = Color.White,
-					HeightRequest = (double)new OnIdiom<double> { Phone = 60, Tablet = 50 }
+					HeightRequest = new OnIdiom<double> { Phone = 60, Tablet = 50 }
 				};
 				button.SetBinding(VisualElement.IsVisibleProperty, visibleWhen);
 				button.Clicked += OnTapGestureRecognizerTapped;
