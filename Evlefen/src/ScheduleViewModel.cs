@@ -28,7 +28,7 @@ namespace Evlefen
         /// path that leaves the guarded block must set it back to true, or date changes stay
         /// blocked for the life of this view model.
         /// </summary>
-        private bool MethodCounter = true;
+        private bool canSubmitDate = true;
         public ScheduleViewModel(INavigation navigation, SchedulePage schedulePage)
         {
             schedulePageRef = schedulePage;
@@ -61,7 +61,7 @@ namespace Evlefen
         /// <summary>
         /// Default text for the empty state. GetScheduledDate never changes it.
         /// </summary>
-        private string _NoPackText = strings.NoPacksAvailable;
+        private string _NoOrderText = strings.NoPacksAvailable;
 
         private string _next_order_date;
 
@@ -146,8 +146,8 @@ namespace Evlefen
 
         public string NoOrderText
         {
-            get { return _NoPackText; }
-            set { SetProperty(ref _NoPackText, value); }
+            get { return _NoOrderText; }
+            set { SetProperty(ref _NoOrderText, value); }
         }
 
         public string NextOrderDate
@@ -231,7 +231,7 @@ namespace Evlefen
         /// Target order date for the pending change. The one- and two-week options and the calendar
         /// tap all write it, and ExecuteSubmitDate sends it.
         /// </summary>
-        public DateTime UserSeletedDate
+        public DateTime UserSelectedDate
         {
             get => _UserSelectedDate;
             set => SetProperty(ref _UserSelectedDate, value);
@@ -358,7 +358,7 @@ namespace Evlefen
                         // a next order on Mar 3 moves to Mar 10. If NextOrderDate is null or
                         // unparsable, Parse throws here and the selection is silently dropped
                         // after being tracked.
-                        UserSeletedDate = DateTime.Parse(NextOrderDate).AddDays(7);
+                        UserSelectedDate = DateTime.Parse(NextOrderDate).AddDays(7);
                         OneWeekRadioBtn = "resource://Evlefen.Images.assessment-radiobutton-checked.svg";
                         TwoWeekRadioBtn = "resource://Evlefen.Images.assessment-radiobutton-unchecked.svg";
                         CustomWeekRadioBtn = "resource://Evlefen.Images.assessment-radiobutton-unchecked.svg";
@@ -367,7 +367,7 @@ namespace Evlefen
                         break;
 
                     case "2weeks":
-                        UserSeletedDate = DateTime.Parse(NextOrderDate).AddDays(14);
+                        UserSelectedDate = DateTime.Parse(NextOrderDate).AddDays(14);
                         OneWeekRadioBtn = "resource://Evlefen.Images.assessment-radiobutton-unchecked.svg";
                         TwoWeekRadioBtn = "resource://Evlefen.Images.assessment-radiobutton-checked.svg";
                         CustomWeekRadioBtn = "resource://Evlefen.Images.assessment-radiobutton-unchecked.svg";
@@ -411,30 +411,30 @@ namespace Evlefen
                     DependencyService.Get<IProgressService>().ShowProgress("Loading...");
                     string cId = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
 
-                    var _serviceModule = IocHelper.Resolve<IServiceModule>();
+                    var serviceModule = IocHelper.Resolve<IServiceModule>();
                     ScheduleChangeRequestModel model = new ScheduleChangeRequestModel { Cid = cId, NextOrderDate = selectedDate };
-                    var retVal = await _serviceModule.ChangeOrderDate(model);
+                    var retVal = await serviceModule.ChangeOrderDate(model);
 
                     if (retVal.StatusCode == System.Net.HttpStatusCode.OK)
                     {
                         if (retVal.Status == "Success")
                         {
-                            await ((Page)schedulePageRef).DisplayAlert("", retVal.Data.Message, strings.OK);
+                            await schedulePageRef.DisplayAlert("", retVal.Data.Message, strings.OK);
                             await GetScheduledDate();
                         }
                         else
                         {
-                            await ((Page)schedulePageRef).DisplayAlert("", "Sorry, looks like there was a problem. Please try again after sometime.", strings.OK);
+                            await schedulePageRef.DisplayAlert("", "Sorry, looks like there was a problem. Please try again after sometime.", strings.OK);
                         }
                     }
                     else
                     {
-                        await ((Page)schedulePageRef).DisplayAlert("", retVal.Status, strings.OK);
+                        await schedulePageRef.DisplayAlert("", retVal.Status, strings.OK);
                     }
                 }
                 else
                 {
-                    await ((Page)schedulePageRef).DisplayAlert("", strings.LostInternet, strings.OK);
+                    await schedulePageRef.DisplayAlert("", strings.LostInternet, strings.OK);
                 }
                 // Reached on both the success and the failure path, but skipped when an exception
                 // is thrown. In that case the progress indicator stays visible.
@@ -442,7 +442,7 @@ namespace Evlefen
             }
             catch (Exception error)
             {
-                await ((Page)schedulePageRef).DisplayAlert("", "There was a problem: " + error.Message, strings.OK);
+                await schedulePageRef.DisplayAlert("", "There was a problem: " + error.Message, strings.OK);
                 // Telemetry tag names a different file than this one, so reports for this method
                 // are filed under that name.
                 Crashes.TrackError(error, new Dictionary<string, string> { { "Filename", "PauseSubscriptionViewModel.cs" }, { "Where", "DateSelected()" } });
@@ -476,7 +476,7 @@ namespace Evlefen
             // The view must pass a DateTime. Any other parameter type throws InvalidCastException,
             // and this method has no try/catch.
             DateTime date = (DateTime)obj;
-            UserSeletedDate = date;
+            UserSelectedDate = date;
             ShowCalenderLayout = false;
             // Example: Mar 10 2025 shows as "Mar 10, 2025".
             CustomOrderDateTxt = date.ToString("MMM d, yyyy");
@@ -491,7 +491,7 @@ namespace Evlefen
         {
             // Uses culture-default formatting. DateSelected(string, string) parses it back with
             // the same culture before reformatting it to MM/dd/yyyy.
-            string selectedDate = UserSeletedDate.ToString();
+            string selectedDate = UserSelectedDate.ToString();
             DateSelected(selectedDate, string.Empty);
         }
         #endregion
@@ -509,8 +509,8 @@ namespace Evlefen
                 {
                     DependencyService.Get<IProgressService>().ShowProgress("Loading...");
                     string cId = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
-                    var _serviceModule = IocHelper.Resolve<IServiceModule>();
-                    var retVal = await _serviceModule.GetStandingOrder(cId);
+                    var serviceModule = IocHelper.Resolve<IServiceModule>();
+                    var retVal = await serviceModule.GetStandingOrder(cId);
                     if (retVal.StatusCode == System.Net.HttpStatusCode.OK)
                     {
                         if (retVal.Success)
@@ -544,28 +544,28 @@ namespace Evlefen
                         }
                         else
                         {
-                            await ((Page)schedulePageRef).DisplayAlert("", strings.ProblemInSync, strings.OK);
+                            await schedulePageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
                         }
                         DependencyService.Get<IProgressService>().HideProgress();
                     }
                     else
                     {
                         DependencyService.Get<IProgressService>().HideProgress();
-                        await ((Page)schedulePageRef).DisplayAlert("", retVal.Status, strings.OK);
+                        await schedulePageRef.DisplayAlert("", retVal.Status, strings.OK);
                     }
                 }
                 else
                 {
                     // The progress indicator is not shown on this path, so there is nothing to
                     // hide.
-                    await ((Page)schedulePageRef).DisplayAlert("", strings.LostInternet, strings.OK);
+                    await schedulePageRef.DisplayAlert("", strings.LostInternet, strings.OK);
                 }
             }
             catch (Exception error)
             {
                 Crashes.TrackError(error, new Dictionary<string, string> { { "Filename", "ScheduleViewModel.cs" }, { "Where", "getScheduledDate()" } });
                 DependencyService.Get<IProgressService>().HideProgress();
-                await ((Page)schedulePageRef).DisplayAlert("", "There was a problem", strings.OK);
+                await schedulePageRef.DisplayAlert("", "There was a problem", strings.OK);
             }
         }
 
@@ -595,29 +595,27 @@ namespace Evlefen
         {
             try
             {
-                // The local variables shadow the properties of the same names. This is why the
-                // property writes below use "this.".
-                DateTime NextOrderDate = Convert.ToDateTime(standingOrder.Data.NextOrderDate);
-                DateTime TrueOrderDate = Convert.ToDateTime(standingOrder.Data.TrueOrderDate);
-                DateTime LastDayDateTxt = Convert.ToDateTime(standingOrder.Data.LastDayOrderChange);
+                DateTime nextOrderDate = Convert.ToDateTime(standingOrder.Data.NextOrderDate);
+                DateTime trueOrderDate = Convert.ToDateTime(standingOrder.Data.TrueOrderDate);
+                DateTime lastDayOrderChange = Convert.ToDateTime(standingOrder.Data.LastDayOrderChange);
                 if (!string.IsNullOrWhiteSpace(standingOrder.Data.LastOrderDate))
                 {
-                    DateTime LastOrderDate = Convert.ToDateTime(standingOrder.Data.LastOrderDate);
-                    LastOrderProcessedDateTxt = LastOrderDate.ToString("MMM d, yyyy");
+                    DateTime lastOrderDate = Convert.ToDateTime(standingOrder.Data.LastOrderDate);
+                    LastOrderProcessedDateTxt = lastOrderDate.ToString("MMM d, yyyy");
                 }
                 // Example: Mar 3 shows as "MAR, 3rd". The suffix is added after ToUpper, so it
                 // stays lowercase.
-                ExpectedDeliveryDateTxt = NextOrderDate.ToString("MMM, d").ToUpper() + GetDateSuffix(NextOrderDate);
-                TrueOrderDateTxt = TrueOrderDate.ToString("MMM d, yyyy");
-                this.LastDayDateTxt = LastDayDateTxt.ToString("MMM d, yyyy");
+                ExpectedDeliveryDateTxt = nextOrderDate.ToString("MMM, d").ToUpper() + GetDateSuffix(nextOrderDate);
+                TrueOrderDateTxt = trueOrderDate.ToString("MMM d, yyyy");
+                LastDayDateTxt = lastDayOrderChange.ToString("MMM d, yyyy");
                 // Keeps the raw server string, not a reformatted one. ExecuteSelectedOrderDate and
                 // GetDate parse it again later.
-                this.NextOrderDate = standingOrder.Data.NextOrderDate;
+                NextOrderDate = standingOrder.Data.NextOrderDate;
                 // Example: 3 transit days plus 2 restricted days makes 5, so the earliest pickable
                 // date is now plus 5 days.
                 MinDate = DateTime.Now.AddDays(standingOrder.Data.TransitDays + standingOrder.Data.RestrictedShipDays);
-                OneWeekPushDate = NextOrderDate.AddDays(7).ToString("MMMM, d");
-                TwoWeeksPushDate = NextOrderDate.AddDays(14).ToString("MMMM, d");
+                OneWeekPushDate = nextOrderDate.AddDays(7).ToString("MMMM, d");
+                TwoWeeksPushDate = nextOrderDate.AddDays(14).ToString("MMMM, d");
             }
             catch (Exception error)
             {
@@ -698,58 +696,58 @@ namespace Evlefen
             {
                 // A call that arrives while another is in flight falls through and does nothing.
                 // The picker is still closed by the lines above.
-                if (MethodCounter == true)
+                if (canSubmitDate == true)
                 {
-                    MethodCounter = false;
-                    DateTime current_time = DateTime.Parse(selectedDate);
-                    string final_formatted_date = current_time.ToString("MM/dd/yyyy");
+                    canSubmitDate = false;
+                    DateTime selectedDateTime = DateTime.Parse(selectedDate);
+                    string formattedDate = selectedDateTime.ToString("MM/dd/yyyy");
                     if (DependencyService.Get<INetworkService>().CheckInternetConnection())
                     {
                         DependencyService.Get<IProgressService>().ShowProgress("Loading...");
                         string cId = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
 
-                        var _serviceModule = IocHelper.Resolve<IServiceModule>();
-                        ScheduleChangeRequestModel model = new ScheduleChangeRequestModel { Cid = cId, NextOrderDate = final_formatted_date };
-                        var retVal = await _serviceModule.ChangeOrderDate(model);
+                        var serviceModule = IocHelper.Resolve<IServiceModule>();
+                        ScheduleChangeRequestModel model = new ScheduleChangeRequestModel { Cid = cId, NextOrderDate = formattedDate };
+                        var retVal = await serviceModule.ChangeOrderDate(model);
 
                         if (retVal.StatusCode == System.Net.HttpStatusCode.OK)
                         {
                             if (retVal.Status == "Success")
                             {
-                                await ((Page)schedulePageRef).DisplayAlert("", retVal.Data.Message, strings.OK);
+                                await schedulePageRef.DisplayAlert("", retVal.Data.Message, strings.OK);
                                 // Clears the move-date panel before reloading, so the refreshed
                                 // dates are not shown with a stale selection.
                                 ExecuteCancelChangeOrder();
                                 await GetScheduledDate();
-                                MethodCounter = true;
+                                canSubmitDate = true;
                             }
                             else
                             {
-                                await ((Page)schedulePageRef).DisplayAlert("", "Sorry, looks like there was a problem. Please try again after sometime.", strings.OK);
+                                await schedulePageRef.DisplayAlert("", "Sorry, looks like there was a problem. Please try again after sometime.", strings.OK);
                             }
                         }
                         else
                         {
-                            await ((Page)schedulePageRef).DisplayAlert("", retVal.Status, strings.OK);
+                            await schedulePageRef.DisplayAlert("", retVal.Status, strings.OK);
                         }
                     }
                     else
                     {
-                        await ((Page)schedulePageRef).DisplayAlert("", strings.LostInternet, strings.OK);
+                        await schedulePageRef.DisplayAlert("", strings.LostInternet, strings.OK);
                     }
                     DependencyService.Get<IProgressService>().HideProgress();
                     // Also covers the non-success branches. This is the normal way the guard is
                     // released. A thrown exception skips this line and the progress hide, so the
                     // catch releases the guard and hides the progress itself.
-                    MethodCounter = true;
+                    canSubmitDate = true;
                 }
 
             }
             catch (Exception error)
             {
-                MethodCounter = true;
+                canSubmitDate = true;
                 DependencyService.Get<IProgressService>().HideProgress();
-                await ((Page)schedulePageRef).DisplayAlert("", "There was a problem: " + error.Message, strings.OK);
+                await schedulePageRef.DisplayAlert("", "There was a problem: " + error.Message, strings.OK);
                 Crashes.TrackError(error, new Dictionary<string, string> { { "Filename", "ScheduleViewModel.cs" }, { "Where", "DateSelected()" } });
             }
         }
@@ -762,7 +760,6 @@ namespace Evlefen
         /// </summary>
         internal async void CancelShipment(bool AutoShip)
         {
-            SubmitCancellationReasonsModel inputdata = null;
             try
             {
                 if (ShowCancelShipment)
@@ -782,12 +779,12 @@ namespace Evlefen
                     // Drops any leftover popup subscription so that a later message does not
                     // trigger a second cancel request.
                     MessagingCenter.Unsubscribe<SubmitCancellationReasonsModel>("ReasonsAndComment", "ReasonsAndComment");
-                    await PerformCancelOrder(inputdata, AutoShip);
+                    await PerformCancelOrder(null, AutoShip);
                 }
             }
             catch (Exception error)
             {
-                await ((Page)schedulePageRef).DisplayAlert("", "There was a problem: " + error.Message, strings.OK);
+                await schedulePageRef.DisplayAlert("", "There was a problem: " + error.Message, strings.OK);
                 Crashes.TrackError(error, new Dictionary<string, string> { { "Filename", "ScheduleViewModel.cs" }, { "Where", "CancelShipment()" } });
             }
         }
@@ -799,15 +796,14 @@ namespace Evlefen
                 if (DependencyService.Get<INetworkService>().CheckInternetConnection())
                 {
                     DependencyService.Get<IProgressService>().ShowProgress("Loading...");
-                    string cId = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
 
-                    var _serviceModule = IocHelper.Resolve<IServiceModule>();
+                    var serviceModule = IocHelper.Resolve<IServiceModule>();
                     BusinessObjects.Model.Autoship.AutoShipRequestModel model = new BusinessObjects.Model.Autoship.AutoShipRequestModel
                     {
                         Cid = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty),
                         Autoship = AutoShip
                     };
-                    var response = await _serviceModule.CancelOrder(model);
+                    var response = await serviceModule.CancelOrder(model);
 
                     if (response.StatusCode == System.Net.HttpStatusCode.OK)
                     {
@@ -828,32 +824,32 @@ namespace Evlefen
                             {
                                 await SubmitReasons(reasonsData);
                             }
-                            await ((Page)schedulePageRef).DisplayAlert("", response.Data.Message, strings.OK);
+                            await schedulePageRef.DisplayAlert("", response.Data.Message, strings.OK);
                             // The progress indicator is hidden only after the alert is dismissed.
                             DependencyService.Get<IProgressService>().HideProgress();
                         }
                         else
                         {
                             DependencyService.Get<IProgressService>().HideProgress();
-                            await ((Page)schedulePageRef).DisplayAlert("", "Sorry, looks like there was a problem. Please try again after sometime.", strings.OK);
+                            await schedulePageRef.DisplayAlert("", "Sorry, looks like there was a problem. Please try again after sometime.", strings.OK);
                         }
                     }
                     else
                     {
                         DependencyService.Get<IProgressService>().HideProgress();
-                        await ((Page)schedulePageRef).DisplayAlert("", response.Status, strings.OK);
+                        await schedulePageRef.DisplayAlert("", response.Status, strings.OK);
                     }
                 }
                 else
                 {
-                    await ((Page)schedulePageRef).DisplayAlert("", strings.LostInternet, strings.OK);
+                    await schedulePageRef.DisplayAlert("", strings.LostInternet, strings.OK);
                 }
             }
             catch (Exception error)
             {
                 Crashes.TrackError(error, new Dictionary<string, string> { { "Filename", "ScheduleViewModel.cs" }, { "Where", "PerformCancelOrder()" } });
                 DependencyService.Get<IProgressService>().HideProgress();
-                await ((Page)schedulePageRef).DisplayAlert("", "There was a problem", strings.OK);
+                await schedulePageRef.DisplayAlert("", "There was a problem", strings.OK);
             }
         }
 
@@ -861,11 +857,11 @@ namespace Evlefen
         {
             try
             {
-                var _serviceModule = IocHelper.Resolve<IServiceModule>();
-                var retVal = await _serviceModule.SubmitCancellationReasons(reasonsData);
+                var serviceModule = IocHelper.Resolve<IServiceModule>();
+                var retVal = await serviceModule.SubmitCancellationReasons(reasonsData);
                 if (retVal.StatusCode != System.Net.HttpStatusCode.OK)
                 {
-                    await ((Page)schedulePageRef).DisplayAlert("", "There was a problem", strings.OK);
+                    await schedulePageRef.DisplayAlert("", "There was a problem", strings.OK);
                 }
             }
             catch (Exception error)
@@ -882,11 +878,11 @@ namespace Evlefen
         {
             try
             {
-                var _serviceModule = IocHelper.Resolve<IServiceModule>();
-                var retVal = await _serviceModule.GetCancellationReasons();
+                var serviceModule = IocHelper.Resolve<IServiceModule>();
+                var retVal = await serviceModule.GetCancellationReasons();
                 if (retVal.StatusCode != System.Net.HttpStatusCode.OK)
                 {
-                    await ((Page)schedulePageRef).DisplayAlert("", "There was a problem", strings.OK);
+                    await schedulePageRef.DisplayAlert("", "There was a problem", strings.OK);
                 }
                 else
                 {
@@ -938,15 +934,14 @@ namespace Evlefen
         /// </summary>
         public string GetDate()
         {
-            DateTime current_time;
             if (Device.RuntimePlatform == "iOS")
             {
                 DateTime value = DateTime.Now;
                 value = value.AddDays(1);
                 return value.ToString("MM/dd/yyyy");
             }
-            current_time = DateTime.Parse(NextOrderDate);
-            return current_time.ToString("dd/MM/yyyy hh:mm tt");
+            DateTime nextOrderDate = DateTime.Parse(NextOrderDate);
+            return nextOrderDate.ToString("dd/MM/yyyy hh:mm tt");
         }
         #endregion
     }
