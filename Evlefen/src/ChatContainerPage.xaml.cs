@@ -11,13 +11,13 @@ namespace Evlefen
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ChatContainerPage : BaseContentPage
     {
-        private ChatViewModel contactUsViewModel;
+        private ChatViewModel chatViewModel;
 
         public ChatContainerPage()
         {
             InitializeComponent();
-            contactUsViewModel = new ChatViewModel(this);
-            BindingContext = contactUsViewModel;
+            chatViewModel = new ChatViewModel(this);
+            BindingContext = chatViewModel;
             // Leaves 50 units of the screen height free for content outside the web view.
             webview.HeightRequest = Config.ScreenHeight - 50;
         }
@@ -33,7 +33,7 @@ namespace Evlefen
             DependencyService.Get<IStatusBarColor>().ChangeColor("#FAEBD7");
             DependencyService.Get<IStatusBarColor>().SetStyle("Dark");
 
-            await contactUsViewModel.GetContactInfo();
+            await chatViewModel.GetContactInfo();
         }
     }
 }
