@@ -28,8 +28,7 @@ namespace Evlefen
 
             IocHelper.Resolve<IAnalytics>().TrackScreen("Contact Nutritionists Page");
 
-            string[] timings;
-            timings = DependencyService.Get<ISettingsService>().GetValueOrDefault<string>("CustomerCareTimings", "5:00 AM to 6:00 PM PST.").Split(',');
+            string[] timings = DependencyService.Get<ISettingsService>().GetValueOrDefault<string>("CustomerCareTimings", "5:00 AM to 6:00 PM PST.").Split(',');
             CustomerCareTimingsLbl.Text = timings.Last();
 
         }
@@ -48,11 +47,11 @@ namespace Evlefen
                 }
                 catch (FeatureNotSupportedException)
                 {
-                    // #_# Phone Dialer is not supported on this device.
+                    // Phone Dialer is not supported on this device.
                 }
                 catch (Exception)
                 {
-                    // #_# Other error has occurred.
+                    // Other error has occurred.
                     await DisplayAlert("", strings.ProblemInSync, strings.OK);
                 }
             }
@@ -74,11 +73,11 @@ namespace Evlefen
                 }
                 catch (FeatureNotSupportedException)
                 {
-                    // #_# Email is not supported on this device
+                    // Email is not supported on this device
                 }
                 catch (Exception)
                 {
-                    // #_# An unexpected error occurred.
+                    // An unexpected error occurred.
                 }
             }
             if (currentControl.ClassId.Equals("BtnChat"))
