@@ -256,20 +256,19 @@ namespace Evlefen
 
                     // Falls back to an empty string when no customer id is stored; the request is
                     // still sent with that value.
-                    string custId_str = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
+                    string customerId = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
                     IServiceModule serviceModule = Evlefen.DependencyInjection.IocHelper.Resolve<IServiceModule>();
 
                     // The pill's UniqueId becomes NdcCode, pairing the supplement with the
                     // protocol being viewed and the current customer.
-                    AddRemoveProtocolSuppRequest removeRequest = new AddRemoveProtocolSuppRequest
+                    AddRemoveProtocolSuppRequest request = new AddRemoveProtocolSuppRequest
                     {
-                        Cid = custId_str,
+                        Cid = customerId,
                         NdcCode = selectedItem.UniqueId,
                         ProtocolId = currentItem.ProtocolId
                     };
 
-                    AddRemoveProtocolSuppResponse response = null;
-                    response = ShowAddBtn ? await serviceModule.AddSupplement(removeRequest) : await serviceModule.RemoveSupplement(removeRequest);
+                    AddRemoveProtocolSuppResponse response = ShowAddBtn ? await serviceModule.AddSupplement(request) : await serviceModule.RemoveSupplement(request);
                     // A non-OK status shows response.Status. An OK status shows response.Message
                     // and, only when Success is true, pops this page after the alert is dismissed;
                     // a successful add opens the right popup with the new subtotal instead.
