@@ -32,28 +32,28 @@ namespace Evlefen
 
         private async void LandingIconsTap(object sender, EventArgs e)
         {
-            var tapGestureRecognizer = (CustomRoundedLayout)sender;
+            var tappedLayout = (CustomRoundedLayout)sender;
 
-            if (tapGestureRecognizer.ClassId.Equals("Orders"))
+            if (tappedLayout.ClassId.Equals("Orders"))
             {
                 Page page = (Page)Activator.CreateInstance(typeof(MyProgramPage));
-                ((FlyoutPage)Application.Current.MainPage as MasterDetailPage).Detail = new NavigationPage(page);
+                (Application.Current.MainPage as MasterDetailPage).Detail = new NavigationPage(page);
             }
-            else if (tapGestureRecognizer.ClassId.Equals("Account"))
+            else if (tappedLayout.ClassId.Equals("Account"))
             {
                 OpenAccountSection();
             }
-            else if (tapGestureRecognizer.ClassId.Equals("CheckIns"))
+            else if (tappedLayout.ClassId.Equals("CheckIns"))
             {
                 Page page = (Page)Activator.CreateInstance(typeof(CheckInPageV2), args: "2");
-                ((FlyoutPage)Application.Current.MainPage as MasterDetailPage).Detail = new NavigationPage(page);
+                (Application.Current.MainPage as MasterDetailPage).Detail = new NavigationPage(page);
             }
-            else if(tapGestureRecognizer.ClassId.Equals("ContactUs"))
+            else if(tappedLayout.ClassId.Equals("ContactUs"))
             {
                 Page page = (Page)Activator.CreateInstance(typeof(ContactUsPage));
-                ((FlyoutPage)Application.Current.MainPage as MasterDetailPage).Detail = new NavigationPage(page);
+                (Application.Current.MainPage as MasterDetailPage).Detail = new NavigationPage(page);
             }
-            else if(tapGestureRecognizer.ClassId.Equals("MyBrochure"))
+            else if(tappedLayout.ClassId.Equals("MyBrochure"))
             {
                 if (Device.RuntimePlatform.Equals("Android"))
                 {
@@ -62,16 +62,16 @@ namespace Evlefen
 				else
 				{
 					Page page = (Page)Activator.CreateInstance(typeof(BrochurePage));
-					((FlyoutPage)Application.Current.MainPage as MasterDetailPage).Detail = new NavigationPage(page);
+					(Application.Current.MainPage as MasterDetailPage).Detail = new NavigationPage(page);
 				}
             }
         }
 
 		private async void OnTapGestureRecognizerTapped(object sender, EventArgs args)
 		{
-			var tapGestureRecognizer = (Image)sender;
+			var tappedImage = (Image)sender;
 
-			if (tapGestureRecognizer.ClassId.Equals("BtnMyProgram"))
+			if (tappedImage.ClassId.Equals("BtnMyProgram"))
 			{
 				IocHelper.Resolve<IAnalytics>().LogEvent("Home Page", "My Program Button", "User Actions/Clicks");
 
@@ -84,7 +84,7 @@ namespace Evlefen
 					await landingPageViewModel.Refresh();
 				}
 			}
-			else if (tapGestureRecognizer.ClassId.Equals("BtnMyProfile"))
+			else if (tappedImage.ClassId.Equals("BtnMyProfile"))
 			{
 				IocHelper.Resolve<IAnalytics>().LogEvent("Home Page", "My Profile Button", "User Actions/Clicks");
 
@@ -97,7 +97,7 @@ namespace Evlefen
 					await landingPageViewModel.Refresh();
 				}
 			}
-			else if (tapGestureRecognizer.ClassId.Equals("BtnReminders"))
+			else if (tappedImage.ClassId.Equals("BtnReminders"))
 			{
 				IocHelper.Resolve<IAnalytics>().LogEvent("Home Page", "My Reminders Button", "User Actions/Clicks");
 
@@ -110,7 +110,7 @@ namespace Evlefen
 					await landingPageViewModel.Refresh();
 				}
 			}
-			else if (tapGestureRecognizer.ClassId.Equals("BtnReferAFriend"))
+			else if (tappedImage.ClassId.Equals("BtnReferAFriend"))
 			{
 				IocHelper.Resolve<IAnalytics>().LogEvent("Home Page", "Take Assessment Button", "User Actions/Clicks");
 
@@ -130,7 +130,7 @@ namespace Evlefen
 					await DisplayAlert("", strings.LostInternet, strings.OK);
 				}
 			}
-			else if (tapGestureRecognizer.ClassId.Equals("BtnContact"))
+			else if (tappedImage.ClassId.Equals("BtnContact"))
 			{
 				IocHelper.Resolve<IAnalytics>().LogEvent("Home Page", "Contact Nutritionist Button", "User Actions/Clicks");
 
@@ -139,23 +139,23 @@ namespace Evlefen
 					await landingPageViewModel.Refresh();
 				}
 			}
-			else if (tapGestureRecognizer.ClassId.Equals("BtnLogout"))
+			else if (tappedImage.ClassId.Equals("BtnLogout"))
 			{
 				await landingPageViewModel.HandleLogoutAction();
 			}
-			else if (tapGestureRecognizer.ClassId.Equals("BtnGet20"))
+			else if (tappedImage.ClassId.Equals("BtnGet20"))
 			{
 				IocHelper.Resolve<IAnalytics>().LogEvent("Home Page", "Referral Button", "User Actions/Clicks");
 
 				await Navigation.PushAsync(new ReferAFriendPage());
 			}
-			else if (tapGestureRecognizer.ClassId.Equals("BtnPlayVideo"))
+			else if (tappedImage.ClassId.Equals("BtnPlayVideo"))
 			{
 				IocHelper.Resolve<IAnalytics>().LogEvent("Home Page", "Watch Video Button", "User Actions/Clicks");
 
 				await Navigation.PushAsync(new MyProfilePage());
 			}
-			else if (tapGestureRecognizer.ClassId.Equals("BtnCheckIn"))
+			else if (tappedImage.ClassId.Equals("BtnCheckIn"))
 			{
 				IocHelper.Resolve<IAnalytics>().LogEvent("Home Page", "CheckIn Button", "User Actions/Clicks");
 
