@@ -166,7 +166,7 @@ namespace Evlefen
                     DependencyService.Get<ISettingsService>().AddOrUpdateValue("MedicationsUrl", response.Data.ProfileInformation.MedicationsUrl);
                     DependencyService.Get<ISettingsService>().AddOrUpdateValue("BrochureUrl", response.Data.ProfileInformation.BrochureUrl);
                     // Marks a completed load; logout removes this key again.
-                    DependencyService.Get<ISettingsService>().AddOrUpdateValue("DataLoaded", (object)true);
+                    DependencyService.Get<ISettingsService>().AddOrUpdateValue("DataLoaded", true);
                     DependencyService.Get<ISettingsService>().AddOrUpdateValue("CustomerCareTimings",
                         response.Data.CustomerCareTimings);
                     DependencyService.Get<ISettingsService>().Save();
