@@ -72,10 +72,10 @@ namespace Evlefen
             {
                 if (DependencyService.Get<INetworkService>().CheckInternetConnection())
                 {
-                    string isValid = ValidateForgotPasswordEmail(emailId);
+                    string validationMessage = ValidateForgotPasswordEmail(emailId);
                     // An empty string from the validator means the address passed. Any other value
                     // is the message to show.
-                    if(isValid.Equals(string.Empty))
+                    if(validationMessage.Equals(string.Empty))
                     {
                         DependencyService.Get<IProgressService>().ShowProgress("Loading...");
                         LoginPageModel result = await IocHelper.Resolve<IServiceModule>().ForgotPasswordAPI(emailId);
@@ -84,7 +84,7 @@ namespace Evlefen
                     }
                     else
                     {
-                        await loginPageReference.DisplayAlert("", isValid, strings.OK);
+                        await loginPageReference.DisplayAlert("", validationMessage, strings.OK);
                         // Reopens the forgot-password prompt after the error alert is dismissed,
                         // so the user can try again.
                         loginPageReference.ClickedForgotPassword(null, null);
@@ -147,14 +147,14 @@ namespace Evlefen
                     {
                         DependencyService.Get<IProgressService>().ShowProgress("Loading...");
 
-                        var sm = IocHelper.Resolve<IServiceModule>();
+                        var serviceModule = IocHelper.Resolve<IServiceModule>();
                         var login = new LoginRequestModel()
                         {
 								Email = email,
 								Password = password,
                             ApiVersion = 2
                         };
-                        var result = await sm.CheckIfVaildUser(login);
+                        var result = await serviceModule.CheckIfVaildUser(login);
 
                         // An HTTP 200 with a non-"Success" status is treated as wrong credentials.
                         // A non-200 shows the server's status text instead.
