@@ -188,12 +188,12 @@ namespace Evlefen
                 {
                     DependencyService.Get<IProgressService>().ShowProgress("Loading...");
 
-                    IServiceModule sm = IocHelper.Resolve<IServiceModule>();
+                    IServiceModule serviceModule = IocHelper.Resolve<IServiceModule>();
                     AutoShipRequestModel model = new AutoShipRequestModel();
                     model.Cid = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
                     model.Autoship = true;
 
-                    var result = await sm.CancelOrder(model);
+                    var result = await serviceModule.CancelOrder(model);
                     if (result.StatusCode == HttpStatusCode.OK)
                     {
                         if (result.Status == "Success")
@@ -278,11 +278,11 @@ namespace Evlefen
         private void ExecuteNavigateToPages(object x)
         {
             string pageToNavigate = (string)x;
-            Views.Landing.LandingTabbedPage lt1 = new Views.Landing.LandingTabbedPage();
-            lt1.CurrentPage = lt1.Children[Int32.Parse(pageToNavigate)];
+            Views.Landing.LandingTabbedPage landingTabbedPage = new Views.Landing.LandingTabbedPage();
+            landingTabbedPage.CurrentPage = landingTabbedPage.Children[Int32.Parse(pageToNavigate)];
             // Replaces the whole main page, which drops the current navigation stack instead of
             // pushing onto it.
-            Application.Current.MainPage = new Xamarin.Forms.NavigationPage(lt1);
+            Application.Current.MainPage = new Xamarin.Forms.NavigationPage(landingTabbedPage);
         }
 
         private void ExecuteBack()
