@@ -29,7 +29,7 @@ namespace Evlefen
         /// <summary>
         /// Shown when neither a standing order nor recommendations come back.
         /// </summary>
-        string _NoPackText = "Hello there! Looks like you haven't taken an assessment. Please click below to take an assessment.";
+        string _NoOrderText = "Hello there! Looks like you haven't taken an assessment. Please click below to take an assessment.";
         readonly MyProgramPage myProgramPageRef;
         bool _ShowNoOrderLayout;
         string _FirstName;
@@ -83,11 +83,11 @@ namespace Evlefen
         {
             get
             {
-                return _NoPackText;
+                return _NoOrderText;
             }
             set
             {
-                SetProperty(ref _NoPackText, value);
+                SetProperty(ref _NoOrderText, value);
             }
         }
 
@@ -206,12 +206,12 @@ namespace Evlefen
                             if (!string.IsNullOrEmpty(response.Data.LastDayOrderChange))
                             {
                                 //DATE NOT NULL
-                                var isChangReqAvailable = DateTime.Parse(response.Data.LastDayOrderChange);
+                                var lastChangeDate = DateTime.Parse(response.Data.LastDayOrderChange);
                                 // A date that is not empty but is already past hides the label.
-                                if (isChangReqAvailable > DateTime.Now)
+                                if (lastChangeDate > DateTime.Now)
                                 {
                                     ShowMakeChangesLbl = true;
-                                    MakeChangesText = isChangReqAvailable.ToString("MMM, d");
+                                    MakeChangesText = lastChangeDate.ToString("MMM, d");
                                 }
                                 else
                                 {
