@@ -27,7 +27,7 @@ namespace Evlefen
         /// <summary>
         /// Starts true; cleared only when the customer has no pack for any time of day.
         /// </summary>
-        private bool _SetReminderText = true;
+        private bool _ShowReminderText = true;
         private string _NoPackText = strings.NoPacksAvailable;
         private bool _IsAmSetBtnVisible = true;
         private bool _IsPmSetBtnVisible = true;
@@ -38,9 +38,9 @@ namespace Evlefen
         private bool _IsPMPackVisible;
         private bool _IsNightPackVisible;
         private string _AMTimeLbl;
-        private string _NOONTimeLbl;
+        private string _NoonTimeLbl;
         private string _PMTimeLbl;
-        private string _NIGHTimeLbl;
+        private string _NightTimeLbl;
         private bool _IsAMEditBtnVisible;
         private bool _IsPMEditBtnVisible ;
         private bool _IsNoonEditBtnVisible;
@@ -61,10 +61,10 @@ namespace Evlefen
 
         public bool ShowReminderText
         {
-            get => _SetReminderText;
+            get => _ShowReminderText;
             set
             {
-                SetProperty(ref this._SetReminderText, value, "ShowReminderText");
+                SetProperty(ref this._ShowReminderText, value, "ShowReminderText");
             }
         }
 
@@ -130,10 +130,10 @@ namespace Evlefen
 
         public string NoonTimeLbl
         {
-            get => _NOONTimeLbl;
+            get => _NoonTimeLbl;
             set
             {
-                SetProperty(ref this._NOONTimeLbl, value, "NoonTimeLbl");
+                SetProperty(ref this._NoonTimeLbl, value, "NoonTimeLbl");
 
             }
         }
@@ -150,10 +150,10 @@ namespace Evlefen
 
         public string NightTimeLbl
         {
-            get => _NIGHTimeLbl;
+            get => _NightTimeLbl;
             set
             {
-                SetProperty(ref this._NIGHTimeLbl, value, "NightTimeLbl");
+                SetProperty(ref this._NightTimeLbl, value, "NightTimeLbl");
 
             }
         }
@@ -255,11 +255,11 @@ namespace Evlefen
         /// </summary>
         public Command MasterSwtToggled => _MasterSwtToggledCommand ?? (_MasterSwtToggledCommand = new Command(ExecuteMasterSwitchToggled));
 
-        public NotificationPageViewModel(INavigation navigation, NotificationPage NotificationPage)
+        public NotificationPageViewModel(INavigation navigation, NotificationPage notificationPage)
         {
-            this.notificationPageRef = NotificationPage;
+            this.notificationPageRef = notificationPage;
             this.navigationRef = navigation;
-            ClickBack = new Command(async () => await NotificationPage.ExecuteBack());
+            ClickBack = new Command(async () => await notificationPage.ExecuteBack());
 
         }
 
