@@ -113,10 +113,9 @@ namespace Evlefen
                     this._allGroups = new ObservableCollection<Protocol>(currentOrderModel.Data.Protocols);
 
 
-                    DateTime date = new DateTime();
                     // If the date does not parse, OrderDate keeps its previous value, which starts
                     // out empty.
-                    if (DateTime.TryParse(currentOrderModel.Data.OrderDate, out date))
+                    if (DateTime.TryParse(currentOrderModel.Data.OrderDate, out DateTime date))
                     {
                         OrderDate = date.ToString("MMM d, yyyy");
                     }
