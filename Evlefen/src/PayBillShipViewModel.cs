@@ -231,10 +231,10 @@ namespace Evlefen
                     await billingShippingPageRef.DisplayAlert("", strings.LostInternet, strings.OK);
                     return;
                 }
-                var validate = ViewModels.Payment.PaymentsViewModel.ValidateBillingFields(FirstName, LastName, Address1, City, ZipCode, SelectedCountryName, SelectedState);
-                if (!validate.Equals("Pass"))
+                var validationMessage = ViewModels.Payment.PaymentsViewModel.ValidateBillingFields(FirstName, LastName, Address1, City, ZipCode, SelectedCountryName, SelectedState);
+                if (!validationMessage.Equals("Pass"))
                 {
-                    await billingShippingPageRef.DisplayAlert("", validate, strings.OK);
+                    await billingShippingPageRef.DisplayAlert("", validationMessage, strings.OK);
                     return;
                 }
                 DependencyService.Get<IProgressService>().ShowProgress("Loading...");
