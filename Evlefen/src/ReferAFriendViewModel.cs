@@ -12,7 +12,7 @@ namespace Evlefen
 {
     public class ReferAFriendViewModel : BaseViewModel
     {
-        private readonly ReferAFriendPage ReferAFriendPage;
+        private readonly ReferAFriendPage referAFriendPageRef;
         private WebViewSource _HtmlSource;
         private ObservableCollection<Transaction> _UpcomingCredits;
         private bool _ShowUpcomingList;
@@ -33,7 +33,7 @@ namespace Evlefen
         }
         public ReferAFriendViewModel(INavigation navigation, ReferAFriendPage referAFriendPage)
         {
-            ReferAFriendPage = referAFriendPage;
+            referAFriendPageRef = referAFriendPage;
             navigationRef = navigation;
             ShowMenuButton = true;
             MenuImageSource = "resource://Evlefen.Images.menu-white.svg";
@@ -45,8 +45,8 @@ namespace Evlefen
 
             // The page's own handlers run the menu and home buttons, so the view model needs a
             // live page reference.
-            ClickMenu = new Command(ReferAFriendPage.ExecuteMenuClicked);
-            ClickHome = new Command(ReferAFriendPage.ExecuteHomeClicked);
+            ClickMenu = new Command(referAFriendPageRef.ExecuteMenuClicked);
+            ClickHome = new Command(referAFriendPageRef.ExecuteHomeClicked);
         }
         internal async Task GetContactInfo()
         {
@@ -62,14 +62,13 @@ namespace Evlefen
                     HtmlWebViewSource htmlSource = new HtmlWebViewSource();
                     // Backslashes are stripped from the returned markup before it is handed to the
                     // web view as raw HTML.
-                    var htmlNew = contactResponse.Data.FriendBuy.Replace(@"\", "");
-                    htmlSource.Html = htmlNew;
+                    htmlSource.Html = contactResponse.Data.FriendBuy.Replace(@"\", "");
                     HtmlSource = htmlSource;
                 }
                 else
                 {
-                    await ReferAFriendPage.DisplayAlert("", contactResponse.Data.Message, strings.OK);
-                    await ReferAFriendPage.Navigation.PopAsync();
+                    await referAFriendPageRef.DisplayAlert("", contactResponse.Data.Message, strings.OK);
+                    await referAFriendPageRef.Navigation.PopAsync();
                 }
                 // Credits are fetched even when the contact page failed and the page was popped,
                 // and the progress indicator stays visible until they finish, so it covers both
@@ -79,17 +78,17 @@ namespace Evlefen
             }
             else
             {
-                await ReferAFriendPage.DisplayAlert("", strings.LostInternet, strings.OK);
+                await referAFriendPageRef.DisplayAlert("", strings.LostInternet, strings.OK);
             }
         }
         private async Task GetCredits()
         {
             try
             {
-                var _iServiceModule = DependencyInjection.IocHelper.Resolve<BusinessObjects.IServiceModule>();
+                var serviceModule = DependencyInjection.IocHelper.Resolve<BusinessObjects.IServiceModule>();
                 // An empty string is passed when no customer ID is stored.
                 var customerId = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
-                CreditsResponseModel responseResult = await _iServiceModule.GetCustomerCreditsForReferral(customerId);
+                CreditsResponseModel responseResult = await serviceModule.GetCustomerCreditsForReferral(customerId);
                 // Only the HTTP status is checked here, not a Success flag.
                 if (responseResult.StatusCode == HttpStatusCode.OK )
                 {
@@ -106,7 +105,7 @@ namespace Evlefen
                 }
                 else
                 {
-                    await ReferAFriendPage.DisplayAlert("", strings.ProblemInSync, strings.OK);
+                    await referAFriendPageRef.DisplayAlert("", strings.ProblemInSync, strings.OK);
                 }
             }
             catch (Exception ex)
