@@ -54,13 +54,13 @@ namespace Evlefen
                 IocHelper.Resolve<IAnalytics>().LogEvent("Contact Nutritionists Page", "Email Nutritionists Button", "User Actions/Clicks");
                 try
                 {
-                    List<string> ls = new List<string>();
-                    ls.Add(payBillShipViewModel.Email);
+                    List<string> recipients = new List<string>();
+                    recipients.Add(payBillShipViewModel.Email);
                     var message = new EmailMessage()
                     {
                         Subject = string.Empty,
                         Body = string.Empty,
-                        To = ls
+                        To = recipients
                     };
                     // Any failure to open the mail composer, including an unsupported device, is
                     // swallowed and the tap simply does nothing.
