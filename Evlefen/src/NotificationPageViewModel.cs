@@ -288,7 +288,7 @@ namespace Evlefen
 
                 // Runs before the per-pack checks, so the master switch reflects the stored times
                 // even if a later parse throws.
-                SetMasterSwitchTooglePosition();
+                SetMasterSwitchTogglePosition();
                 if (packInfo.Am == true)
                 {
                     IsAMPackVisible = true;
@@ -360,7 +360,7 @@ namespace Evlefen
         /// The master switch is on when at least one of the four stored times is non-empty and off
         /// only when all four are empty.
         /// </summary>
-        private void SetMasterSwitchTooglePosition()
+        private void SetMasterSwitchTogglePosition()
         {
             var RememberAMTime
                 = DependencyService.Get<ISettingsService>().GetValueOrDefault<string>("SelectedAMTime", string.Empty)!;
@@ -542,7 +542,7 @@ namespace Evlefen
                     await ScheduleNotifications(classID, selectedDate);
                 }
                 // Runs after scheduling so the master switch sees the newly set reminder.
-                SetMasterSwitchTooglePosition();
+                SetMasterSwitchTogglePosition();
             }
             catch (Exception ex)
             {
@@ -593,7 +593,7 @@ namespace Evlefen
         internal void RemoveNotifications(string type)
         {
             DependencyService.Get<ILocalNotifications>().RemoveNotification(type);
-            SetMasterSwitchTooglePosition();
+            SetMasterSwitchTogglePosition();
         }
         /// <summary>
         /// Initial value for the picker: iOS gets the current culture's default format, other
