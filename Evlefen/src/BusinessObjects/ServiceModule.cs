@@ -31,7 +31,7 @@ namespace Evlefen.BusinessObjects
         /// </summary>
         static string CustomerId => Settings.GetValueOrDefault("CustomerID", string.Empty);
 
-        static string Q(string value) => Uri.EscapeDataString(value ?? string.Empty);
+        static string Escape(string value) => Uri.EscapeDataString(value ?? string.Empty);
 
         /// <summary>
         /// Sends body as JSON with POST, or GETs the route when there is no body.
@@ -104,34 +104,34 @@ namespace Evlefen.BusinessObjects
             Send<LoginPageModel>("forgot-password", new { email = EmailID });
 
         public Task<AllOrdersModel> GetAllOrders(string c_id) =>
-            Send<AllOrdersModel>("orders?c_id=" + Q(c_id));
+            Send<AllOrdersModel>("orders?c_id=" + Escape(c_id));
 
         public Task<PayBillShipModel> GetBillingShippingInfo(string c_id) =>
-            Send<PayBillShipModel>("billing-shipping?c_id=" + Q(c_id));
+            Send<PayBillShipModel>("billing-shipping?c_id=" + Escape(c_id));
 
         public Task<ContactUsModel> GetContactInfo() =>
             Send<ContactUsModel>("contact-info");
 
         public Task<KCDetailsModel> GetKCDetails(string uniqueid) =>
-            Send<KCDetailsModel>("kc-details?uniqueid=" + Q(uniqueid));
+            Send<KCDetailsModel>("kc-details?uniqueid=" + Escape(uniqueid));
 
         public Task<KnowledgeCenterModel> GetKnowledgeCenterInfo(string c_id) =>
-            Send<KnowledgeCenterModel>("knowledge-center?c_id=" + Q(c_id));
+            Send<KnowledgeCenterModel>("knowledge-center?c_id=" + Escape(c_id));
 
         public Task<CurrentOrderModel> GetOrder(string c_id, string t_id) =>
-            Send<CurrentOrderModel>("order?c_id=" + Q(c_id) + "&t_id=" + Q(t_id));
+            Send<CurrentOrderModel>("order?c_id=" + Escape(c_id) + "&t_id=" + Escape(t_id));
 
         public Task<LandingPageModel> GetPillInformation(string c_id) =>
-            Send<LandingPageModel>("pill-information?c_id=" + Q(c_id));
+            Send<LandingPageModel>("pill-information?c_id=" + Escape(c_id));
 
         public Task<ShippingAddress> GetShippingInfo(string c_id) =>
-            Send<ShippingAddress>("shipping?c_id=" + Q(c_id));
+            Send<ShippingAddress>("shipping?c_id=" + Escape(c_id));
 
         public Task<StandingOrder> GetStandingOrder(string c_id) =>
-            Send<StandingOrder>("standing-order?c_id=" + Q(c_id));
+            Send<StandingOrder>("standing-order?c_id=" + Escape(c_id));
 
         public Task<Model.CheckIn.SurveyQuestionsModel> GetSurveyData(string surveyID) =>
-            Send<Model.CheckIn.SurveyQuestionsModel>("survey?group_id=" + Q(surveyID));
+            Send<Model.CheckIn.SurveyQuestionsModel>("survey?group_id=" + Escape(surveyID));
 
         public Task<CheckInModel> GetSurveyGroups() =>
             Send<CheckInModel>("survey-groups");
@@ -149,22 +149,22 @@ namespace Evlefen.BusinessObjects
             Send<Model.ChangePassword.ChangePasswordResponseModel>("change-password", changePasswordRequestModel);
 
         public Task<Model.Credits.CreditsResponseModel> GetCustomerCreditsForReferral(string c_id) =>
-            Send<Model.Credits.CreditsResponseModel>("credits?c_id=" + Q(c_id));
+            Send<Model.Credits.CreditsResponseModel>("credits?c_id=" + Escape(c_id));
 
         public Task<Model.Country.CountryResponseModel> GetAllCountries() =>
             Send<Model.Country.CountryResponseModel>("countries");
 
         public Task<Model.States.StatesResponseModel> GetStatesByCountryCode(string countrycode) =>
-            Send<Model.States.StatesResponseModel>("states?country_code=" + Q(countrycode));
+            Send<Model.States.StatesResponseModel>("states?country_code=" + Escape(countrycode));
 
         public Task<Model.Tracking.TrackOrderResponseModel> GetLastOrderTrackingInfo(string c_id) =>
-            Send<Model.Tracking.TrackOrderResponseModel>("tracking?c_id=" + Q(c_id));
+            Send<Model.Tracking.TrackOrderResponseModel>("tracking?c_id=" + Escape(c_id));
 
         public Task<Model.Address.EditAddressResponseModel> SubmitShippingAddress(Model.Address.CustomerAddressModel editShippingAddressRequest) =>
             Send<Model.Address.EditAddressResponseModel>("shipping-address", editShippingAddressRequest);
 
         public Task<Model.Payment.BillingDetailsResponse> GetBillingDetails(string c_id) =>
-            Send<Model.Payment.BillingDetailsResponse>("billing?c_id=" + Q(c_id));
+            Send<Model.Payment.BillingDetailsResponse>("billing?c_id=" + Escape(c_id));
 
         public Task<Model.Payment.SubmitCardDetailsResponseModel> SubmitCardDetails(Model.Payment.SubmitCardDetailsRequestModel submitCardDetailsRequestModel) =>
             Send<Model.Payment.SubmitCardDetailsResponseModel>("card", submitCardDetailsRequestModel);
@@ -173,7 +173,7 @@ namespace Evlefen.BusinessObjects
             Send<Model.Address.EditAddressResponseModel>("billing-address", editShippingAddressRequest);
 
         public Task<Model.AddToPack.RemainingRecommendationsResponse> GetRemainingRecommendations(string c_id) =>
-            Send<Model.AddToPack.RemainingRecommendationsResponse>("remaining-recommendations?c_id=" + Q(c_id));
+            Send<Model.AddToPack.RemainingRecommendationsResponse>("remaining-recommendations?c_id=" + Escape(c_id));
 
         public Task<Model.AddToPack.AddRemoveProtocolSuppResponse> AddRecommendedProtocol(Model.AddToPack.AddRemoveProtocolSuppRequest addRemoveProtocolSuppRequest) =>
             Send<Model.AddToPack.AddRemoveProtocolSuppResponse>("pack/protocols/add", addRemoveProtocolSuppRequest);
@@ -200,8 +200,8 @@ namespace Evlefen.BusinessObjects
             Send<Model.Assessment.SignupResponseModel>("signup", signupRequestModel);
 
         public Task<Model.Assessment.AssessmentModel> GetAssessmentQuestions(string questionId, string gender, string age, bool GetPreviousQuestion) =>
-            Send<Model.Assessment.AssessmentModel>("assessment/question?question_id=" + Q(questionId) + "&gender=" + Q(gender)
-                + "&age=" + Q(age) + "&previous=" + (GetPreviousQuestion ? "true" : "false") + "&c_id=" + Q(CustomerId));
+            Send<Model.Assessment.AssessmentModel>("assessment/question?question_id=" + Escape(questionId) + "&gender=" + Escape(gender)
+                + "&age=" + Escape(age) + "&previous=" + (GetPreviousQuestion ? "true" : "false") + "&c_id=" + Escape(CustomerId));
 
         public Task<Model.Assessment.AnswerResponseModel> SubmitAssessmentAnswers(Model.Assessment.AnswerRequestModel answerRequestModel) =>
             Send<Model.Assessment.AnswerResponseModel>("assessment/answers", answerRequestModel);
@@ -213,46 +213,46 @@ namespace Evlefen.BusinessObjects
             Send<KnowledgeCenterModel>("recommended-products", getRecommendationRequest);
 
         public Task<Model.Recommendations.GetRecommendationsResponse> GetRecommendedProtocols() =>
-            Send<Model.Recommendations.GetRecommendationsResponse>("recommendations?c_id=" + Q(CustomerId));
+            Send<Model.Recommendations.GetRecommendationsResponse>("recommendations?c_id=" + Escape(CustomerId));
 
         public Task<Model.Recommendations.AddRemoveFromCartResponseModel> AddRemoveProductsFromCart(Model.Recommendations.AddRemoveFromCartRequestModel addRemoveFromCartRequestModel, string active) =>
-            Send<Model.Recommendations.AddRemoveFromCartResponseModel>("cart/protocols?active=" + Q(active), addRemoveFromCartRequestModel);
+            Send<Model.Recommendations.AddRemoveFromCartResponseModel>("cart/protocols?active=" + Escape(active), addRemoveFromCartRequestModel);
 
         public Task<Model.Shop.ShoppingSupplementsResponse> GetShoppingSupplementsAsync() =>
-            Send<Model.Shop.ShoppingSupplementsResponse>("shop/supplements?c_id=" + Q(CustomerId));
+            Send<Model.Shop.ShoppingSupplementsResponse>("shop/supplements?c_id=" + Escape(CustomerId));
 
         public Task<Model.Shop.AddRemoveSupplementToCartResponseModel> AddRemoveSupplementToCart(Model.Shop.AddRemoveSupplementToCartRequestModel addRemoveFromCartRequestModel, string choice) =>
-            Send<Model.Shop.AddRemoveSupplementToCartResponseModel>("cart/supplements/" + Q(choice), addRemoveFromCartRequestModel);
+            Send<Model.Shop.AddRemoveSupplementToCartResponseModel>("cart/supplements/" + Escape(choice), addRemoveFromCartRequestModel);
 
         public Task<Model.Assessment.CheckCustomerStandingOrderResponse> CheckIfCustomerHasStandingOrder() =>
-            Send<Model.Assessment.CheckCustomerStandingOrderResponse>("standing-order/check?c_id=" + Q(CustomerId));
+            Send<Model.Assessment.CheckCustomerStandingOrderResponse>("standing-order/check?c_id=" + Escape(CustomerId));
 
         public Task<Model.Assessment.AdvisorCheckResponseModel> AdvisorCheckAsync(string email, string gender) =>
-            Send<Model.Assessment.AdvisorCheckResponseModel>("advisor-check?email=" + Q(email) + "&gender=" + Q(gender));
+            Send<Model.Assessment.AdvisorCheckResponseModel>("advisor-check?email=" + Escape(email) + "&gender=" + Escape(gender));
 
         public Task<Model.Checkout.CreateAccount.CreateAccountResponseModel> CreateUserAccountAsync(Model.Checkout.CreateAccount.CreateAccountRequestModel createAccountRequestModel) =>
             Send<Model.Checkout.CreateAccount.CreateAccountResponseModel>("account", createAccountRequestModel);
 
         public Task<Model.Checkout.CreateAccount.CreateAccountResponseModel> CreateUserShippingBillingAddress(Model.Address.CustomerAddressModel customerAddress, string billingOrShippingEndPoint) =>
-            Send<Model.Checkout.CreateAccount.CreateAccountResponseModel>("address/" + Q(billingOrShippingEndPoint), customerAddress);
+            Send<Model.Checkout.CreateAccount.CreateAccountResponseModel>("address/" + Escape(billingOrShippingEndPoint), customerAddress);
 
         public Task<Model.Checkout.PlaceOrder.CartDetailsResponseModel> GetCartDetails() =>
-            Send<Model.Checkout.PlaceOrder.CartDetailsResponseModel>("cart?c_id=" + Q(CustomerId));
+            Send<Model.Checkout.PlaceOrder.CartDetailsResponseModel>("cart?c_id=" + Escape(CustomerId));
 
         public Task<Model.Checkout.PlaceOrder.PlaceOrderResponseModel> CreateNewOrder(Model.Checkout.PlaceOrder.PlaceOrderRequestModel placeOrderRequestModel) =>
             Send<Model.Checkout.PlaceOrder.PlaceOrderResponseModel>("orders", placeOrderRequestModel);
 
         public Task<Model.Checkout.OrderConfirmation.OrderConfirmationResponseModel> GetOrderConfirmationDetails(string transactionId) =>
-            Send<Model.Checkout.OrderConfirmation.OrderConfirmationResponseModel>("order-confirmation?transaction_id=" + Q(transactionId));
+            Send<Model.Checkout.OrderConfirmation.OrderConfirmationResponseModel>("order-confirmation?transaction_id=" + Escape(transactionId));
 
         public Task<Model.Upsell.BestSellingProductsModel> GetBestSellingProductsAsync() =>
-            Send<Model.Upsell.BestSellingProductsModel>("best-sellers?c_id=" + Q(CustomerId));
+            Send<Model.Upsell.BestSellingProductsModel>("best-sellers?c_id=" + Escape(CustomerId));
 
         public Task<Model.Assessment.CheckCustomerStandingOrderResponse> ChangeNextOrder(Model.Recommendations.ChangeNextOrderRequestModel changeNextOrderRequestModel) =>
             Send<Model.Assessment.CheckCustomerStandingOrderResponse>("next-order", changeNextOrderRequestModel);
 
         public Task<Model.Discount.DiscountResponseModel> GetDiscountDetailsAsync(string promocode) =>
-            Send<Model.Discount.DiscountResponseModel>("discount?promocode=" + Q(promocode));
+            Send<Model.Discount.DiscountResponseModel>("discount?promocode=" + Escape(promocode));
 
         public Task<Model.Assessment.CheckCustomerStandingOrderResponse> ApplyOneTimeDiscount() =>
             Send<Model.Assessment.CheckCustomerStandingOrderResponse>("one-time-discount", new { c_id = CustomerId });
@@ -261,7 +261,7 @@ namespace Evlefen.BusinessObjects
             Send<Model.Assessment.CheckCustomerStandingOrderResponse>("account/delete-code", new { c_id = CustomerId });
 
         public Task<Model.Assessment.CheckCustomerStandingOrderResponse> VerifyOrDeleteAccAsync(Model.DeleteAccount.DeleteAccRequestModel deleteAccRequestModel, string choice) =>
-            Send<Model.Assessment.CheckCustomerStandingOrderResponse>("account/" + Q(choice), deleteAccRequestModel);
+            Send<Model.Assessment.CheckCustomerStandingOrderResponse>("account/" + Escape(choice), deleteAccRequestModel);
 
         public Task<Model.Assessment.CheckCustomerStandingOrderResponse> SubmitReview(Model.StoreReview.SubmitReviewRequestModel review) =>
             Send<Model.Assessment.CheckCustomerStandingOrderResponse>("review", review);
