@@ -154,7 +154,7 @@ namespace Evlefen
 								Password = password,
                             ApiVersion = 2
                         };
-                        var result = await sm.CheckIfVaildUser(login);
+                        var result = await sm.CheckIfValidUser(login);
 
                         // An HTTP 200 with a non-"Success" status is treated as wrong credentials.
                         // A non-200 shows the server's status text instead.

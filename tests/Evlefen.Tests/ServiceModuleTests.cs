@@ -19,14 +19,14 @@ namespace Evlefen.Tests
         [Fact]
         public async Task LoginAcceptsTheRightPasswordOnly()
         {
-            var right = await service.CheckIfVaildUser(new LoginRequestModel { Email = "Jane@example.com", Password = "Vitamins#1", ApiVersion = 2 });
+            var right = await service.CheckIfValidUser(new LoginRequestModel { Email = "Jane@example.com", Password = "Vitamins#1", ApiVersion = 2 });
             Assert.Equal(HttpStatusCode.OK, right.StatusCode);
             Assert.Equal("Success", right.Status);
             Assert.Equal("100234", right.C_id);
             Assert.Equal("Jane", right.FirstName);
             Assert.True(right.AutoShip);
 
-            var wrong = await service.CheckIfVaildUser(new LoginRequestModel { Email = "jane@example.com", Password = "vitamins#1", ApiVersion = 2 });
+            var wrong = await service.CheckIfValidUser(new LoginRequestModel { Email = "jane@example.com", Password = "vitamins#1", ApiVersion = 2 });
             Assert.Equal(HttpStatusCode.OK, wrong.StatusCode);
             Assert.NotEqual("Success", wrong.Status);
             Assert.Null(wrong.C_id);
@@ -69,7 +69,7 @@ namespace Evlefen.Tests
                 Assert.False(string.IsNullOrEmpty(contact.Status));
                 Assert.Equal(contact.Status, contact.Data.Message);
 
-                var login = await service.CheckIfVaildUser(new LoginRequestModel { Email = "jane@example.com", Password = "Vitamins#1" });
+                var login = await service.CheckIfValidUser(new LoginRequestModel { Email = "jane@example.com", Password = "Vitamins#1" });
                 Assert.Equal(HttpStatusCode.ServiceUnavailable, login.StatusCode);
                 Assert.NotEqual("Success", login.Status);
             }

@@ -28,7 +28,7 @@ namespace Evlefen.BusinessObjects
         /// </summary>
         /// <param name="loginRequestModel"></param>
         /// <returns></returns>
-        Task<LoginPageModel> CheckIfVaildUser(Model.Login.LoginRequestModel loginRequestModel);
+        Task<LoginPageModel> CheckIfValidUser(Model.Login.LoginRequestModel loginRequestModel);
 
         /// <summary>
         /// Forgot password resetlink

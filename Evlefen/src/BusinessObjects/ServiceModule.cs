@@ -97,7 +97,7 @@ namespace Evlefen.BusinessObjects
         public Task<ScheduleModel> ChangeOrderDate(ScheduleChangeRequestModel scheduleChangeRequestModel) =>
             Send<ScheduleModel>("orders/change-date", scheduleChangeRequestModel);
 
-        public Task<LoginPageModel> CheckIfVaildUser(Model.Login.LoginRequestModel loginRequestModel) =>
+        public Task<LoginPageModel> CheckIfValidUser(Model.Login.LoginRequestModel loginRequestModel) =>
             Send<LoginPageModel>("login", loginRequestModel);
 
         public Task<LoginPageModel> ForgotPasswordAPI(string EmailID) =>
