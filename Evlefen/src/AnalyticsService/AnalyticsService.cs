@@ -32,6 +32,6 @@ namespace Evlefen.AnalyticsService
             Analytics.TrackEvent("Purchase", properties);
         }
 
-        public void LogAddToCard() => Analytics.TrackEvent("Add To Cart");
+        public void LogAddToCart() => Analytics.TrackEvent("Add To Cart");
     }
 }

@@ -24,6 +24,6 @@ namespace Evlefen.AnalyticsService
         /// </summary>
         void LogPurchase(List<Tuple<string, string>> purchaseMetrics);
 
-        void LogAddToCard();
+        void LogAddToCart();
     }
 }
