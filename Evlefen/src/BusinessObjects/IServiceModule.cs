@@ -103,9 +103,9 @@ namespace Evlefen.BusinessObjects
         /// <summary>
         /// Get data for surveys on Check in screen
         /// </summary>
-        /// <param name="surveyID"></param>
+        /// <param name="groupId"></param>
         /// <returns></returns>
-        Task<Model.CheckIn.SurveyQuestionsModel> GetSurveyData(string surveyID);
+        Task<Model.CheckIn.SurveyQuestionsModel> GetSurveyData(string groupId);
 
         /// <summary>
         /// Get list of surveys on Check in screen
@@ -190,9 +190,9 @@ namespace Evlefen.BusinessObjects
         /// <summary>
         /// Submit billing addres to edit
         /// </summary>
-        /// <param name="editShippingAddressRequest"></param>
+        /// <param name="editBillingAddressRequest"></param>
         /// <returns></returns>
-        Task<Model.Address.EditAddressResponseModel> SubmitBillingAddress(Model.Address.CustomerAddressModel editShippingAddressRequest);
+        Task<Model.Address.EditAddressResponseModel> SubmitBillingAddress(Model.Address.CustomerAddressModel editBillingAddressRequest);
 
         /// <summary>
         /// Get remaining recommendations to add to pack

@@ -130,8 +130,8 @@ namespace Evlefen.BusinessObjects
         public Task<StandingOrder> GetStandingOrder(string c_id) =>
             Send<StandingOrder>("standing-order?c_id=" + Escape(c_id));
 
-        public Task<Model.CheckIn.SurveyQuestionsModel> GetSurveyData(string surveyID) =>
-            Send<Model.CheckIn.SurveyQuestionsModel>("survey?group_id=" + Escape(surveyID));
+        public Task<Model.CheckIn.SurveyQuestionsModel> GetSurveyData(string groupId) =>
+            Send<Model.CheckIn.SurveyQuestionsModel>("survey?group_id=" + Escape(groupId));
 
         public Task<CheckInModel> GetSurveyGroups() =>
             Send<CheckInModel>("survey-groups");
@@ -169,8 +169,8 @@ namespace Evlefen.BusinessObjects
         public Task<Model.Payment.SubmitCardDetailsResponseModel> SubmitCardDetails(Model.Payment.SubmitCardDetailsRequestModel submitCardDetailsRequestModel) =>
             Send<Model.Payment.SubmitCardDetailsResponseModel>("card", submitCardDetailsRequestModel);
 
-        public Task<Model.Address.EditAddressResponseModel> SubmitBillingAddress(Model.Address.CustomerAddressModel editShippingAddressRequest) =>
-            Send<Model.Address.EditAddressResponseModel>("billing-address", editShippingAddressRequest);
+        public Task<Model.Address.EditAddressResponseModel> SubmitBillingAddress(Model.Address.CustomerAddressModel editBillingAddressRequest) =>
+            Send<Model.Address.EditAddressResponseModel>("billing-address", editBillingAddressRequest);
 
         public Task<Model.AddToPack.RemainingRecommendationsResponse> GetRemainingRecommendations(string c_id) =>
             Send<Model.AddToPack.RemainingRecommendationsResponse>("remaining-recommendations?c_id=" + Escape(c_id));
