@@ -13,24 +13,24 @@ namespace Evlefen.Utility
         {
             try
             {
-                var array = Encoding.UTF8.GetBytes(StringToEncrypt);
+                var plainBytes = Encoding.UTF8.GetBytes(StringToEncrypt);
                 var keyArray = Convert.FromBase64String(KeyOrSalt);
-                var rDel = new RijndaelManaged { Mode = CipherMode.ECB, Padding = PaddingMode.PKCS7, BlockSize = 128, KeySize = 128, Key = keyArray };
+                var rijndael = new RijndaelManaged { Mode = CipherMode.ECB, Padding = PaddingMode.PKCS7, BlockSize = 128, KeySize = 128, Key = keyArray };
 
-                string base64;
-                using (ICryptoTransform cTransform = rDel.CreateEncryptor())
+                byte[] encrypted;
+                using (ICryptoTransform cTransform = rijndael.CreateEncryptor())
                 {
                     using (var encryptionStream = new MemoryStream())
                     {
                         using (var cryptoStream = new CryptoStream(encryptionStream, cTransform, CryptoStreamMode.Write))
                         {
-                            cryptoStream.Write(array, 0, array.Length);
+                            cryptoStream.Write(plainBytes, 0, plainBytes.Length);
                             cryptoStream.FlushFinalBlock();
-                            base64 = Convert.ToBase64String(encryptionStream.ToArray());
+                            encrypted = encryptionStream.ToArray();
                         }
                     }
                 }
-                return BitConverter.ToString(Convert.FromBase64String(base64)).Replace("-", string.Empty);
+                return BitConverter.ToString(encrypted).Replace("-", string.Empty);
             }
             catch (Exception)
             {
