@@ -108,7 +108,7 @@ namespace Evlefen.BusinessObjects.Model.Assessment
         /// Handlers attached through an AnswerOption reference receive the notifications raised by
         /// OnPropertyChanged below.
         /// </summary>
-        public new event PropertyChangedEventHandler PropertyChanged;
+        public event PropertyChangedEventHandler PropertyChanged;
 
         protected virtual void OnPropertyChanged(string propertyName)
         {

@@ -63,7 +63,7 @@ namespace Evlefen.BusinessObjects.Model.Cancellation
                 OnPropertyChanged(nameof(SingleChoiceImg));
             }
         }
-        public new event PropertyChangedEventHandler PropertyChanged;
+        public event PropertyChangedEventHandler PropertyChanged;
 
         protected virtual void OnPropertyChanged(string propertyName)
         {
