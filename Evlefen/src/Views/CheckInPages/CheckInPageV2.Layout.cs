@@ -7,7 +7,6 @@ namespace Evlefen.Views.CheckInPages
 {
     public partial class CheckInPageV2 : BaseContentPage
     {
-        private CheckInPageV2 @this;
         private StackLayout ParentLayout;
         private StackLayout MainLayout;
         private ListView QuestionsListView;
@@ -23,8 +22,6 @@ namespace Evlefen.Views.CheckInPages
 
         private void InitializeComponent()
         {
-            @this = this;
-
             var rootLayout = new AbsoluteLayout
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,

@@ -11,7 +11,6 @@ namespace Evlefen.Views.PillDetail
 {
     public partial class PillDetailPage : BaseContentPage
     {
-        private PillDetailPage @this;
         private SvgCachedImage BGSVG;
         private StackLayout ParentLayout;
         private Image DisplayImages;
@@ -37,8 +36,6 @@ namespace Evlefen.Views.PillDetail
 
         private void InitializeComponent()
         {
-            @this = this;
-
             var rootLayout = new AbsoluteLayout();
 
             BGSVG = new SvgCachedImage
