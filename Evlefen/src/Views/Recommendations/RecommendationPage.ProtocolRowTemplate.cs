@@ -8,7 +8,7 @@ namespace Evlefen.Views.Recommendations {
             internal object[] parentValues;
             internal RecommendationPage root;
 
-            internal object LoadDataTemplate() {
+            internal object CreateRow() {
                 var stackLayout = new StackLayout {
                     Padding = new Thickness(0, 0, 0, 10)
                 };

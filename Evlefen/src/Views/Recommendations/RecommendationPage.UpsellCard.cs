@@ -9,7 +9,7 @@ namespace Evlefen.Views.Recommendations
         /// Builds one recommendation card. Each call returns a new view tree, so every item gets
         /// its own gesture recognizer and bindings resolved against that item.
         /// </summary>
-        View LoadDataTemplate()
+        View CreateUpsellCard()
         {
                 var productImage = new SvgCachedImage
                 {

@@ -24,10 +24,10 @@ namespace Evlefen.Views.Recommendations
             // The view model gets this page, presumably for calls like ScrollToTop.
             recommendationViewModel = new RecommendationViewModel(Navigation, this);
             BindingContext = recommendationViewModel;
-            // The best-selling products follow the recommendations, each card from LoadDataTemplate.
-            UpsellList.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            // The best-selling products follow the recommendations, each card from CreateUpsellCard.
+            UpsellList.ItemTemplate = new DataTemplate(CreateUpsellCard);
             // The order summary: one row per protocol, dimmed while it is out of the cart.
-            BindableLayout.SetItemTemplate(SummaryList, new DataTemplate(new ProtocolRowTemplate { root = this }.LoadDataTemplate));
+            BindableLayout.SetItemTemplate(SummaryList, new DataTemplate(new ProtocolRowTemplate { root = this }.CreateRow));
         }
 
         #region Internal Methods
