@@ -17,12 +17,12 @@ namespace Evlefen.Views.DeleteAccount
 
             if (Device.RuntimePlatform == Device.iOS)
             {
-                var safeBottomRat = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeBottom", 0.0);
-                var safeTopRat = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeTop", 0.0);
+                var safeBottom = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeBottom", 0.0);
+                var safeTop = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeTop", 0.0);
 
-                if (safeBottomRat > 0)
+                if (safeBottom > 0)
                 {
-                    ParentLayout.Padding = new Thickness(20, safeTopRat, 20, safeBottomRat);
+                    ParentLayout.Padding = new Thickness(20, safeTop, 20, safeBottom);
                 }
                 else
                 {

@@ -24,11 +24,11 @@ namespace Evlefen.Views.Pause
 
             if (Device.RuntimePlatform == "iOS")
             {
-                double tabButtom = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeBottom", 0.0);
-                double tabTop = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeTop", 0.0);
-                if (tabButtom > 0)
+                double safeBottom = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeBottom", 0.0);
+                double safeTop = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeTop", 0.0);
+                if (safeBottom > 0)
                 {
-                    this.ParentLayout.Padding = new Thickness(0,tabTop,0, tabButtom);
+                    this.ParentLayout.Padding = new Thickness(0,safeTop,0, safeBottom);
 
 
                 }
