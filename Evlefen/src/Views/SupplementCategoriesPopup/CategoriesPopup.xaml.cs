@@ -30,24 +30,24 @@ namespace Evlefen.Views.SupplementCategoriesPopup
                 var totalCategories = supplementCategoriesResponse.Categories.Count;
                 // Number of grid rows, rounded up so a partial last row still gets placed: 10
                 // categories give Ceiling(10 / 4) = 3 rows, the third holding 2.
-                double columnsThreshold = Math.Ceiling((double)totalCategories / totalColumnCount);
-                int dataListCount = 0;
-                for (int row = 0; row < columnsThreshold; row++)
+                double rowCount = Math.Ceiling(totalCategories / totalColumnCount);
+                int categoryIndex = 0;
+                for (int row = 0; row < rowCount; row++)
                 {
                     for (int column = 0; column < totalColumnCount; column++)
                     {
                         // Stops filling the last row once every category is placed, so Categories
                         // is never indexed past its end.
-                        if (dataListCount >= totalCategories)
+                        if (categoryIndex >= totalCategories)
                             break;
 
                         CategoryView categoryView = new CategoryView()
                         {
-                            CategoryName = supplementCategoriesResponse.Categories[dataListCount]?.CategoryName,
-                            CategoryImage = supplementCategoriesResponse.Categories[dataListCount]?.ImagePath,
+                            CategoryName = supplementCategoriesResponse.Categories[categoryIndex]?.CategoryName,
+                            CategoryImage = supplementCategoriesResponse.Categories[categoryIndex]?.ImagePath,
                             CategoryClicked = new Command((obj) => ExecuteCategoryClicked(obj))
                         };
-                        dataListCount++;
+                        categoryIndex++;
                         // Row and column come from the loop counters, so categories fill left to
                         // right, then top to bottom.
                         CategoriesGridView.Children.Add(categoryView, column, row);
@@ -71,11 +71,11 @@ namespace Evlefen.Views.SupplementCategoriesPopup
             {
                 // The clicked cell arrives as the command parameter, so a non-CategoryView value
                 // lands in the catch below.
-                var siteData = (CategoryView)obj;
-                siteData.CategoryBorderColor = (Color)Application.Current.Resources["NavyBlue"];
+                var categoryView = (CategoryView)obj;
+                categoryView.CategoryBorderColor = (Color)Application.Current.Resources["NavyBlue"];
                 // Sends the category name under "SupplementsFilterCriteria", which subscribers use
                 // as the new filter.
-                MessagingCenter.Send(siteData.CategoryName, "SupplementsFilterCriteria");
+                MessagingCenter.Send(categoryView.CategoryName, "SupplementsFilterCriteria");
                 // The pop-up closes without awaiting the pop.
                 Navigation.PopModalAsync();
             }
