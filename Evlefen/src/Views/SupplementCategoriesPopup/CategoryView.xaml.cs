@@ -29,13 +29,13 @@ defaultValue: string.Empty,
 defaultBindingMode: BindingMode.TwoWay);
 
 
-        public static readonly BindableProperty CategoryImgProperty = BindableProperty.Create(propertyName: nameof(CategoryImage),
+        public static readonly BindableProperty CategoryImageProperty = BindableProperty.Create(propertyName: nameof(CategoryImage),
 returnType: typeof(string),
 declaringType: typeof(CategoryView),
 defaultValue: string.Empty,
 defaultBindingMode: BindingMode.TwoWay);
 
-        public static readonly BindableProperty CategoryClickedCommandProperty = BindableProperty.Create(propertyName: nameof(CategoryClicked),
+        public static readonly BindableProperty CategoryClickedProperty = BindableProperty.Create(propertyName: nameof(CategoryClicked),
 returnType: typeof(ICommand),
 declaringType: typeof(CategoryView),
 defaultValue: null,
@@ -59,14 +59,14 @@ defaultBindingMode: BindingMode.TwoWay);
 
         public string CategoryImage
         {
-            get { return (string)GetValue(CategoryImgProperty); }
-            set { SetValue(CategoryImgProperty, value); }
+            get { return (string)GetValue(CategoryImageProperty); }
+            set { SetValue(CategoryImageProperty, value); }
         }
 
         public ICommand CategoryClicked
         {
-            get { return (ICommand)GetValue(CategoryClickedCommandProperty); }
-            set { SetValue(CategoryClickedCommandProperty, value); }
+            get { return (ICommand)GetValue(CategoryClickedProperty); }
+            set { SetValue(CategoryClickedProperty, value); }
         }
 
         public Color CategoryBorderColor
