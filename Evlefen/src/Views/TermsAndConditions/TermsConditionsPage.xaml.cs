@@ -19,8 +19,7 @@ namespace Evlefen.Views.TermsAndConditions
 
         protected override void OnAppearing()
         {
-            var homePageColor = (Color)Application.Current.Resources["White"];
-            DependencyService.Get<DependencyServices.IStatusBarColor>().ChangeColor(homePageColor.ToHex());
+            DependencyService.Get<DependencyServices.IStatusBarColor>().ChangeColor(((Color)Application.Current.Resources["White"]).ToHex());
             DependencyService.Get<DependencyServices.IStatusBarColor>().SetStyle("Dark");
             base.OnAppearing();
         }
