@@ -16,8 +16,7 @@ namespace Evlefen.Views.StoreReview
         {
             InitializeComponent();
 
-            ReviewViewModel reviewViewModel = new ReviewViewModel(this);
-            BindingContext = reviewViewModel;
+            BindingContext = new ReviewViewModel(this);
 
             if(Device.RuntimePlatform == "iOS")
             {
