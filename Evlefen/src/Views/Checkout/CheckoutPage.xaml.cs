@@ -43,9 +43,7 @@ namespace Evlefen.Views.Checkout
 
         private void WebView_Navigated(object sender, WebNavigatedEventArgs e)
         {
-            var url = e.Url;
-            url.StartsWith
-                ("https://www.vitashop.example/recommendations/nextorder_conformation_app.cfm");
+            e.Url.StartsWith("https://www.vitashop.example/recommendations/nextorder_conformation_app.cfm");
         }
 
         private bool StartTimerAndTakeMeHome()
