@@ -21,9 +21,9 @@ namespace Evlefen.Views.PillDetail
             // replace the 20-unit padding on those edges; otherwise all sides use 20.
             if (Device.RuntimePlatform == Device.iOS)
             {
-                ISettingsService setting_Ios = DependencyService.Get<ISettingsService>();
-                double bottom = setting_Ios.GetValueOrDefault<double>("IPhoneXSafeBottom", default(double));
-                double top = setting_Ios.GetValueOrDefault<double>("IPhoneXSafeTop", default(double));
+                ISettingsService settings = DependencyService.Get<ISettingsService>();
+                double bottom = settings.GetValueOrDefault<double>("IPhoneXSafeBottom", default(double));
+                double top = settings.GetValueOrDefault<double>("IPhoneXSafeTop", default(double));
                 if (bottom > 0)
                 {
                      ParentLayout.Padding = new Thickness(20, top, 20, bottom);
