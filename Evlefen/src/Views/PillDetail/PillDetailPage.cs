@@ -19,14 +19,14 @@ namespace Evlefen.Views.PillDetail
         /// <summary>
         ///  initializes a new instance of the <see cref="PillDetailPage"/> class.
         /// </summary>
-        /// <param name="sOPill"></param>
+        /// <param name="pill"></param>
         /// <param name="protocolId"></param>
-        public PillDetailPage(Pill sOPill, string protocolId, string fromPage = null)
+        public PillDetailPage(Pill pill, string protocolId, string fromPage = null)
         {
             InitializeComponent();
             // The view model gets this page's Navigation and the page itself, so it can push or
             // pop pages and work from this page's context.
-            this.pillDetailViewModel = new PillDetailViewModel(this.Navigation, this, sOPill, protocolId, fromPage);
+            this.pillDetailViewModel = new PillDetailViewModel(this.Navigation, this, pill, protocolId, fromPage);
             // Set after InitializeComponent so the bindings declared in XAML resolve against this
             // view model.
             BindingContext = pillDetailViewModel;
