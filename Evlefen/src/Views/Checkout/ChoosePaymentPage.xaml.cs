@@ -18,8 +18,8 @@ namespace Evlefen.Views.Checkout
 
             if(Device.RuntimePlatform == Device.iOS)
             {
-                double safeBottomPadding = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeBottom", (double)0 );
-                double safeTopPadding = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeTop", (double)0);
+                double safeBottomPadding = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeBottom", 0.0);
+                double safeTopPadding = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeTop", 0.0);
 
                 if(safeBottomPadding > 0)
                 {
