@@ -113,22 +113,22 @@ namespace Evlefen.ViewModels
         /// </summary>
         void ExecuteYes(object obj)
         {
-            var result = (SectionQuestion)obj;
-            result.YesChoiceImg = "ImgCheckYes.png";
-            result.NoChoiceImg = "ImgUnCheckNo.png";
-            result.Answer = "YES";
+            var question = (SectionQuestion)obj;
+            question.YesChoiceImg = "ImgCheckYes.png";
+            question.NoChoiceImg = "ImgUnCheckNo.png";
+            question.Answer = "YES";
         }
 
         void ExecuteNo(object obj)
         {
-            var result = (SectionQuestion)obj;
+            var question = (SectionQuestion)obj;
             // Unlike ExecuteYes, this also updates the shared YesCheckBoxImg and NoCheckBoxImg
             // properties as well as the question's own images.
             YesCheckBoxImg = "ImgUnCheckYes.png";
             NoCheckBoxImg = "ImgCheckNo.png";
-            result.YesChoiceImg = YesCheckBoxImg;
-            result.NoChoiceImg = NoCheckBoxImg;
-            result.Answer = "NO";
+            question.YesChoiceImg = YesCheckBoxImg;
+            question.NoChoiceImg = NoCheckBoxImg;
+            question.Answer = "NO";
         }
 
         /// <summary>
@@ -171,7 +171,6 @@ namespace Evlefen.ViewModels
                 // GroupID is stored only when a connection is available.
                 GroupID = groupID;
                 DependencyService.Get<IProgressService>().ShowProgress("Loading...");
-                var CustomerID = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
                 var response = await IocHelper.Resolve<IServiceModule>().GetSurveyData(groupID);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
@@ -231,10 +230,10 @@ namespace Evlefen.ViewModels
         public void UpdateListContent()
         {
             _expandedGroups = new ObservableCollection<QuestionGroup>();
-            foreach (var result in _allData)
+            foreach (var section in _allData)
             {
-                var group = new QuestionGroup(result.SectionName);
-                foreach (var item in result.SectionQuestions)
+                var group = new QuestionGroup(section.SectionName);
+                foreach (var item in section.SectionQuestions)
                 {
                     group.Add(item);
                 }
@@ -257,9 +256,9 @@ namespace Evlefen.ViewModels
                     submitDataModel.Cid = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
                     submitDataModel.GroupId = groupID;
 
-                    foreach (var result in _allData)
+                    foreach (var section in _allData)
                     {
-                        foreach (var ques in result.SectionQuestions)
+                        foreach (var ques in section.SectionQuestions)
                         {
                             // Unanswered questions are skipped; required ones have already been
                             // checked by PerformValidation.
@@ -326,7 +325,6 @@ namespace Evlefen.ViewModels
         private string PerformValidation()
         {
             string validationString = string.Empty;
-            List<Answer> answerList = new List<Answer>();
             foreach (var data in _allData)
             {
                 foreach (var question in data.SectionQuestions)
