@@ -162,7 +162,7 @@ namespace Evlefen.ViewModels.Recommendations
                 // binding re-reading this property gets a different instance.
                 return new Command(async (x) =>
                     {
-                        await ExecuteClickMedicationsBack(x);
+                        await ExecuteClickRecommendationsBack(x);
                     });
             }
         }
@@ -267,8 +267,8 @@ namespace Evlefen.ViewModels.Recommendations
                         await GetUpsellProducts();
                         RecommendedProducts = new ObservableCollection<RecommendedProtocols>(response.Data.Protocols);
                         CustomerFirstName = response.Data.FirstName;
-                        double v =Convert.ToDouble(response.Data.SubTotal)/ 28;
-                        PerDayPrice = "$"+string.Format("{0:0.00}",v) + "/day";
+                        double pricePerDay =Convert.ToDouble(response.Data.SubTotal)/ 28;
+                        PerDayPrice = "$"+string.Format("{0:0.00}",pricePerDay) + "/day";
                         Subtotal = response.Data.SubTotal;
                         DiscountAmt = response.Data.DiscountAmount;
                         DiscountCartMsg = response.Data.DiscountCartMessage;
@@ -305,8 +305,6 @@ namespace Evlefen.ViewModels.Recommendations
         {
             try
             {
-                // This value is read but not used by the request below.
-                string getUpsellItemsCustId = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
                 BestSellingProductsModel upsellItemsResponse = await IocHelper.Resolve<IServiceModule>().GetBestSellingProductsAsync();
                 if (upsellItemsResponse.Success)
                 {
@@ -540,8 +538,8 @@ namespace Evlefen.ViewModels.Recommendations
         {
             // Convert.ToString turns a null parameter into an empty string, so ShopPage always
             // gets a non-null argument.
-            string msg=Convert.ToString(y);
-            await recommendationPageRef.Navigation.PushAsync(new Evlefen.Views.Shop.ShopPage(msg));
+            string choice=Convert.ToString(y);
+            await recommendationPageRef.Navigation.PushAsync(new Evlefen.Views.Shop.ShopPage(choice));
 
         }
 
@@ -550,7 +548,7 @@ namespace Evlefen.ViewModels.Recommendations
         /// </summary>
         /// <param name="x"></param>
         /// <returns></returns>
-        private async Task ExecuteClickMedicationsBack(object x)
+        private async Task ExecuteClickRecommendationsBack(object x)
         {
             await recommendationPageRef.Navigation.PopAsync();
         }
