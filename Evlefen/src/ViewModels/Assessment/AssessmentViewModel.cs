@@ -380,18 +380,18 @@ namespace Evlefen.ViewModels.Assessment
         {
             if (IsNavigatingBack && type.Equals("Radio"))
             {
-                foreach (AnswerOption options in AnswersOptions)
+                foreach (AnswerOption option in AnswersOptions)
                 {
-                    options.AnswerChecked = false;
-                    options.RadioImage = "resource://Evlefen.Images.assessment-radiobutton-unchecked.svg";
+                    option.AnswerChecked = false;
+                    option.RadioImage = "resource://Evlefen.Images.assessment-radiobutton-unchecked.svg";
                 }
             }
             else if (type.Equals("Checkbox"))
             {
-                foreach (AnswerOption options in AnswersOptions)
+                foreach (AnswerOption option in AnswersOptions)
                 {
-                    options.AnswerChecked = false;
-                    options.CheckBoxImage = "resource://Evlefen.Images.assessment-checkbox-unchecked.svg";
+                    option.AnswerChecked = false;
+                    option.CheckBoxImage = "resource://Evlefen.Images.assessment-checkbox-unchecked.svg";
 
                 }
             }
@@ -454,7 +454,6 @@ namespace Evlefen.ViewModels.Assessment
                 if (AnswerList.Any(item => item.QuestionAnswerId == answer.QuestionAnswerId))
                 {
                     Answer answerItem = AnswerList.First(e => e.QuestionAnswerId == answer.QuestionAnswerId);
-                    int index = AnswerList.IndexOf(answerItem);
                     AnswerList.Remove(answerItem);
 
                     selectedOption.AnswerChecked = false;
@@ -468,7 +467,6 @@ namespace Evlefen.ViewModels.Assessment
                     if (AnswerList.Contains(AnswerList.Where(b => b.ActualAnswer.Equals("z", StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault()))
                     {
                         Answer answerItem = AnswerList.First(e => e.ActualAnswer.Equals("z", StringComparison.CurrentCultureIgnoreCase));
-                        int index = AnswerList.IndexOf(answerItem);
                         AnswerList.Remove(answerItem);
 
                         ResetOtherOptions("Checkbox");
