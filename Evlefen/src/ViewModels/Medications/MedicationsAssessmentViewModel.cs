@@ -36,13 +36,13 @@ namespace Evlefen.ViewModels.Medications
         Command _SearchCommand;
         Command _RemoveSelectedMedicine;
         bool _CheckedMedicine;
-        ObservableCollection<Medication> MedicationsUnflitered = new ObservableCollection<Medication>();
+        ObservableCollection<Medication> MedicationsUnfiltered = new ObservableCollection<Medication>();
         /// <summary>
         /// Letter-filtered subset; once set, later searches narrow this list instead of the full
         /// one.
         /// </summary>
-        ObservableCollection<Medication> MedicationsFlitered;
-        ObservableCollection<Medication> MedicationsSearchFlitered;
+        ObservableCollection<Medication> MedicationsFiltered;
+        ObservableCollection<Medication> MedicationsSearchFiltered;
         /// <summary>
         /// Guard flag: a list refresh raised by filtering or search may fire the checkbox command,
         /// and while this is true that call leaves the selection unchanged.
@@ -366,8 +366,7 @@ namespace Evlefen.ViewModels.Medications
             // Medication list comes from the server only when the device reports internet access;
             // otherwise an alert is shown and nothing is loaded.
             MedicationsResponseModel medicationsResponseModel = new MedicationsResponseModel();
-            var current = Connectivity.NetworkAccess;
-            if (current == NetworkAccess.Internet)
+            if (Connectivity.NetworkAccess == NetworkAccess.Internet)
             {
                 try
                 {
@@ -380,7 +379,7 @@ namespace Evlefen.ViewModels.Medications
                     {
                         // The full list is kept here for the letter filter and search, while only
                         // the first 10 items are shown at first.
-                        MedicationsUnflitered = new ObservableCollection<Medication>(medicationsResponseModel.Data.Medications);
+                        MedicationsUnfiltered = new ObservableCollection<Medication>(medicationsResponseModel.Data.Medications);
                         ShowMedicationList = true;
                         MedicationsList = new ObservableCollection<Medication>(medicationsResponseModel.Data.Medications.Take(10));//get first 10
                     }
@@ -423,8 +422,8 @@ namespace Evlefen.ViewModels.Medications
             string selectedLetter = (string)x;
             // Case-insensitive prefix match on the name; for example the letter "a" keeps
             // "Aspirin" and "acetaminophen". The cast assumes the command parameter is a string.
-            MedicationsFlitered = new ObservableCollection<Medication>(MedicationsUnflitered.Where(y => y.MedicationName.ToLower().StartsWith(selectedLetter.ToLower())));
-            MedicationsList = MedicationsFlitered;
+            MedicationsFiltered = new ObservableCollection<Medication>(MedicationsUnfiltered.Where(y => y.MedicationName.ToLower().StartsWith(selectedLetter.ToLower())));
+            MedicationsList = MedicationsFiltered;
         }
 
         /// <summary>
@@ -447,19 +446,19 @@ namespace Evlefen.ViewModels.Medications
                     ShowMedicationList = true;
                     // When a letter is active, the search only looks inside that letter's results
                     // and does not set the no-results flag.
-                    if (MedicationsFlitered!=null)
+                    if (MedicationsFiltered!=null)
                     {
-                        MedicationsSearchFlitered = new ObservableCollection<Medication>(MedicationsFlitered.Where(y => y.MedicationName.ToLower().StartsWith(searchText.NewTextValue.ToLower())));
-                        MedicationsList = MedicationsSearchFlitered;
+                        MedicationsSearchFiltered = new ObservableCollection<Medication>(MedicationsFiltered.Where(y => y.MedicationName.ToLower().StartsWith(searchText.NewTextValue.ToLower())));
+                        MedicationsList = MedicationsSearchFiltered;
                     }
                     else
                     {
-                        MedicationsSearchFlitered = new ObservableCollection<Medication>(MedicationsUnflitered.Where(y => y.MedicationName.ToLower().StartsWith(searchText.NewTextValue.ToLower())));
-                        if (MedicationsSearchFlitered.Count > 0)
+                        MedicationsSearchFiltered = new ObservableCollection<Medication>(MedicationsUnfiltered.Where(y => y.MedicationName.ToLower().StartsWith(searchText.NewTextValue.ToLower())));
+                        if (MedicationsSearchFiltered.Count > 0)
                         {
                             ShowMedicationList = true;
                             ShowNoResults = false;
-                            MedicationsList = MedicationsSearchFlitered;
+                            MedicationsList = MedicationsSearchFiltered;
                         }
                         else
                         {
@@ -675,12 +674,12 @@ namespace Evlefen.ViewModels.Medications
 
                 // Selections are cleared only when a search has run; selections made only through
                 // letter browsing are kept.
-                if (MedicationsSearchFlitered != null)
+                if (MedicationsSearchFiltered != null)
                 {
                     //Clear the entire filtered list
-                    foreach (var searchList in MedicationsSearchFlitered?.Where(y => y.CheckBoxImage.Equals("resource://Evlefen.Images.assessment-checkbox-checked.svg")))
+                    foreach (var medication in MedicationsSearchFiltered?.Where(y => y.CheckBoxImage.Equals("resource://Evlefen.Images.assessment-checkbox-checked.svg")))
                     {
-                        searchList.CheckBoxImage = "resource://Evlefen.Images.assessment-checkbox-unchecked.svg";
+                        medication.CheckBoxImage = "resource://Evlefen.Images.assessment-checkbox-unchecked.svg";
                     }
                     SearchText = string.Empty;
                     SelectedMedications.Clear();
