@@ -407,49 +407,49 @@ namespace Evlefen.ViewModels.Assessment
             {
                 DependencyService.Get<IProgressService>().ShowProgress("Loading...");
 
-                var _DataSetRequestModel = new List<Dataset>();
-                _DataSetRequestModel.Add(new Dataset
+                var dataset = new List<Dataset>();
+                dataset.Add(new Dataset
                 {
                     Answer = Gender,
                     QuestionAnswerId = 1020,
                     QuestionId = 1020,
                 });
-                _DataSetRequestModel.Add(new Dataset
+                dataset.Add(new Dataset
                 {
                     Answer = BirthDate.Year.ToString(),
                     QuestionAnswerId = 1030,
                     QuestionId = 1030
                 });
-                _DataSetRequestModel.Add(new Dataset
+                dataset.Add(new Dataset
                 {
                     Answer = "0",
                     QuestionAnswerId = 1040,
                     QuestionId = 1040
                 });
-                _DataSetRequestModel.Add(new Dataset
+                dataset.Add(new Dataset
                 {
                     Answer = "0",
                     QuestionAnswerId = 1050,
                     QuestionId = 1050
                 });
 
-                var _UserSigupSignRequestModel = new SignupRequestModel
+                var signupRequest = new SignupRequestModel
                 {
                     FirstName = CustomerName,
                     Gender = Gender,
                     Dob = BirthDate.ToString("yyyyMMdd"),
                     Email = CustomerEmail,
                     SendOffer = false,
-                    Dataset = _DataSetRequestModel,
+                    Dataset = dataset,
                     Age = DateTime.Today.Year - BirthDate.Year - (BirthDate.Date.AddYears(DateTime.Today.Year - BirthDate.Year) > DateTime.Today ? 1 : 0),
                 };
 
-                var response = await IocHelper.Resolve<IServiceModule>().SignupUserAsync(_UserSigupSignRequestModel);
+                var response = await IocHelper.Resolve<IServiceModule>().SignupUserAsync(signupRequest);
 
                 if (response.Success)
                 {
                     DependencyService.Get<ISettingsService>().AddOrUpdateValue("CustomerID", response.Data.Cid);
-                    DependencyService.Get<ISettingsService>().AddOrUpdateValue("SignupData", JsonConvert.SerializeObject(_UserSigupSignRequestModel));
+                    DependencyService.Get<ISettingsService>().AddOrUpdateValue("SignupData", JsonConvert.SerializeObject(signupRequest));
                     DependencyService.Get<ISettingsService>().AddOrUpdateValue("HasStartedAssessment", true);
                     // The settings are saved in one step after all three values are set.
                     DependencyService.Get<ISettingsService>().Save();
@@ -660,8 +660,7 @@ namespace Evlefen.ViewModels.Assessment
         /// </summary>
         private void ExecuteHeightValueChanged(object obj)
         {
-            var digits = 1d;
-            var height = Math.Round(((ValueChangedEventArgs)obj).NewValue / digits);
+            var height = Math.Round(((ValueChangedEventArgs)obj).NewValue);
             CustomerHeight = height.ToString();
             var feet = Math.Floor(height / 12).ToString();
             var inch = (height % 12).ToString();
