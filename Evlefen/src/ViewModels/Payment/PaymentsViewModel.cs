@@ -282,8 +282,7 @@ namespace Evlefen.ViewModels.Payment
                         // and ends in the sync problem alert.
                         if (response.Success && response.BillingData != null)
                         {
-                            var addr = FormatAddress(response.BillingData);
-                            FullBillingAddress = addr;
+                            FullBillingAddress = FormatAddress(response.BillingData);
                             Last4Digits = response.BillingData.CardDetails.CardNumber;
                             // Countries load only after a billing address was found, so customers
                             // without an order never get a filled country picker.
@@ -417,10 +416,10 @@ namespace Evlefen.ViewModels.Payment
                 if (networkService.CheckInternetConnection())
                 {
 
-                    var x = ValidateFields();
+                    var validationMessage = ValidateFields();
                     // ValidateFields returns the literal "Pass" on success; any other value is the
                     // message to show.
-                    if (x.Equals("Pass"))
+                    if (validationMessage.Equals("Pass"))
                     {
                         var displayBilling = await paymentsPageRef.DisplayAlert("Is this your billing address?",
                                                                                     FullBillingAddress,
@@ -444,7 +443,7 @@ namespace Evlefen.ViewModels.Payment
                     }
                     else
                     {
-                        await paymentsPageRef.DisplayAlert("", x, strings.OK);
+                        await paymentsPageRef.DisplayAlert("", validationMessage, strings.OK);
                     }
                 }
                 else
@@ -517,7 +516,7 @@ namespace Evlefen.ViewModels.Payment
         {
             // One or more ASCII digits only. Spaces or dashes inside a card number fail this
             // check.
-            Regex isAMatch = new Regex(@"^[0-9]+$");
+            Regex digitsOnly = new Regex(@"^[0-9]+$");
             if (string.IsNullOrWhiteSpace(CardNumber))
             {
                 return "Please enter your card number";
@@ -538,11 +537,11 @@ namespace Evlefen.ViewModels.Payment
             {
                 return "Please enter your card's security code (CVV)";
             }
-            else if (!isAMatch.IsMatch(CardNumber))
+            else if (!digitsOnly.IsMatch(CardNumber))
             {
                 return "Please check your card number. It should only contain numbers";
             }
-            else if (!isAMatch.IsMatch(SecurityCvv))
+            else if (!digitsOnly.IsMatch(SecurityCvv))
             {
                 return "Please check your CVV. It should only contain numbers";
             }
@@ -799,33 +798,33 @@ namespace Evlefen.ViewModels.Payment
         /// Same "Pass" convention as ValidateFields. Text fields are checked before the two picker
         /// selections, and Address2 is optional.
         /// </summary>
-        internal static string ValidateBillingFields(string B_FirstName, string B_LastName, string B_Address1, string B_City, string B_Zipcode, Country SelectedCountryName, State SelectedState)
+        internal static string ValidateBillingFields(string firstName, string lastName, string address1, string city, string zipCode, Country country, State state)
         {
-            if (string.IsNullOrWhiteSpace(B_FirstName))
+            if (string.IsNullOrWhiteSpace(firstName))
             {
                 return "Please enter your first name";
             }
-            else if (string.IsNullOrWhiteSpace(B_LastName))
+            else if (string.IsNullOrWhiteSpace(lastName))
             {
                 return "Please enter your last name";
             }
-            else if (string.IsNullOrWhiteSpace(B_Address1))
+            else if (string.IsNullOrWhiteSpace(address1))
             {
                 return "Please enter address line 1";
             }
-            else if (string.IsNullOrWhiteSpace(B_City))
+            else if (string.IsNullOrWhiteSpace(city))
             {
                 return "Please enter your city";
             }
-            else if (string.IsNullOrWhiteSpace(B_Zipcode))
+            else if (string.IsNullOrWhiteSpace(zipCode))
             {
                 return "Please enter your zip code";
             }
-            else if (SelectedCountryName == null)
+            else if (country == null)
             {
                 return "Please select your country";
             }
-            else if (SelectedState == null)
+            else if (state == null)
             {
                 return "Please select your state";
             }
