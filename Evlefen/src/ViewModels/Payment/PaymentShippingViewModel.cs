@@ -94,16 +94,16 @@ namespace Evlefen.ViewModels.Payment
         /// non-empty; "City, State Zip"; country. For example: "Ann Lee\n1 Main St\nAustin, TX
         /// 78701\nUnited States".
         /// </summary>
-        string FormatAddress(CustomerAddressModel billing)
+        string FormatAddress(CustomerAddressModel address)
         {
-            var digiFormat = $"{billing.FirstName} {billing.LastName}\n{billing.Address1}\n";
+            var formatted = $"{address.FirstName} {address.LastName}\n{address.Address1}\n";
 
-            if (!string.IsNullOrEmpty(billing.Address2))
-                digiFormat += $"{billing.Address2}\n";
+            if (!string.IsNullOrEmpty(address.Address2))
+                formatted += $"{address.Address2}\n";
 
-            digiFormat += $"{billing.City}, {billing.State} {billing.ZipCode}\n{billing.CountryName}";
+            formatted += $"{address.City}, {address.State} {address.ZipCode}\n{address.CountryName}";
 
-            return digiFormat;
+            return formatted;
         }
 
         /// <summary>
