@@ -159,8 +159,8 @@ namespace Evlefen.ViewModels.ChangePassword
         /// </summary>
         public async Task ExecuteSubmit()
         {
-            var validPassword = ValidatePasswordFields(OldPassword, NewPassword, ConfirmNewPassword);
-            if (validPassword.Equals("pass"))
+            var validationMessage = ValidatePasswordFields(OldPassword, NewPassword, ConfirmNewPassword);
+            if (validationMessage.Equals("pass"))
             {
                 // Connectivity is checked again here even though validation already checked it.
                 if (DependencyService.Get<INetworkService>().CheckInternetConnection())
@@ -213,7 +213,7 @@ namespace Evlefen.ViewModels.ChangePassword
             }
             else
             {
-                await changePasswordPageRef.DisplayAlert("", validPassword, "OK");
+                await changePasswordPageRef.DisplayAlert("", validationMessage, "OK");
             }
 
         }

@@ -44,11 +44,11 @@ namespace Evlefen.ViewModels.StoreReview
                 if(DependencyService.Get<INetworkService>().CheckInternetConnection())
                 {
                     // Trim only feeds the check; the untrimmed text is what is sent.
-                    string ValidatedReview = ValidateReview(ReviewText.Trim());
+                    string validationMessage = ValidateReview(ReviewText.Trim());
 
                     // ValidateReview returns the sentinel "Pass" on success and otherwise the
                     // message to show, so the two must stay in sync.
-                    if(ValidatedReview.Equals("Pass"))
+                    if(validationMessage.Equals("Pass"))
                     {
                         IServiceModule ServiceModule = IocHelper.Resolve<IServiceModule>();
                         DependencyService.Get<IProgressService>().ShowProgress("Loading...");
@@ -77,7 +77,7 @@ namespace Evlefen.ViewModels.StoreReview
                             await reviewPageRef.DisplayAlert("", response.Data.Message, "OK");
                     }
                     else
-                        await reviewPageRef.DisplayAlert("", ValidatedReview, "OK");
+                        await reviewPageRef.DisplayAlert("", validationMessage, "OK");
                 }
                 else
                     await reviewPageRef.DisplayAlert("", strings.LostInternet, "OK");
