@@ -200,8 +200,8 @@ namespace Evlefen.ViewModels.Shop
                     {
                         // Clamp at zero, so a remove when the count is "0" leaves it at "0" rather
                         // than "-1".
-                        int j = Convert.ToInt32(product.AddedQuantityCount) - 1;
-                        if (j >= 0) { product.AddedQuantityCount = j.ToString(); }
+                        int newCount = Convert.ToInt32(product.AddedQuantityCount) - 1;
+                        if (newCount >= 0) { product.AddedQuantityCount = newCount.ToString(); }
                         else { product.AddedQuantityCount = "0"; }
                     }
                 }
