@@ -270,26 +270,26 @@ namespace Evlefen.ViewModels.PillDetail
 
                     // The customer id comes from settings and is empty when none is stored. The
                     // protocol id is the one passed to the constructor.
-                    AddRemoveProtocolSuppRequest _AddReqPayload = new AddRemoveProtocolSuppRequest()
+                    AddRemoveProtocolSuppRequest request = new AddRemoveProtocolSuppRequest()
                     {
                         Cid = CID,
                         NdcCode = currentItem.NDCno,
                         ProtocolId = _ProtocolId,
                     };
 
-                    AddRemoveProtocolSuppResponse _AddedResult = null;
+                    AddRemoveProtocolSuppResponse response = null;
                     if (btn.ClassId.Equals("RemoveBtn"))
                     {
-                        _AddedResult = await client.RemoveSupplement(_AddReqPayload);
+                        response = await client.RemoveSupplement(request);
                     }
                     else
                     {
-                        _AddedResult = await client.AddSupplement(_AddReqPayload);
+                        response = await client.AddSupplement(request);
                     }
 
-                    if (_AddedResult.StatusCode == HttpStatusCode.OK)
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        if (_AddedResult.Success && _AddedResult != null)
+                        if (response.Success && response != null)
                         {
                             if (btn.ClassId.Equals("AddBtn"))
                             {
@@ -297,11 +297,11 @@ namespace Evlefen.ViewModels.PillDetail
                                 PopupProductName = currentItem.Name;
                                 // The subtotal uses a "$" prefix and the default ToString, so 24.5
                                 // becomes "$24.5".
-                                SubtotalAmount = "$" + _AddedResult.SubTotal.ToString();
+                                SubtotalAmount = "$" + response.SubTotal.ToString();
                             }
                             else
                             {
-                                await pillDetailPageRef.DisplayAlert("", _AddedResult.Message, strings.OK);
+                                await pillDetailPageRef.DisplayAlert("", response.Message, strings.OK);
                                 // After a removal, two pages are popped. This leaves both the
                                 // detail page and the page under it.
                                 navigationRef.PopAsync();
@@ -310,12 +310,12 @@ namespace Evlefen.ViewModels.PillDetail
                         }
                         else
                         {
-                            await pillDetailPageRef.DisplayAlert("", _AddedResult.Message, strings.OK);
+                            await pillDetailPageRef.DisplayAlert("", response.Message, strings.OK);
                         }
                     }
                     else
                     {
-                        await pillDetailPageRef.DisplayAlert("", _AddedResult.Status, strings.OK);
+                        await pillDetailPageRef.DisplayAlert("", response.Status, strings.OK);
                     }
 
                     // Progress is hidden here after a response has been handled, or in the catch
