@@ -22,8 +22,8 @@ namespace Evlefen.ViewModels.Assessment
             {
                 // Setting the Bottom and Left & Right Padding for iPhone X and above.
                 var bottom = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeBottom",
-                    (double) 0);
-                var top = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeTop", (double) 0);
+                    0d);
+                var top = DependencyService.Get<ISettingsService>().GetValueOrDefault("IPhoneXSafeTop", 0d);
                 if (bottom > 0)
                 {
                     ParentLayout.Padding = new Thickness(20, top, 20, bottom);
