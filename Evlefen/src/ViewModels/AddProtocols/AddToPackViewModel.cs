@@ -292,13 +292,13 @@ namespace Evlefen.ViewModels.AddProtocols
 
                     string CustomerID = DependencyService.Get<ISettingsService>().GetValueOrDefault("CustomerID", string.Empty);
 
-                    var remainingRecommendationsList = await IocHelper.Resolve<IServiceModule>().GetRemainingRecommendations(CustomerID);
-                    if (remainingRecommendationsList.StatusCode == HttpStatusCode.OK)
+                    var response = await IocHelper.Resolve<IServiceModule>().GetRemainingRecommendations(CustomerID);
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        if (remainingRecommendationsList.Success)
+                        if (response.Success)
                         {
                             DependencyService.Get<IProgressService>().HideProgress();
-                            RemainingProtocolsList = new ObservableCollection<Protocol>(remainingRecommendationsList.Protocols);
+                            RemainingProtocolsList = new ObservableCollection<Protocol>(response.Protocols);
                         }
                         // Runs on every OK reply, not only the first. With the choice
                         // "AllSupplements", each refresh, including the one after the popup
@@ -314,7 +314,7 @@ namespace Evlefen.ViewModels.AddProtocols
                     else
                     {
                         DependencyService.Get<IProgressService>().HideProgress();
-                        await addToPackPageRef.DisplayAlert("", remainingRecommendationsList.Status, strings.OK);
+                        await addToPackPageRef.DisplayAlert("", response.Status, strings.OK);
                     }
                 }
                 else
@@ -349,13 +349,13 @@ namespace Evlefen.ViewModels.AddProtocols
                 {
                     DependencyService.Get<IProgressService>().ShowProgress("Loading...");
 
-                    var getAllSupplement = await IocHelper.Resolve<IServiceModule>().GetAllSupplements();
-                    if (getAllSupplement.StatusCode == HttpStatusCode.OK)
+                    var response = await IocHelper.Resolve<IServiceModule>().GetAllSupplements();
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        if (getAllSupplement.Success)
+                        if (response.Success)
                         {
                             DependencyService.Get<IProgressService>().HideProgress();
-                            AllSupplementsList = new ObservableCollection<Supplement>(getAllSupplement.Supplements);
+                            AllSupplementsList = new ObservableCollection<Supplement>(response.Supplements);
                             // A separate collection holds the same Supplement items, so later
                             // filters can replace AllSupplementsList without losing the full set.
                             AllSupplementsListUnfiltered = new ObservableCollection<Supplement>(AllSupplementsList);
@@ -367,7 +367,7 @@ namespace Evlefen.ViewModels.AddProtocols
                     else
                     {
                         DependencyService.Get<IProgressService>().HideProgress();
-                        await addToPackPageRef.DisplayAlert("", getAllSupplement.Status, strings.OK);
+                        await addToPackPageRef.DisplayAlert("", response.Status, strings.OK);
                     }
                 }
                 else
@@ -630,8 +630,8 @@ namespace Evlefen.ViewModels.AddProtocols
         {
             try
             {
-                var SupplementCategoriesList = await IocHelper.Resolve<IServiceModule>().GetAllSupplementCategories();
-                if (SupplementCategoriesList.StatusCode == HttpStatusCode.OK && SupplementCategoriesList != null)
+                var response = await IocHelper.Resolve<IServiceModule>().GetAllSupplementCategories();
+                if (response.StatusCode == HttpStatusCode.OK && response != null)
                 {
                     // Drops any handler from an earlier opening, so each category message is
                     // handled once rather than once per time the popup was shown.
@@ -640,7 +640,7 @@ namespace Evlefen.ViewModels.AddProtocols
 
                     // PushModalAsync completes when the popup is shown, not when it closes, so the
                     // subscription below is in place while the user picks.
-                    await addToPackPageRef.Navigation.PushModalAsync(new CategoriesPopup(SupplementCategoriesList));
+                    await addToPackPageRef.Navigation.PushModalAsync(new CategoriesPopup(response));
 
                     ShouldNotRefresh = true;
 
