@@ -22,12 +22,12 @@ namespace Evlefen
         {
             base.OnCreateView(inflater, container, savedInstanceState);
 
-            var view = inflater.Inflate(Resource.Layout.dialog_password_change, container, false);
+            var view = inflater.Inflate(Resource.Layout.PasswordChangeDialog, container, false);
             txtOldPassword = view.FindViewById<TextView>(Resource.Id.txtPassword);
 
             txtNewPassword = view.FindViewById<TextView>(Resource.Id.txtNewPassword);
-            txtNewPasswordRepeat = view.FindViewById<TextView>(Resource.Id.txtNewPasswordRepeat);
-            btnOk = view.FindViewById<Button>(Resource.Id.btnNext);
+            txtNewPasswordRepeat = view.FindViewById<TextView>(Resource.Id.txtNewPasswordAgain);
+            btnOk = view.FindViewById<Button>(Resource.Id.btnOK);
             btnOk.Click += BtnOk_Click;
             return view;
         }

@@ -49,11 +49,11 @@ namespace Evlefen
         {
             base.OnCreateView(inflater, container, savedInstanceState);
 
-            var view = inflater.Inflate(Resource.Layout.dialog_password, container, false);
+            var view = inflater.Inflate(Resource.Layout.PasswordDialog, container, false);
 
             txtPassword = view.FindViewById<TextView>(Resource.Id.txtPassword);
 
-            btnOk = view.FindViewById<Button>(Resource.Id.btnNext);
+            btnOk = view.FindViewById<Button>(Resource.Id.btnOK);
             txtPassword.RequestFocus();
             btnOk.Click += BtnOk_Click;
             return view;

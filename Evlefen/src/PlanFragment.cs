@@ -26,7 +26,7 @@ namespace Evlefen
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
-            var view = inflater.Inflate(Resource.Layout.fragment_todo, container, false);
+            var view = inflater.Inflate(Resource.Layout.Todo, container, false);
             txtTodo = view.FindViewById<EditText>(Resource.Id.txtTodo);
 
             lstTodo = view.FindViewById<ListView>(Resource.Id.lstTodo);
@@ -59,11 +59,11 @@ namespace Evlefen
             var Manager = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
             ComponentName thisWidget = new ComponentName(Android.App.Application.Context.PackageName, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
             var appWidgetIds = appWidgetManager.GetAppWidgetIds(thisWidget);
-            appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetIds, Resource.Layout.activity_todowidget);
+            appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetIds, Resource.Layout.TodoWidget);
 
-            RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
+            RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
             ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
-            remoteViews.SetTextViewText(Resource.Id.txtTasks, new TodoDBR().GetAllRecordsForWidget());
+            remoteViews.SetTextViewText(Resource.Id.widgetSmall, new TodoDBR().GetAllRecordsForWidget());
             appWidgetManager.PartiallyUpdateAppWidget(appWidgetIds, remoteViews);
         }
         private void FetchTodos(bool FirstTime)
@@ -101,9 +101,9 @@ namespace Evlefen
                         Task = lstPlan[e.Position].Task
                     });
                     FetchTodos(false);
-                    RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
+                    RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
                     ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
-                    remoteViews.SetTextViewText(Resource.Id.txtTasks, new Evlefen.ORM.TodoDBR().GetAllRecordsForWidget());
+                    remoteViews.SetTextViewText(Resource.Id.widgetSmall, new Evlefen.ORM.TodoDBR().GetAllRecordsForWidget());
                     AppWidgetManager.GetInstance(Android.App.Application.Context).PartiallyUpdateAppWidget(AppWidgetManager.GetInstance(Android.App.Application.Context).GetAppWidgetIds(watchWidget), remoteViews);
                 });
                 builder.SetNegativeButton("Cancel", (s, ee) =>

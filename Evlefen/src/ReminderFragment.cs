@@ -26,7 +26,7 @@ namespace Evlefen
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var view = inflater.Inflate(Resource.Layout.fragment_reminder, container, false);
+            var view = inflater.Inflate(Resource.Layout.Reminder, container, false);
             txtReminder = view.FindViewById<EditText>(Resource.Id.txtReminder);
 
             txtDate = view.FindViewById<EditText>(Resource.Id.txtDate);

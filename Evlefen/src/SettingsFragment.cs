@@ -21,11 +21,11 @@ namespace Evlefen
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
-            var view = inflater.Inflate(Resource.Layout.fragment_settings, container, false);
+            var view = inflater.Inflate(Resource.Layout.Settings, container, false);
 
             btnBackup = view.FindViewById<Button>(Resource.Id.btnBackup);
             btnRestore = view.FindViewById<Button>(Resource.Id.btnRestore);
-            btnChangePin = view.FindViewById<Button>(Resource.Id.btnChangePin);
+            btnChangePin = view.FindViewById<Button>(Resource.Id.btnPin);
             btnChangePin.Click += BtnChangePin_Click;
             btnBackup.Click += BtnBackup_Click;
             btnRestore.Click += BtnRestore_Click;

@@ -25,7 +25,7 @@ namespace Evlefen
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
-            var view = inflater.Inflate(Resource.Layout.fragment_todo, container, false);
+            var view = inflater.Inflate(Resource.Layout.Todo, container, false);
             txtTodo = view.FindViewById<EditText>(Resource.Id.txtTodo);
 
             lstTodo = view.FindViewById<ListView>(Resource.Id.lstTodo);
@@ -58,11 +58,11 @@ namespace Evlefen
             var Manager = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
             ComponentName thisWidget = new ComponentName(Android.App.Application.Context.PackageName, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
             var appWidgetIds = appWidgetManager.GetAppWidgetIds(thisWidget);
-            appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetIds, Resource.Layout.activity_todowidget);
+            appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetIds, Resource.Layout.TodoWidget);
 
-            RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
+            RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
             ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
-            remoteViews.SetTextViewText(Resource.Id.txtTasks, new TodoDBR().GetAllRecordsForWidget());
+            remoteViews.SetTextViewText(Resource.Id.widgetSmall, new TodoDBR().GetAllRecordsForWidget());
             appWidgetManager.PartiallyUpdateAppWidget(appWidgetIds, remoteViews);
         }
         private void FetchTodos(bool FirstTime)
@@ -90,9 +90,9 @@ namespace Evlefen
                     new Evlefen.ORM.TodoDBR().RemoveTask(lstTodos[e.Position].Id);
                     FetchTodos(false);
 
-                    RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
+                    RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
                     ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
-                    remoteViews.SetTextViewText(Resource.Id.txtTasks, new TodoDBR().GetAllRecordsForWidget());
+                    remoteViews.SetTextViewText(Resource.Id.widgetSmall, new TodoDBR().GetAllRecordsForWidget());
                     AppWidgetManager.GetInstance(Android.App.Application.Context).PartiallyUpdateAppWidget(AppWidgetManager.GetInstance(Android.App.Application.Context).GetAppWidgetIds(watchWidget), remoteViews);
 
                 });
@@ -104,9 +104,9 @@ namespace Evlefen
                     ach.Date = System.DateTime.Now.Date;
                     dbra.InsertRecord(ach);
                     FetchTodos(false);
-                    RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
+                    RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
                     ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
-                    remoteViews.SetTextViewText(Resource.Id.txtTasks, new TodoDBR().GetAllRecordsForWidget());
+                    remoteViews.SetTextViewText(Resource.Id.widgetSmall, new TodoDBR().GetAllRecordsForWidget());
                     AppWidgetManager.GetInstance(Android.App.Application.Context).PartiallyUpdateAppWidget(AppWidgetManager.GetInstance(Android.App.Application.Context).GetAppWidgetIds(watchWidget), remoteViews);
                 });
                 builder.SetNegativeButton("Cancel", (s, ee) =>

@@ -48,8 +48,8 @@ namespace Evlefen
 					this.adapter.NotifyDataSetChanged();
 
 					// The widget lists the todos, so it shows the change too.
-					RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
-					remoteViews.SetTextViewText(Resource.Id.txtTasks, todoRecord.GetAllRecordsForWidget());
+					RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
+					remoteViews.SetTextViewText(Resource.Id.widgetSmall, todoRecord.GetAllRecordsForWidget());
 					var widgets = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
 					widgets.PartiallyUpdateAppWidget(widgets.GetAppWidgetIds(new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name)), remoteViews);
 				};
