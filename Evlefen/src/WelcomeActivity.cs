@@ -18,13 +18,13 @@ namespace Evlefen
 	[Activity(Label = "Evlefen", MainLauncher = true, Icon = "@drawable/icon")]
 	public class WelcomeActivity : Activity, ActivityCompat.IOnRequestPermissionsResultCallback
 	{
-		readonly string[] PermissionsLocation = { Android.Manifest.Permission.ReadExternalStorage, Android.Manifest.Permission.WriteExternalStorage };
-		const int RequestLocationId = 0;
-		private string value = "";
+		readonly string[] PermissionsStorage = { Android.Manifest.Permission.ReadExternalStorage, Android.Manifest.Permission.WriteExternalStorage };
+		const int RequestStorageId = 0;
+		private string actionCall = "";
 
 		public async override void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
 		{
-			if (grantResults.Length > 0 && (int)grantResults[0] == (int)Permission.Granted)
+			if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
 			{
 				//Permission granted
 				LoadTabs();
@@ -54,17 +54,17 @@ namespace Evlefen
 				{
 					if (bundle != null)
 					{
-						value = bundle != null ? bundle.Get("ActionCall").ToString() : null;
+						actionCall = bundle.Get("ActionCall").ToString();
 					}
 				}
 				catch (Exception)
 				{
-					value = "";
+					actionCall = "";
 				}
 
-				if (ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage) != (int)Permission.Granted)
+				if (ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage) != Permission.Granted)
 				{
-					TryLoadTabsync();
+					TryLoadTabsAsync();
 				}
 				else
 				{
@@ -92,18 +92,18 @@ namespace Evlefen
 		private bool LoadTabs()
 		{
 			// Create your fragments for the tabs
-			AddTab("Plan", Resource.Drawable.Icon, new PlanFragment(), value == "" ? true : false);
-			AddTab("Todo", Resource.Drawable.Icon, new TodoFragment(), value == "Todo" ? true : false);
-			AddTab("Finance", Resource.Drawable.Icon, new FinanceFragment(), value == "Finance" ? true : false);
-			AddTab("Notes", Resource.Drawable.Icon, new NotesFragment(), value == "Notes" ? true : false);
-			AddTab("Achivement", Resource.Drawable.Icon, new AchivementFragment(), value == "Achivement" ? true : false);
-			AddTab("Inventory", Resource.Drawable.Icon, new InventoryFragment(), value == "Inventory" ? true : false);
-			AddTab("Settings", Resource.Drawable.Icon, new SettingsFragment(), value == "Settings" ? true : false);
+			AddTab("Plan", Resource.Drawable.Icon, new PlanFragment(), actionCall == "");
+			AddTab("Todo", Resource.Drawable.Icon, new TodoFragment(), actionCall == "Todo");
+			AddTab("Finance", Resource.Drawable.Icon, new FinanceFragment(), actionCall == "Finance");
+			AddTab("Notes", Resource.Drawable.Icon, new NotesFragment(), actionCall == "Notes");
+			AddTab("Achivement", Resource.Drawable.Icon, new AchivementFragment(), actionCall == "Achivement");
+			AddTab("Inventory", Resource.Drawable.Icon, new InventoryFragment(), actionCall == "Inventory");
+			AddTab("Settings", Resource.Drawable.Icon, new SettingsFragment(), actionCall == "Settings");
 
 			
 			return true;
 		}
-		private async Task TryLoadTabsync()
+		private async Task TryLoadTabsAsync()
 		{
 			//Check for permissions
 			if ((int)Build.VERSION.SdkInt < 23)
@@ -120,7 +120,7 @@ namespace Evlefen
 		private async Task GetStoragePermission()
 		{
 			ShouldShowRequestPermissionRationale(Android.Manifest.Permission.WriteExternalStorage);
-			RequestPermissions(PermissionsLocation, RequestLocationId);
+			RequestPermissions(PermissionsStorage, RequestStorageId);
 		}
 
 	}
