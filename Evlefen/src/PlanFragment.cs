@@ -27,15 +27,13 @@ namespace Evlefen
         {
             base.OnCreateView(inflater, container, savedInstanceState);
             var view = inflater.Inflate(Resource.Layout.Todo, container, false);
-            txtTodo = view.FindViewById<EditText>(Resource.Id.txtTodo);
-
             lstTodo = view.FindViewById<ListView>(Resource.Id.lstTodo);
             txtTodo = view.FindViewById<EditText>(Resource.Id.txtTodo);
             Utility.SetFont(txtTodo);
             var btnAdd = view.FindViewById<Button>(Resource.Id.btnAdd);
             Utility.SetFont(btnAdd);
             btnAdd.Click += BtnAdd_Click;
-            FetchTodos(true);
+            FetchPlans(true);
             return view;
         }
         private void BtnAdd_Click(object sender, System.EventArgs e)
@@ -51,26 +49,24 @@ namespace Evlefen
             {
                 Task = txtTodo.Text
             });
-            FetchTodos(false);
+            FetchPlans(false);
 
             txtTodo.Text = "";
 
             var appWidgetManager = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
-            var Manager = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
             ComponentName thisWidget = new ComponentName(Android.App.Application.Context.PackageName, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
             var appWidgetIds = appWidgetManager.GetAppWidgetIds(thisWidget);
             appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetIds, Resource.Layout.TodoWidget);
 
             RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
-            ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
             remoteViews.SetTextViewText(Resource.Id.widgetSmall, new TodoDBR().GetAllRecordsForWidget());
             appWidgetManager.PartiallyUpdateAppWidget(appWidgetIds, remoteViews);
         }
-        private void FetchTodos(bool FirstTime)
+        private void FetchPlans(bool FirstTime)
         {
             lstPlan = dbr.GetAllRecords();
-            var todoAdapter = new PlanListViewAdapter(this.Activity, lstPlan);
-            lstTodo.Adapter = todoAdapter;
+            var planAdapter = new PlanListViewAdapter(this.Activity, lstPlan);
+            lstTodo.Adapter = planAdapter;
 
             if (FirstTime)
             {
@@ -89,7 +85,7 @@ namespace Evlefen
                 builder.SetNeutralButton("Delete", (s, ee) =>
                 {
                     dbr.RemoveTask(lstPlan[e.Position].Id);
-                    FetchTodos(false);
+                    FetchPlans(false);
                 });
                 builder.SetPositiveButton("OK", (s, ee) =>
                 {
@@ -100,7 +96,7 @@ namespace Evlefen
                     {
                         Task = lstPlan[e.Position].Task
                     });
-                    FetchTodos(false);
+                    FetchPlans(false);
                     RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
                     ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
                     remoteViews.SetTextViewText(Resource.Id.widgetSmall, new Evlefen.ORM.TodoDBR().GetAllRecordsForWidget());

@@ -13,7 +13,7 @@ namespace Evlefen
 {
     public class TodoFragment : Fragment
     {
-        GenericDBR<Achivement> dbra = new GenericDBR<Achivement>();
+        GenericDBR<Achivement> achivementDBR = new GenericDBR<Achivement>();
         ListView lstTodo;
         EditText txtTodo;
         List<Todo> lstTodos = new List<Todo>();
@@ -26,8 +26,6 @@ namespace Evlefen
         {
             base.OnCreateView(inflater, container, savedInstanceState);
             var view = inflater.Inflate(Resource.Layout.Todo, container, false);
-            txtTodo = view.FindViewById<EditText>(Resource.Id.txtTodo);
-
             lstTodo = view.FindViewById<ListView>(Resource.Id.lstTodo);
             txtTodo = view.FindViewById<EditText>(Resource.Id.txtTodo);
             Utility.SetFont(txtTodo);
@@ -45,8 +43,8 @@ namespace Evlefen
                 txtTodo.Error = "Todo field can not be empty";
                 return;
             }
-            var todo = new Evlefen.ORM.TodoDBR();
-            todo.InsertRecord(new ORM.Todo()
+            var todoDBR = new Evlefen.ORM.TodoDBR();
+            todoDBR.InsertRecord(new ORM.Todo()
             {
                 Task = txtTodo.Text
             });
@@ -55,13 +53,11 @@ namespace Evlefen
             txtTodo.Text = "";
 
             var appWidgetManager = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
-            var Manager = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
             ComponentName thisWidget = new ComponentName(Android.App.Application.Context.PackageName, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
             var appWidgetIds = appWidgetManager.GetAppWidgetIds(thisWidget);
             appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetIds, Resource.Layout.TodoWidget);
 
             RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
-            ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
             remoteViews.SetTextViewText(Resource.Id.widgetSmall, new TodoDBR().GetAllRecordsForWidget());
             appWidgetManager.PartiallyUpdateAppWidget(appWidgetIds, remoteViews);
         }
@@ -102,7 +98,7 @@ namespace Evlefen
                     var ach = new Achivement();
                     ach.Task = lstTodos[e.Position].Task;
                     ach.Date = System.DateTime.Now.Date;
-                    dbra.InsertRecord(ach);
+                    achivementDBR.InsertRecord(ach);
                     FetchTodos(false);
                     RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
                     ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
