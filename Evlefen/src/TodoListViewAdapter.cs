@@ -12,10 +12,8 @@ namespace Evlefen
 {
 	class TodoListViewAdapter : GenericListViewAdapter<Todo>
 	{
-		private TodoListViewAdapter adapter;
 		public TodoListViewAdapter(Context context, List<Todo> items) : base(context, items)
 		{
-			this.adapter = this;
 		}
 
 		public override View GetView(int position, View convertView, ViewGroup parent)
@@ -33,23 +31,23 @@ namespace Evlefen
 			if (!btnLock.HasOnClickListeners)
 				btnLock.Click += (sender, e) =>
 				{
-					var Clickedbtn = (ImageButton)sender;
-					var TaskId = (int)Clickedbtn.Tag;
+					var clickedButton = (ImageButton)sender;
+					var taskId = (int)clickedButton.Tag;
 
-					TodoDBR todoRecord = new TodoDBR();
-					Todo currentRecord = todoRecord.GetTodoByID(TaskId);
+					TodoDBR todoDBR = new TodoDBR();
+					Todo currentRecord = todoDBR.GetTodoByID(taskId);
 
-					mItems.RemoveAll(item => item.Id == TaskId);
+					mItems.RemoveAll(item => item.Id == taskId);
 					new TodoDBR().RemoveTask(currentRecord.Id);
 
-					GenericDBR<Evlefen.ORM.Models.Plan> plan = new GenericDBR<Evlefen.ORM.Models.Plan>();
-					plan.InsertRecord(new Evlefen.ORM.Models.Plan { Task = currentRecord.Task });
+					GenericDBR<Evlefen.ORM.Models.Plan> planDBR = new GenericDBR<Evlefen.ORM.Models.Plan>();
+					planDBR.InsertRecord(new Evlefen.ORM.Models.Plan { Task = currentRecord.Task });
 
-					this.adapter.NotifyDataSetChanged();
+					this.NotifyDataSetChanged();
 
 					// The widget lists the todos, so it shows the change too.
 					RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
-					remoteViews.SetTextViewText(Resource.Id.widgetSmall, todoRecord.GetAllRecordsForWidget());
+					remoteViews.SetTextViewText(Resource.Id.widgetSmall, todoDBR.GetAllRecordsForWidget());
 					var widgets = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
 					widgets.PartiallyUpdateAppWidget(widgets.GetAppWidgetIds(new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name)), remoteViews);
 				};
