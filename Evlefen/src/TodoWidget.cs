@@ -20,9 +20,7 @@ namespace Evlefen
 
 		public override void OnUpdate(Context context, AppWidgetManager appWidgetManager, int[] appWidgetIds)
 		{
-			ComponentName thisWidget = null;
-
-			thisWidget = new ComponentName(context, Class.FromType(typeof(TodoWidget)).Name);
+			ComponentName thisWidget = new ComponentName(context, Class.FromType(typeof(TodoWidget)).Name);
 			appWidgetManager.UpdateAppWidget(thisWidget, BuildRemoteViews(context, appWidgetIds));
 		}
 
@@ -44,10 +42,10 @@ namespace Evlefen
 		/// Attaches a listener to the widget background and another to the task text
 		private void RegisterClicks(Context context, int[] appWidgetIds, RemoteViews widgetView)
 		{
-			Intent intentService = new Intent(context, typeof(TodoWidget));
-			intentService.SetAction(AppWidgetManager.ActionAppwidgetUpdate);
-			intentService.PutExtra(AppWidgetManager.ExtraAppwidgetIds, appWidgetIds);
-			PendingIntent pendingIntent = PendingIntent.GetBroadcast(context, 0, intentService, PendingIntentFlags.UpdateCurrent);
+			Intent updateIntent = new Intent(context, typeof(TodoWidget));
+			updateIntent.SetAction(AppWidgetManager.ActionAppwidgetUpdate);
+			updateIntent.PutExtra(AppWidgetManager.ExtraAppwidgetIds, appWidgetIds);
+			PendingIntent pendingIntent = PendingIntent.GetBroadcast(context, 0, updateIntent, PendingIntentFlags.UpdateCurrent);
 			widgetView.SetOnClickPendingIntent(Resource.Id.widgetBackground, pendingIntent);
 			widgetView.SetOnClickPendingIntent(Resource.Id.widgetSmall, GetPendingSelfIntent(context, AnnouncementClick));
 		}
@@ -70,13 +68,13 @@ namespace Evlefen
 				{
 					try
 					{
-						System.String className = "garvirio.Evlefen";
+						System.String packageName = "garvirio.Evlefen";
 
 
-						Intent myIntent = packageManager.GetLaunchIntentForPackage(className);
-						myIntent.PutExtra("ActionCall", "Todo");
+						Intent launchIntent = packageManager.GetLaunchIntentForPackage(packageName);
+						launchIntent.PutExtra("ActionCall", "Todo");
 
-						context.StartActivity(myIntent);
+						context.StartActivity(launchIntent);
 					}
 					catch
 					{ }
