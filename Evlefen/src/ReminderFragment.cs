@@ -60,24 +60,24 @@ namespace Evlefen
 
         private void BtnAdd_Click(object sender, EventArgs e)
         {
-            int Message_Id = NotificationID.GetID();
+            int notifyID = NotificationID.GetID();
             Intent intent = new Intent(Application.Context, typeof(AlarmReceiver));
             intent.PutExtra("message", "It is time to " + txtReminder.Text);
             intent.PutExtra("title", "Persona Reminder");
-            intent.PutExtra("Id", Message_Id);
-            PendingIntent pendingIntent = PendingIntent.GetBroadcast(Application.Context, Message_Id, intent, PendingIntentFlags.UpdateCurrent);
+            intent.PutExtra("Id", notifyID);
+            PendingIntent pendingIntent = PendingIntent.GetBroadcast(Application.Context, notifyID, intent, PendingIntentFlags.UpdateCurrent);
             AlarmManager alarmManager = (AlarmManager)Application.Context.GetSystemService("alarm");
 
             var d = DateTime.Parse(txtDate.Text);
             var t = DateTime.Parse(txtTime.Text);
-            DateTime sceduleTime = new DateTime(d.Year,d.Month,d.Day, t.Hour, t.Minute, 0);
+            DateTime scheduleTime = new DateTime(d.Year,d.Month,d.Day, t.Hour, t.Minute, 0);
             DateTime currentTime = DateTime.Now;
-            TimeSpan diff1 = sceduleTime.Subtract(currentTime);
-            alarmManager.Set(AlarmType.ElapsedRealtime, SystemClock.ElapsedRealtime() + (long)diff1.TotalSeconds * 1000, pendingIntent);
+            TimeSpan untilDue = scheduleTime.Subtract(currentTime);
+            alarmManager.Set(AlarmType.ElapsedRealtime, SystemClock.ElapsedRealtime() + (long)untilDue.TotalSeconds * 1000, pendingIntent);
         }
         void OnDateSet(object sender, DatePickerDialog.DateSetEventArgs e)
         {
-            txtDate.Text = String.Format(e.Date.ToLongDateString());
+            txtDate.Text = e.Date.ToLongDateString();
         }
         private void TimePickerCallback(object sender, TimePickerDialog.TimeSetEventArgs e)
         {

@@ -15,7 +15,7 @@ namespace Evlefen
             Intent repeatingIntent = new Intent(context, typeof(AlarmReceiver));
             string message = intent.GetStringExtra("message");
             string title = intent.GetStringExtra("title");
-            int notifyIDDel = intent.GetIntExtra("Id", 0);
+            int snoozedNotifyID = intent.GetIntExtra("Id", 0);
             int nextNotifyID = NotificationID.GetID();
             repeatingIntent.PutExtra("message", message);
             repeatingIntent.PutExtra("title", title);
@@ -26,7 +26,7 @@ namespace Evlefen
             Toast.MakeText(context, "You will be reminded again in 10 Minutes", ToastLength.Long).Show();
             var notificationManager =
             context.GetSystemService(Context.NotificationService).JavaCast<NotificationManager>();
-            notificationManager.Cancel(notifyIDDel);
+            notificationManager.Cancel(snoozedNotifyID);
         }
     }
 }
