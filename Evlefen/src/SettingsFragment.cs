@@ -34,11 +34,10 @@ namespace Evlefen
 
         private void BtnChangePin_Click(object sender, EventArgs e)
         {
-            var context = this.Context;
-            FragmentManager fragmentManager = ((Activity)context).FragmentManager;
+            FragmentManager fragmentManager = this.Activity.FragmentManager;
             FragmentTransaction fragmentTransaction = fragmentManager.BeginTransaction();
-            var passwordDialogFragment = new PasswordChangeDialogFragment();
-            passwordDialogFragment.Show(fragmentTransaction, "Dialog Fragment Password Change");
+            var passwordChangeDialogFragment = new PasswordChangeDialogFragment();
+            passwordChangeDialogFragment.Show(fragmentTransaction, "Dialog Fragment Password Change");
         }
 
         private void BtnRestore_Click(object sender, EventArgs e)
@@ -51,19 +50,19 @@ namespace Evlefen
                 {
                     string copyFilePath = Android.OS.Environment.ExternalStorageDirectory + "/main_copy.db3";
                     Java.IO.File copyFile = new Java.IO.File(copyFilePath);
-                    Java.IO.FileInputStream sourceFile = new Java.IO.FileInputStream(copyFile);
+                    Java.IO.FileInputStream sourceStream = new Java.IO.FileInputStream(copyFile);
 
                     string savedFilePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "main.db3");
-                    Java.IO.OutputStream savePath = new Java.IO.FileOutputStream(savedFilePath);
+                    Java.IO.OutputStream saveStream = new Java.IO.FileOutputStream(savedFilePath);
                     byte[] buffer = new byte[1024];
-                    int bufferHead;
-                    while ((bufferHead = sourceFile.Read(buffer)) > 0)
+                    int bytesRead;
+                    while ((bytesRead = sourceStream.Read(buffer)) > 0)
                     {
-                        savePath.Write(buffer, 0, bufferHead);
+                        saveStream.Write(buffer, 0, bytesRead);
                     }
-                    savePath.Flush();
-                    savePath.Close();
-                    sourceFile.Close();
+                    saveStream.Flush();
+                    saveStream.Close();
+                    sourceStream.Close();
                     foreach (var log in new[] { "-shm", "-wal" }) // the write-ahead log files that backup saved go with main.db3
                         if (System.IO.File.Exists(copyFilePath + log))
                             System.IO.File.Copy(copyFilePath + log, savedFilePath + log, true);
@@ -92,54 +91,54 @@ namespace Evlefen
                     String dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "main.db3");
                     String copyFilePath = dbPath;
                     Java.IO.File copyFile = new Java.IO.File(copyFilePath);
-                    Java.IO.FileInputStream sourceFile = new Java.IO.FileInputStream(copyFile);
+                    Java.IO.FileInputStream sourceStream = new Java.IO.FileInputStream(copyFile);
 
                     String savedFilePath = Android.OS.Environment.ExternalStorageDirectory + "/main_copy.db3";
-                    Java.IO.OutputStream savePath = new Java.IO.FileOutputStream(savedFilePath);
+                    Java.IO.OutputStream saveStream = new Java.IO.FileOutputStream(savedFilePath);
                     byte[] buffer = new byte[1024];
-                    int bufferHead;
-                    while ((bufferHead = sourceFile.Read(buffer)) > 0)
+                    int bytesRead;
+                    while ((bytesRead = sourceStream.Read(buffer)) > 0)
                     {
-                        savePath.Write(buffer, 0, bufferHead);
+                        saveStream.Write(buffer, 0, bytesRead);
                     }
-                    savePath.Flush();
-                    savePath.Close();
-                    sourceFile.Close();
+                    saveStream.Flush();
+                    saveStream.Close();
+                    sourceStream.Close();
 
                     copyFilePath = dbPath + "-shm";
                     if (System.IO.File.Exists(copyFilePath)) // only sqlite's WAL mode makes the -shm and -wal files
                     {
                     copyFile = new Java.IO.File(copyFilePath);
-                    sourceFile = new Java.IO.FileInputStream(copyFile);
+                    sourceStream = new Java.IO.FileInputStream(copyFile);
 
                      savedFilePath = Android.OS.Environment.ExternalStorageDirectory + "/main_copy.db3-shm";
-                     savePath = new Java.IO.FileOutputStream(savedFilePath);
+                     saveStream = new Java.IO.FileOutputStream(savedFilePath);
                      buffer = new byte[1024];
-                     bufferHead =0;
-                    while ((bufferHead = sourceFile.Read(buffer)) > 0)
+                     bytesRead =0;
+                    while ((bytesRead = sourceStream.Read(buffer)) > 0)
                     {
-                        savePath.Write(buffer, 0, bufferHead);
+                        saveStream.Write(buffer, 0, bytesRead);
                     }
-                    savePath.Flush();
-                    savePath.Close();
-                    sourceFile.Close();
+                    saveStream.Flush();
+                    saveStream.Close();
+                    sourceStream.Close();
 
 
                 copyFilePath = dbPath + "-wal";
                     copyFile = new Java.IO.File(copyFilePath);
-                    sourceFile = new Java.IO.FileInputStream(copyFile);
+                    sourceStream = new Java.IO.FileInputStream(copyFile);
 
                      savedFilePath = Android.OS.Environment.ExternalStorageDirectory + "/main_copy.db3-wal";
-                     savePath = new Java.IO.FileOutputStream(savedFilePath);
+                     saveStream = new Java.IO.FileOutputStream(savedFilePath);
                      buffer = new byte[1024];
-                     bufferHead =0;
-                    while ((bufferHead = sourceFile.Read(buffer)) > 0)
+                     bytesRead =0;
+                    while ((bytesRead = sourceStream.Read(buffer)) > 0)
                     {
-                        savePath.Write(buffer, 0, bufferHead);
+                        saveStream.Write(buffer, 0, bytesRead);
                     }
-                    savePath.Flush();
-                    savePath.Close();
-                    sourceFile.Close();
+                    saveStream.Flush();
+                    saveStream.Close();
+                    sourceStream.Close();
                     }
 
 
