@@ -32,7 +32,7 @@ namespace Evlefen
             lstAchivement = dbr.GetAllRecords();
             lstTodo.Adapter = new AchivementListViewAdapter(this.Activity, lstAchivement, ach =>
             {
-                dbr.ToogleStar(ach.Id);
+                dbr.ToggleStar(ach.Id);
                 FetchAchivements();
             });
         }

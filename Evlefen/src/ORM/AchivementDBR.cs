@@ -4,14 +4,14 @@ namespace Evlefen.ORM
 {
 	public class AchivementDBR : GenericDBR<Models.Achivement>
 	{
-		public string ToogleStar(int Id)
+		public string ToggleStar(int Id)
 		{
 			try
 			{
-				var currentTodo = db.Get<Models.Achivement>(Id);
-				currentTodo.IsStar = !currentTodo.IsStar;
+				var achivement = db.Get<Models.Achivement>(Id);
+				achivement.IsStar = !achivement.IsStar;
 
-				db.Update(currentTodo);
+				db.Update(achivement);
 				return "Record Updated";
 			}
 			catch (Exception ex)

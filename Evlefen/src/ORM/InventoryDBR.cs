@@ -6,10 +6,10 @@ namespace Evlefen.ORM
 	{
 		public void ResetDate(int Id)
 		{
-			var currentres = db.Get<Models.Inventory>(Id);
-			currentres.PurchaseDate = DateTime.Now;
+			var inventory = db.Get<Models.Inventory>(Id);
+			inventory.PurchaseDate = DateTime.Now;
 
-			db.Update(currentres);
+			db.Update(inventory);
 		}
 	}
 }

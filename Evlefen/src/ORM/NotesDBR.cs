@@ -6,14 +6,14 @@ namespace Evlefen.ORM
 {
 	class NotesDBR : GenericDBR<Models.Notes>
 	{
-		public string UpdateRecord(Models.Notes N)
+		public string UpdateRecord(Models.Notes note)
 		{
 			try
 			{
-				var currentTodo = db.Get<Models.Notes>(N.Id);
-				currentTodo = N;
+				var currentNote = db.Get<Models.Notes>(note.Id);
+				currentNote = note;
 
-				db.Update(currentTodo);
+				db.Update(currentNote);
 				return "Record Updated";
 			}
 			catch (Exception ex)
@@ -44,8 +44,7 @@ namespace Evlefen.ORM
 
 		public Models.Notes GetNoteByID(int Id)
 		{
-			Models.Notes currentNote = db.Get<Models.Notes>(Id);
-			return currentNote;
+			return db.Get<Models.Notes>(Id);
 		}
 
 		

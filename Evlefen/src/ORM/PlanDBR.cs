@@ -6,8 +6,7 @@ namespace Evlefen.ORM
 	{
 		public Models.Plan GetPlanByID(int Id)
 		{
-			Models.Plan Conversation = db.Get<Models.Plan>(Id);
-			return Conversation;
+			return db.Get<Models.Plan>(Id);
 		}
 	}
 }

@@ -20,8 +20,7 @@ namespace Evlefen.ORM
 
 		public Todo GetTodoByID(int Id)
 		{
-			Todo Conversation = db.Get<Todo>(Id);
-			return Conversation;
+			return db.Get<Todo>(Id);
 		}
 	}
 }

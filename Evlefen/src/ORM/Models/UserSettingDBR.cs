@@ -33,9 +33,9 @@ namespace Evlefen.ORM.Models
 
 		public void SetPassword(string NewPassword)
 		{
-			UserSettings NewRecord = this.db.Table<UserSettings>().Where(x => x.Key == "Password").First();
-			NewRecord.Value = NewPassword;
-			db.Update(NewRecord);
+			UserSettings passwordRecord = this.db.Table<UserSettings>().Where(x => x.Key == "Password").First();
+			passwordRecord.Value = NewPassword;
+			db.Update(passwordRecord);
 		}
 	}
 }
