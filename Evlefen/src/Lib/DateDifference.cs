@@ -20,38 +20,38 @@ namespace Evlefen.Lib
 				this.toDate = d2;
 			}
 
-			int day = 0;
+			int increment = 0;
 			if (this.fromDate.Day > this.toDate.Day)
-				day = this.monthDay[this.fromDate.Month - 1];
-			if (day == -1)
+				increment = this.monthDay[this.fromDate.Month - 1];
+			if (increment == -1)
 			{if (DateTime.IsLeapYear(this.fromDate.Year))
-					day = 29;
+					increment = 29;
 				else
-					day = 28;
+					increment = 28;
 			}
 
-			if (day != 0)
+			if (increment != 0)
 			{
-				this.day = this.toDate.Day + day - this.fromDate.Day;
-				day = 1;
+				this.day = this.toDate.Day + increment - this.fromDate.Day;
+				increment = 1;
 			}
 			else
 			{
 				this.day = this.toDate.Day - this.fromDate.Day;
 			}
 
-			if (this.fromDate.Month + day > this.toDate.Month)
+			if (this.fromDate.Month + increment > this.toDate.Month)
 			{
-				this.month = this.toDate.Month + 12 - (this.fromDate.Month + day);
-				day = 1;
+				this.month = this.toDate.Month + 12 - (this.fromDate.Month + increment);
+				increment = 1;
 			}
 			else
 			{
-				this.month = this.toDate.Month - (this.fromDate.Month + day);
-				day = 0;
+				this.month = this.toDate.Month - (this.fromDate.Month + increment);
+				increment = 0;
 			}
 
-			this.year = this.toDate.Year - (this.fromDate.Year + day);
+			this.year = this.toDate.Year - (this.fromDate.Year + increment);
 		}
 
 		private int year;
