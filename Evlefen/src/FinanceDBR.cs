@@ -26,9 +26,9 @@ namespace Evlefen
         }
         public List<ORM.Finance> GetFinanceSummary()
         {
-            var lists = db.Query<FinanceSummary>("SELECT Sum(Amount) as Sum,Date FROM 'Finance' where Spent=1 and Date IS NOT NULL group by Date");
+            var daySums = db.Query<FinanceSummary>("SELECT Sum(Amount) as Sum,Date FROM 'Finance' where Spent=1 and Date IS NOT NULL group by Date");
             List<ORM.Finance> finances = new List<Finance>();
-            foreach (var item in lists)
+            foreach (var item in daySums)
             {
                 ORM.Finance fn = new Finance();
                 fn.Amount = item.Sum;
