@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Evlefen.Droid.Tests
 {
-	/// Issue 13: start, Plan, Todo, the widget, Settings.
+	/// Start, Plan, Todo, the widget, Settings.
 	public class OrganizerTests : Phone
 	{
 		[Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Evlefen.Droid.Tests
 {
-	/// Issue 14: the Finance, Notes, Achivement and Inventory tabs, and reminders.
+	/// The Finance, Notes, Achivement and Inventory tabs, and reminders.
 	public class TabsAndReminderTests : Phone
 	{
 		[Fact]
