@@ -87,8 +87,7 @@ namespace Evlefen
         string GetTime(int hr, int min)
         {
             var dt = new DateTime(1, 1, 1, hr, min, 0);
-            string custom = "h:mm tt";
-            return dt.ToString(custom);
+            return dt.ToString("h:mm tt");
         }
     }
 }
