@@ -13,7 +13,7 @@ namespace Evlefen
 {
     public class TodoFragment : Fragment
     {
-        GenericDBR<Achivement> dbra = new GenericDBR<Achivement>();
+        GenericDBR<Achivement> achivementDBR = new GenericDBR<Achivement>();
         ListView lstTodo;
         EditText txtTodo;
         List<Todo> lstTodos = new List<Todo>();
@@ -25,9 +25,7 @@ namespace Evlefen
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
-            var view = inflater.Inflate(Resource.Layout.fragment_todo, container, false);
-            txtTodo = view.FindViewById<EditText>(Resource.Id.txtTodo);
-
+            var view = inflater.Inflate(Resource.Layout.Todo, container, false);
             lstTodo = view.FindViewById<ListView>(Resource.Id.lstTodo);
             txtTodo = view.FindViewById<EditText>(Resource.Id.txtTodo);
             Utility.SetFont(txtTodo);
@@ -45,8 +43,8 @@ namespace Evlefen
                 txtTodo.Error = "Todo field can not be empty";
                 return;
             }
-            var todo = new Evlefen.ORM.TodoDBR();
-            todo.InsertRecord(new ORM.Todo()
+            var todoDBR = new Evlefen.ORM.TodoDBR();
+            todoDBR.InsertRecord(new ORM.Todo()
             {
                 Task = txtTodo.Text
             });
@@ -55,14 +53,12 @@ namespace Evlefen
             txtTodo.Text = "";
 
             var appWidgetManager = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
-            var Manager = Android.Appwidget.AppWidgetManager.GetInstance(Android.App.Application.Context);
             ComponentName thisWidget = new ComponentName(Android.App.Application.Context.PackageName, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
             var appWidgetIds = appWidgetManager.GetAppWidgetIds(thisWidget);
-            appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetIds, Resource.Layout.activity_todowidget);
+            appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetIds, Resource.Layout.TodoWidget);
 
-            RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
-            ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
-            remoteViews.SetTextViewText(Resource.Id.txtTasks, new TodoDBR().GetAllRecordsForWidget());
+            RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
+            remoteViews.SetTextViewText(Resource.Id.widgetSmall, new TodoDBR().GetAllRecordsForWidget());
             appWidgetManager.PartiallyUpdateAppWidget(appWidgetIds, remoteViews);
         }
         private void FetchTodos(bool FirstTime)
@@ -90,9 +86,9 @@ namespace Evlefen
                     new Evlefen.ORM.TodoDBR().RemoveTask(lstTodos[e.Position].Id);
                     FetchTodos(false);
 
-                    RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
+                    RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
                     ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
-                    remoteViews.SetTextViewText(Resource.Id.txtTasks, new TodoDBR().GetAllRecordsForWidget());
+                    remoteViews.SetTextViewText(Resource.Id.widgetSmall, new TodoDBR().GetAllRecordsForWidget());
                     AppWidgetManager.GetInstance(Android.App.Application.Context).PartiallyUpdateAppWidget(AppWidgetManager.GetInstance(Android.App.Application.Context).GetAppWidgetIds(watchWidget), remoteViews);
 
                 });
@@ -102,11 +98,11 @@ namespace Evlefen
                     var ach = new Achivement();
                     ach.Task = lstTodos[e.Position].Task;
                     ach.Date = System.DateTime.Now.Date;
-                    dbra.InsertRecord(ach);
+                    achivementDBR.InsertRecord(ach);
                     FetchTodos(false);
-                    RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.activity_todowidget);
+                    RemoteViews remoteViews = new RemoteViews(Android.App.Application.Context.PackageName, Resource.Layout.TodoWidget);
                     ComponentName watchWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(TodoWidget)).Name);
-                    remoteViews.SetTextViewText(Resource.Id.txtTasks, new TodoDBR().GetAllRecordsForWidget());
+                    remoteViews.SetTextViewText(Resource.Id.widgetSmall, new TodoDBR().GetAllRecordsForWidget());
                     AppWidgetManager.GetInstance(Android.App.Application.Context).PartiallyUpdateAppWidget(AppWidgetManager.GetInstance(Android.App.Application.Context).GetAppWidgetIds(watchWidget), remoteViews);
                 });
                 builder.SetNegativeButton("Cancel", (s, ee) =>
